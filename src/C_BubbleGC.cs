@@ -128,8 +128,8 @@ public class C_BubbleGC : MonoBehaviour
             // since they use different collider types.
             RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
             RaycastHit h;
-            Ray r = Camera.main.ScreenPointToRay(Input.mousePosition);
-            if (Physics.Raycast(r, out h, 500))
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            if (Physics.Raycast(ray, out h, 500))
             {
                 if (h.collider.gameObject.tag == "toy")
                 {

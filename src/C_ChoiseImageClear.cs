@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets._Scripts.All;
 using Assets.scripts.MainMenu;
-using Assets.scripts.MainMenu.All;
-using Assets.scripts.GoogleAnalitics;
 using Assets.scripts.MainMenu.Map;
 public class C_ChoiseImageClear : MonoBehaviour
 {

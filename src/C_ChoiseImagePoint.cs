@@ -3,9 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using Assets._Scripts.Manager;
 using Assets.scripts.MainMenu.Map;
-using Assets._Scripts.Admob_and_iap;
 using Assets._Scripts.All;
 
 public class C_ChoiseImagePoint : MonoBehaviour

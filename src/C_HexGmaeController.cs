@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Assets.scripts.All;
 using System.Linq;
-using Assets.scripts.Components;
 using Assets.scripts.MainMenu;
 using System;
 

@@ -60,7 +60,7 @@ public class C_PuzzleElement : MonoBehaviour {
     {
     }
 
-    public void Rotate(Vector3 center, bool right)
+    public void Rotate(Vector3 center, bool right = true)
     {
         if (sprite == null)
             Sprite();

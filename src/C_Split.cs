@@ -30,7 +30,7 @@ public class C_Split  {
 		
 		SplitTexture split = new SplitTexture ();
 		System.Array.ForEach (split.Texture2DSplit (
-			texture: texture, count: new Vector2 (n, m)), el => {
+			texture: texture, nm: new Vector2 (n, m)), el => {
 		
 				sprite[count] = el.GetComponent<SpriteRenderer>();
 				count++;
@@ -134,7 +134,7 @@ public class C_Split  {
 
 		SplitTexture split = new SplitTexture ();
 		System.Array.ForEach(split.Texture2DSplit(
-			texture: texture1, count: new Vector2(n, m)), el => {
+			texture: texture1, nm: new Vector2(n, m)), el => {
 				
 				sprite[count] = el.GetComponent<SpriteRenderer>();
 				
@@ -145,7 +145,7 @@ public class C_Split  {
 
 
 		System.Array.ForEach(split.Texture2DSplit(
-			texture: texture2, count: new Vector2(n, m)), el => {
+			texture: texture2, nm: new Vector2(n, m)), el => {
 				
 				sprite[count] = el.GetComponent<SpriteRenderer>();
 				count++;
@@ -218,7 +218,7 @@ public class C_Split  {
 		SplitTexture split = new SplitTexture ();
 		SplitTexture.ModifiGameObj d = new SplitTexture.ModifiGameObj (EditGMOInRotate);
 		System.Array.ForEach(split.Texture2DSplit(
-			texture: texture, count: new Vector2(n, m), func: d), el => {
+			texture: texture, nm: new Vector2(n, m), gmo: d), el => {
 
 				sprite[count] = el.GetComponent<SpriteRenderer>();
 				count++;

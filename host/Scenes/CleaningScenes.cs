@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Host
+{
+    public static class CleaningScenes
+    {
+        public static void Art() { }
+        public static void Gallery() { Build.Camera(); }
+        public static void Game() { Build.Camera(); }
+    }
+}
