@@ -77,8 +77,8 @@ namespace Host
             ClickCall.On(sound, check, "f_soundCheck");
             var shop = Build.Obj("ShopPanel", 0, 10);
             start.mv_canvas_shop = shop;
-            Build.Sprite("ShopBack", Build.Pic("ShopBack", 800, 500), 0, 0, 1, shop.transform);
-            Button("Close", 3.5f, 2f, shop.transform, start, "f_Close");
+            Build.Sprite("ShopBack", Build.Pic("ShopBack", 800, 500), 0, 10, 1, shop.transform);
+            Button("Close", 3.5f, 12f, shop.transform, start, "f_Close");
             start.mv_dark = Build.Sprite("Dark", Build.Pic("Dark", 1280, 720), 0, 0, 2).gameObject;
             start.mv_dark.SetActive(false);
             start.mv_inscription = Build.Sprite("Inscription", Build.Pic("Title"), 0, 3).gameObject;

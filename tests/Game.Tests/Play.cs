@@ -11,12 +11,13 @@ namespace Game.Tests
     public static class Play
     {
         /// <summary>A fresh start of the program (no prefs) at its boot scene, or straight at a scene.</summary>
-        public static void Start(string program, string scene = null, int seed = 1)
+        public static void Start(string program, string scene = null, int seed = 1, System.Action before = null)
         {
             Engine.Reset();
             Engine.Echo = false;
             Engine.PrefsPath = null;
             Random.InitState(seed);
+            if (before != null) before();
             if (scene == null) { Commands.Start(program); return; }
             SceneTable.Install(program);
             Engine.LoadScene(scene);

@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -6,11 +8,95 @@ namespace Game.Tests
     public class StartTests
     {
         [Fact]
-        public void KidsBootOpensTheStartScreen()
+        public void BootLoadsSceneOneOfEachProgramAndKeepsItsManagers()
         {
             Play.Start("kids");
             Assert.Equal("start", Play.Scene);
+            Assert.NotNull(SoundController.Instance);
+            Assert.NotNull(RateMePlugin.RateMeModule.Instance);
+            Play.Start("puzzles");
+            Assert.Equal("Main-", Play.Scene);
             Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void StartScreenButtons()
+        {
+            Play.Start("kids");
+            Play.Wait(2);
+            Assert.True(Vector3.Distance(Vector3.one, Play.Find("Play").transform.localScale) < 0.02f);
+            Play.Do("tap Rate", "tap Shop", "wait 1");
+            Assert.True(Play.Printed("open: market://details?id="));
+            Assert.Equal(0f, Play.Find("ShopPanel").transform.position.y, 2);
+            Play.Do("tap Close", "wait 1", "tap SoundCheck");
+            Assert.Equal(10f, Play.Find("ShopPanel").transform.position.y, 2);
+            Assert.Equal(0f, AudioListener.volume);
+            Play.Do("tap NoAds", "tap NoAds");
+            Assert.True(Play.Printed("not paid"));
+            Assert.True(Play.Find("NoAds").activeSelf);
+            Assert.Equal(0, PlayerPrefs.GetInt("admob"));
+            Play.Do("tap Exit");
+            Assert.True(Play.Printed("push: in "));
+            Assert.True(PlayerPrefs.HasKey("TimeNextPush"));
+            Play.Do("tap Play", "wait 0.2");
+            Assert.Equal("mainmenu", Play.Scene);
+        }
+
+        static void LaterRun(int alreadyOpen)
+        {
+            typeof(C_TimeController).GetField("enter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            PlayerPrefs.SetInt("FirstStart", 1);
+            PlayerPrefs.SetInt("AlreadyOpen", alreadyOpen);
+            PlayerPrefs.SetString("TimeNextPush", DateTime.Now.AddDays(-1).ToString());
+        }
+
+        [Fact]
+        public void LaterRunOpensOneMoreLevelAtMostMaxOpeningTimes()
+        {
+            Play.Start("kids");
+            Assert.Equal(6, PlayerPrefs.GetInt("CleaningLevelsOpen"));
+            Play.Start("kids", before: () => { LaterRun(0); PlayerPrefs.SetInt("BubbleLevelsOpen", 1); });
+            Assert.Equal(1, PlayerPrefs.GetInt("AlreadyOpen"));
+            Play.Start("kids", before: () => LaterRun(5));
+            Assert.Equal(5, PlayerPrefs.GetInt("AlreadyOpen"));
+        }
+
+        [Fact]
+        public void MainMenuCentresOnTheFirstTapOpensOnTheSecondAndIgnoresASwipe()
+        {
+            Play.Start("kids");
+            Play.Do("tap Play", "wait 0.2", "tap Paru", "wait 0.5");
+            Assert.Equal("mainmenu", Play.Scene);
+            Play.Do("drag 0 0 3 0", "wait 0.5");
+            Assert.Equal("mainmenu", Play.Scene);
+            Play.Do("tap Paru", "wait 1", "tap Paru", "wait 0.5");
+            Assert.Equal("paru", Play.Scene);
+        }
+
+        [Fact]
+        public void MainMenuExitAndEscapeLoadTheStartScreen()
+        {
+            Play.Start("kids");
+            Play.Do("tap Play", "wait 0.2", "tap Exit", "wait 0.1");
+            Assert.Equal("start", Play.Scene);
+            Play.Do("tap Play", "wait 0.2", "key Escape", "wait 0.1");
+            Assert.Equal("start", Play.Scene);
+        }
+
+        [Fact]
+        public void RateMeRecordsTheStarAndLoadsTheNextScene()
+        {
+            Play.Start("kids");
+            Assert.True(RateMePlugin.RateMeModule.Instance.ShowDialogue());
+            RateMePlugin.RateMeModule.Instance.nextScene = "mainmenu";
+            Engine.LoadScene("RateMeScene");
+            Play.Do("tap Star2", "wait 0.1");
+            Assert.Equal("mainmenu", Play.Scene);
+            Assert.False(Play.Printed("open: market://details?id=com.example"));
+            Assert.False(RateMePlugin.RateMeModule.Instance.ShowDialogue());
+            Engine.LoadScene("RateMeScene");
+            Play.Do("tap Star5", "wait 0.1");
+            Assert.True(Play.Printed("open: market://details?id=com.example"));
         }
     }
 }
