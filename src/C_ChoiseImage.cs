@@ -66,6 +66,16 @@ public class C_ChoiseImage : MonoBehaviour
         load = true;
     }
 
+    /// <summary>
+    /// The gallery's type buttons: the puzzle scene the pictures open. The gallery starts again so
+    /// that C_LevelHard shows or hides the grid slider for that type.
+    /// </summary>
+    public void f_SetType(string t)
+    {
+        type = t;
+        Application.LoadLevel(Application.loadedLevelName);
+    }
+
     void Update()
     {
         if (Input.GetKey(KeyCode.Escape))
@@ -98,6 +108,8 @@ public class C_ChoiseImage : MonoBehaviour
             {
                 ManagerGoogle.Instance.ShowFullscreenBanner();
                 hit.collider.gameObject.GetComponent<AudioSource>().Play();
+                // The puzzles' next buttons go on from the picture that was tapped.
+                Assets.scripts.Combined.C_Cut_Puzzle.mv_current_level = Assets.scripts.HexCombined.HexCombinedController.mv_current_level = item.id;
                 // Level takes the part count as (m, n), as the puzzle's own next button does.
                 Level level = new Level(0, 0, type, item.Path, item.Path2, new Vector2(C_LevelHard.m, C_LevelHard.n), image, clock);
                 StartCoroutine(level.c_Rotate(type));

@@ -465,8 +465,9 @@ namespace UnityEngine
         internal static bool dirty;
         public static IEnumerable<KeyValuePair<string, object>> All { get { return values; } }
 
-        static T Get<T>(string key, T def) { object v; return values.TryGetValue(key, out v) && v is T ? (T)v : def; }
-        static void Set(string key, object v) { values[key] = v; dirty = true; }
+        // The engine takes a null key as the empty key (a script may read or write one unset name).
+        static T Get<T>(string key, T def) { object v; return values.TryGetValue(key ?? "", out v) && v is T ? (T)v : def; }
+        static void Set(string key, object v) { values[key ?? ""] = v; dirty = true; }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
