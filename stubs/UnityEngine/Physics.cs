@@ -125,7 +125,15 @@ namespace UnityEngine
             var sr = GetComponent<SpriteRenderer>();
             return sr != null && sr.sprite != null ? sr.sprite.bounds : (Bounds?)null;
         }
-        internal Vector3 Local(Vector2 point) { return transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z)); }
+        // 2D physics works in the x-y plane: the shape is the transform projected onto it, so a turn
+        // about x or y narrows the shape (edge-on it holds no point).
+        internal Vector3 Local(Vector2 point)
+        {
+            Vector3 o = transform.position, ex = transform.TransformPoint(Vector3.right) - o, ey = transform.TransformPoint(Vector3.up) - o;
+            float det = ex.x * ey.y - ex.y * ey.x, dx = point.x - o.x, dy = point.y - o.y;
+            if (Math.Abs(det) < 1e-9f) return new Vector3(float.PositiveInfinity, float.PositiveInfinity, 0);
+            return new Vector3((dx * ey.y - dy * ey.x) / det, (ex.x * dy - ex.y * dx) / det, 0);
+        }
     }
 
     /// <summary>Fits the object's sprite unless a size is set.</summary>
