@@ -72,7 +72,7 @@ public class C_ChoiseImageClear : MonoBehaviour
         if (Input.GetKey(KeyCode.Escape))
         {
             ManagerGoogle.Instance.ShowFullscreenBanner();
-            Application.LoadLevel("main_menu");
+            Application.LoadLevel("mainmenu");
         }
         if (Input.GetMouseButtonDown(0))
         {

@@ -161,6 +161,7 @@ public class Cleaning : BaseController
         Instantiate(prefabEfectsFinish, prefabEfectsFinish.transform.position, Quaternion.identity);
         
         b_end = true;
+        finish = true;
         // A zero-length move with a 4 second delay snaps the process object to the origin after
         // the finish effects.
         process.transform.DOLocalMove(new Vector2(0, 0), 0f).SetDelay(4).SetEase(Ease.OutSine);
