@@ -23,6 +23,8 @@ public class SoundController : MonoBehaviour
 
     public void f_PlaySeveralSound(int[] soundIndexes)
     {
+        // A stack plays on until a single sound breaks it: clear the break of an earlier sound.
+        isBreak = false;
         var sounds = new List<AudioClip>();
         for (var i = 0; i < soundIndexes.Length; ++i)
         {
