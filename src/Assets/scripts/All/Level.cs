@@ -68,7 +68,7 @@ namespace Assets.scripts.All
             MainMenu.SelectPhoto.N = (int)_currentLevel.LevelPartCount.x;
             MainMenu.SelectPhoto.M = (int)_currentLevel.LevelPartCount.y;
             MainMenu.SelectPhoto.Path = _currentLevel.LevelImages[0];
-            MainMenu.SelectPhoto.Path2 = _currentLevel.LevelImages2[0];
+            MainMenu.SelectPhoto.Path2 = (_currentLevel.LevelImages2 ?? _currentLevel.LevelImages)[0];
 
             // Resources.Load returns null when no texture matches the name.
             MainMenu.SelectPhoto.UsingImage = (Texture2D)Resources.Load(string.Format("{0}", _currentLevel.LevelImages[0]), typeof(Texture2D));

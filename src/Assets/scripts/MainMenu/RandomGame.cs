@@ -371,7 +371,7 @@ namespace Assets.scripts.MainMenu {
 
 
                 if (hit.collider.gameObject.name == "Play") {
-                    new Level(_levelModel);
+                    StartCoroutine(new Level(_levelModel).c_Rotate1(_levelModel.LevelType));
                 }
 
 
@@ -393,7 +393,7 @@ namespace Assets.scripts.MainMenu {
                     Sate.PPVal = i < 3 ? i + 1 : 3;
                     Sate.PPPos = 0;
                     Sate.IsRandom = true;
-                    new Level(_levelModel);
+                    StartCoroutine(new Level(_levelModel).c_Rotate1(_levelModel.LevelType));
                 }
                 if (hit.collider.gameObject.name == "Play2") {
                     SetLevelPartCount(4);
@@ -406,7 +406,7 @@ namespace Assets.scripts.MainMenu {
                     Sate.PPVal = i < 3 ? i + 1 : 3;
                     Sate.PPPos = 1;
                     Sate.IsRandom = true;
-                    new Level(_levelModel);
+                    StartCoroutine(new Level(_levelModel).c_Rotate1(_levelModel.LevelType));
                 }
 
                 if (hit.collider.gameObject.name == "Play3") {
@@ -420,7 +420,7 @@ namespace Assets.scripts.MainMenu {
                     Sate.PPVal = i < 3 ? i + 1 : 3;
                     Sate.PPPos = 2;
                     Sate.IsRandom = true;
-                    new Level(_levelModel);
+                    StartCoroutine(new Level(_levelModel).c_Rotate1(_levelModel.LevelType));
                 }
 
                 if (hit.collider.gameObject.CompareTag("StartGames")) {
