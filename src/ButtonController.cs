@@ -162,7 +162,7 @@ public class ButtonController : InputBase
     public void PlayCarteButton()
     {
         MoneyController.Instance.ActiveMiniGame = this.GetComponent<MiniGame>();
-        Carte.Instance.Level = 0;
+        if (Carte.Instance != null) Carte.Instance.Level = 0; // the pairs game has its own scene: no Carte before it loads
         GameManager.Instance.LayoutTransition(GameManager.Scenes.Carte);
         GameManager.Instance.RadioShowBanner = false;
     }

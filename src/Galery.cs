@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The sticker album: a sticker button gives a sticker that becomes the current one, and the
-/// count of stickers given is shown.
+/// The sticker album: a sticker button gives a sticker that becomes the current one, the current
+/// sticker is dragged by the pointer, and the count of stickers given is shown.
 /// </summary>
 public class Galery : MonoBehaviour
 {
@@ -12,10 +12,24 @@ public class Galery : MonoBehaviour
     public Collider2D album;
     public CountStickers countStickers;
     private int count;
+    private bool dragging;
 
     void Awake()
     {
         Instance = this;
+    }
+
+    /// <summary>
+    /// The current sticker follows the pointer while it is held after a press on the sticker.
+    /// </summary>
+    void Update()
+    {
+        if (CurentSticker == null) return;
+        Vector2 point = InputManager.Instance.GetTouchPosition();
+        if (Input.GetMouseButtonDown(0))
+            dragging = CurentSticker.GetComponent<Collider2D>().OverlapPoint(point);
+        if (dragging && Input.GetMouseButton(0))
+            CurentSticker.transform.position = new Vector3(point.x, point.y, CurentSticker.transform.position.z);
     }
 
     /// <summary>

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves between the layout screens. The three existing mini-games have their own scene names;
-/// every other screen loads the scene named like it.
+/// Moves between the layout screens and hands them the touches. The three existing mini-games
+/// have their own scene names; every other screen loads the scene named like it.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -26,6 +26,14 @@ public class GameManager : MonoBehaviour
     void Awake()
     {
         Instance = this;
+    }
+
+    /// <summary>
+    /// The layout's buttons get their touches through the input manager, once a frame.
+    /// </summary>
+    void Update()
+    {
+        InputManager.Instance.Process();
     }
 
     public void LayoutTransition(Scenes scene)

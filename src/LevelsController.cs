@@ -2,22 +2,21 @@ using UnityEngine;
 
 /// <summary>
 /// The sideways list of mini-game buttons: while RadioSwipe it follows the pointer; after GoToBack
-/// it settles back to where it rests.
+/// it settles back into the range where it may rest (x from minX to maxX).
 /// </summary>
 public class LevelsController : MonoBehaviour
 {
     public static LevelsController Instance;
     public bool RadioSwipe;
     public bool GoToBack;
+    public float minX, maxX;
 
-    private Vector3 restPosition;
     private bool swiping;
     private float grabOffset;
 
     void Awake()
     {
         Instance = this;
-        restPosition = transform.position;
     }
 
     void Update()
@@ -37,7 +36,8 @@ public class LevelsController : MonoBehaviour
             swiping = false;
             if (GoToBack)
             {
-                transform.position = Vector3.Lerp(transform.position, restPosition, 10f * Time.deltaTime);
+                Vector3 rest = new Vector3(Mathf.Clamp(transform.position.x, minX, maxX), transform.position.y, transform.position.z);
+                transform.position = Vector3.Lerp(transform.position, rest, 10f * Time.deltaTime);
             }
         }
     }
