@@ -72,7 +72,7 @@ public class InputManager : MonoBehaviour
             List<InputBase> now = Under(point);
             foreach (InputBase target in under)
             {
-                if (target != null && !now.Contains(target)) target.OnTouchExit(point);
+                if (target != null && target != focused && !now.Contains(target)) target.OnTouchExit(point);
             }
             under = now;
             Send(under, focused, target => target.OnTouchMove(point));

@@ -20,7 +20,9 @@ namespace Game.Tests
             Assert.Equal("ButtonLevels", Sprite("ButtonLevels"));
             Play.Do("up 3 1", "wait 0.2");
             Assert.Equal("Menu", Play.Scene);
-            Play.Do("down 0 1", "up 0 1", "wait 0.1");
+            Play.Do("down 0 1", "move 3 1", "move 0 1");
+            Assert.Equal("ButtonLevelsPressed", Sprite("ButtonLevels"));
+            Play.Do("up 0 1", "wait 0.1");
             Assert.Equal("Levels", Play.Scene);
         }
 
