@@ -32,6 +32,8 @@ namespace Assets.scripts.ScensControllers
             // keys, so the two must stay identical.
             Sate.PPPath = "Companu" + ThiLevelsEnum;
             Sate.IsRandom = false;
+            // Level sets it again only for the highest open level, so a win of a lower one keeps the progress.
+            SelectPhoto.HasNext = false;
             Winner.IsTarget = false;
 
 
@@ -407,7 +409,7 @@ namespace Assets.scripts.ScensControllers
 
                     break;
             }
-            new Level(LevelsController.LevelModel);
+            StartCoroutine(new Level(LevelsController.LevelModel).c_Rotate1(LevelsController.LevelModel.LevelType));
         }
 
         public void Star2()
@@ -440,7 +442,7 @@ namespace Assets.scripts.ScensControllers
 
                     break;
             }
-            new Level(LevelsController.LevelModel);
+            StartCoroutine(new Level(LevelsController.LevelModel).c_Rotate1(LevelsController.LevelModel.LevelType));
         }
 
         public void Star3()
@@ -473,7 +475,7 @@ namespace Assets.scripts.ScensControllers
 
                     break;
             }
-            new Level(LevelsController.LevelModel);
+            StartCoroutine(new Level(LevelsController.LevelModel).c_Rotate1(LevelsController.LevelModel.LevelType));
         }
 
         /// <summary>

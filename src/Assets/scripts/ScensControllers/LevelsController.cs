@@ -68,7 +68,7 @@ namespace Assets.scripts.ScensControllers
                 if (LevelModel.LevelType[0] =='H')
                 {
                     Sate.PPVal = 3;
-                    new Level(LevelModel);
+                    StartCoroutine(new Level(LevelModel).c_Rotate1(LevelModel.LevelType));
                 }
                 else
                 {
