@@ -102,7 +102,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BackReturnsToTheCompanyListWhereItWasAndEscapeToTheStart()
+        public void BackAndEscapeReturnToTheCompanyListWhereItWas()
         {
             Map("Basket");
             Play.Do("tap BackButton", "wait 0.5", "drag 3 0.5 -3 0.5", "wait 1");
@@ -112,9 +112,10 @@ namespace Game.Tests
             Assert.Equal("Main-", Play.Scene);
             Assert.True(Active("StartsGames"));
             Assert.Equal(x, Play.Find("StartsGames").transform.position.x, 3);
-            Play.Do("tap Basket", "wait 0.3", "key Escape", "wait 0.5");
+            Play.Do("tap Basket", "wait 0.3", "key Escape", "wait 1.5");
             Assert.Equal("Main-", Play.Scene);
-            Assert.True(Active("Buttons"));
+            Assert.True(Active("StartsGames"));
+            Assert.Equal(x, Play.Find("StartsGames").transform.position.x, 3);
             Assert.Empty(Engine.Errors);
         }
 
