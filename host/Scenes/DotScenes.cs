@@ -127,6 +127,8 @@ namespace Host
             burst.colors = new List<Color> { Color.red, Color.green, Color.blue, Color.yellow, Color.white };
             Build.Sprite("Spark", Build.Pic("Spark", 30, 30), 0, 0, -3, burst.transform).gameObject.AddComponent<Rigidbody>();
             c.anime1 = Build.Prefab(burst.gameObject);
+            // A toy: a tap plays its sound and throws a burst from it.
+            Button("Anime", "anime", 7.5f, 3.8f);
             c.process = Build.Obj("Process");
             Build.Sound(c.process, "fanfare", 2f);
             c.mv_audio = Build.Sound(Build.Obj("PointSound"), "point");

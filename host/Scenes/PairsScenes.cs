@@ -8,11 +8,12 @@ namespace Host
         /// <summary>The card faces: sprite 0 is never dealt, so more than the largest level's 12 pairs.</summary>
         public static void Art() { Build.Sheet("Paru/Cards", 16); }
 
-        /// <summary>A burst that destroys itself: pieces with rigid bodies under C_Anime.</summary>
+        /// <summary>A burst that destroys itself: pieces with rigid bodies under C_Anime, slower than 5, each burst drawn over the earlier ones.</summary>
         static GameObject Effect(string name, float y)
         {
             var go = Build.Obj(name, 0, y, -3);
-            go.AddComponent<C_Anime>();
+            go.AddComponent<C_Anime>().maxSpeed = 5;
+            go.AddComponent<IncreaseSortingOrder>();
             for (int i = 0; i < 3; i++) Build.Sprite(name + i, Build.Pic("Star", 30, 30), 0, y, -3, go.transform).gameObject.AddComponent<Rigidbody>();
             return Build.Prefab(go);
         }

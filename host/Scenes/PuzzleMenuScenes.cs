@@ -47,7 +47,7 @@ namespace Host
 
         public static void Menu()
         {
-            Build.Camera();
+            Build.Camera().gameObject.AddComponent<PixelDensityCamera>().pixelsToUnits = 72;
             var init = Build.Obj("PSInitor").AddComponent<PSInitor>();
             init.BackSprite = Build.Pic("PieceBack");
             init.Sprite3D = Build.Pic("Piece3D");

@@ -98,6 +98,7 @@ namespace Host
             Build.Sound(root, "grow");
             root.transform.localScale = new Vector3(0.015f, 0.015f, 1);
             var panel = Build.Obj("Panel", 0, 0, 0, root.transform);
+            panel.AddComponent<Controller_Pan>();
             menu.panel = panel;
             var centre = Build.Obj("Centre");
             var games = new[] { "Puzzle", "f_Puzzle", "1.9", "Bubble", "f_Bubble", "-1.11", "Paru", "f_Paru", "1.11", "Hunter", "f_Hunter", "2.9", "Point", "f_Point", "-1.9", "Stiralka", "f_Stiralka", "-2.9" };
