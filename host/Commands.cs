@@ -57,7 +57,7 @@ namespace Host
                     default: Console.WriteLine("unknown command '" + a[0] + "' (try help)"); break;
                 }
             }
-            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is InvalidCastException)
             {
                 Console.WriteLine("cannot do that: " + e.Message + " (try help)");
             }
