@@ -175,10 +175,9 @@ public class C_Split  {
 		float H2 = originalH;
 
 		int t = 0;
-		// The loop runs over a 2n by 2m grid, which is four times n * m, while the two splits only
-		// fill 2 * n * m sprites.
+		// The loop runs over 2n columns of m rows: the second picture's columns follow the first's.
 		for (int i = 0; i < 2 * n; i++) {
-			for (int j = 0; j < 2 * m; j++) {
+			for (int j = 0; j < m; j++) {
 				sprite[t].gameObject.transform.position =  pos [t] = new Vector3 (W, H, 0f);
 				pos2 [t] = new Vector3 (W2, H2, 0f);
 				
@@ -298,12 +297,12 @@ public class C_Split  {
 			TopCenter, BottCenter, LeftUp, LeftDown, RightUp, RightDown));
 		
 
-		// A pixel is made transparent when the segment from the centre to it crosses no hexagon
-		// edge, as F tests. Colour is kept and only alpha changes.
+		// A pixel is made transparent when the segment from the centre to it crosses a hexagon
+		// edge, as F tests, so only the hexagon stays. Colour is kept and only alpha changes.
 		for(int w = 0;w < sprite.sprite.texture.width;w++){
 			for(int h = 0;h < sprite.sprite.texture.height;h++){
 
-				if(!F(ref hexPoints ,ref center , new Vector3(w, h))){
+				if(F(ref hexPoints ,ref center , new Vector3(w, h))){
 					sprite.sprite.texture.SetPixel(w, h, new Color(sprite.sprite.texture.GetPixel(w, h).r, 
 					                                               sprite.sprite.texture.GetPixel(w, h).g, 
 					                                               sprite.sprite.texture.GetPixel(w, h).b,

@@ -42,6 +42,7 @@ namespace Assets.scripts.Fifteen
                 sp = MainMenu.SelectPhoto.UsingImage;
             // Fills a_sr with tiles, m_toWin with the solved positions and m_toStart with the
             // start positions, indexed alike.
+            C_Split.Delta = delta;
             C_Split.slice(sp, n, m, a_sr, m_toWin, m_toStart, true);
 
             // Reshuffles positions while every tile still sits on its solved position, so the

@@ -147,6 +147,14 @@ internal class PhotosChangeController : MonoBehaviour, IInit
         camStartPos = cam.transform.position;
         if (SelectPhoto.IsPhoto)
         {
+            // The shots are cut later (ScenInit from C_Photo) into these arrays.
+            nm = n * m;
+            a_sr = new SpriteRenderer[nm];
+            m_toWin = new Vector3[nm];
+            m_toStart = new Vector3[nm];
+            a_sr2 = new SpriteRenderer[nm];
+            m_toWin2 = new Vector3[nm];
+            m_toStart2 = new Vector3[nm];
             return;
         }
         // Company levels set the grid from SelectPhoto and slice the first image at once; the

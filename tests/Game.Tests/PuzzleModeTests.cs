@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Assets.scripts.All;
+using Assets.scripts.Combined;
+using Assets.scripts.Exchange;
+using Assets.scripts.MainMenu;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PuzzleModeTests
+    {
+        static void Fresh()
+        {
+            Sate.IsGame = Sate.IsRandom = false;
+            Play.Start("puzzles");
+        }
+
+        /// <summary>The random game: a mode, its picture(s) and a size (Play for the hex modes).</summary>
+        static void Random(string mode, string size, params string[] pictures)
+        {
+            Fresh();
+            Play.Do("tap Random", "tap " + mode);
+            foreach (var p in pictures) Play.Do("tap " + p);
+            Play.Do("tap " + size, "wait 0.3");
+            Assert.Equal(mode, Play.Scene);
+        }
+
+        /// <summary>Two seconds after a win the game is back at the menu with the star of the size.</summary>
+        static void BackWithAStar(string key)
+        {
+            Play.Wait(2.5f);
+            Assert.Equal("Main-", Play.Scene);
+            Assert.Equal("100", PlayerPrefs.GetString(key));
+            Assert.Empty(Engine.Errors);
+        }
+
+        static List<GameObject> Parts() { return Engine.Objects.Where(g => g.name.StartsWith("part") && g.activeInHierarchy).ToList(); }
+        static Transform T(string name) { return Play.Find(name).transform; }
+        static float Z(string name) { return T(name).eulerAngles.z; }
+
+        static void Angles(float part0)
+        {
+            foreach (var p in Parts()) p.transform.eulerAngles = Vector3.zero;
+            T("part0").eulerAngles = new Vector3(0, 0, part0);
+        }
+
+        static string At(string command, params Vector3[] points)
+        {
+            return command + string.Concat(points.Select(p => string.Format(CultureInfo.InvariantCulture, " {0} {1}", p.x, Mathf.Clamp(p.y, -4.5f, 4.5f))));
+        }
+
+        static void Swipe(string name) { var p = T(name).position; Play.Do(At("drag", p, p + new Vector3(2, 0, 0)), "wait 1"); }
+
+        /// <summary>Every tile on its home slot (the slots in the given order), then the given pairs swapped.</summary>
+        static void Arrange(List<Vector3> slots, params int[] swapped)
+        {
+            for (int k = 0; k < slots.Count; k++) T("part" + k).position = slots[k];
+            for (int i = 0; i < swapped.Length; i += 2)
+            {
+                T("part" + swapped[i]).position = slots[swapped[i + 1]];
+                T("part" + swapped[i + 1]).position = slots[swapped[i]];
+            }
+        }
+
+        /// <summary>The square slots column by column from the bottom left, as the tiles are cut.</summary>
+        static List<Vector3> Grid()
+        {
+            var ps = Parts().Select(p => p.transform.position).ToList();
+            var xs = ps.Select(p => p.x).Distinct().OrderBy(x => x).ToList();
+            var ys = ps.Select(p => p.y).Distinct().OrderBy(y => y).ToList();
+            return xs.SelectMany(x => ys.Select(y => new Vector3(x, y, 0))).ToList();
+        }
+
+        /// <summary>The hex slots row by row from the top left.</summary>
+        static List<Vector3> HexSlots() { return Parts().Select(p => p.transform.position).OrderBy(p => -Mathf.Round(p.y * 100)).ThenBy(p => p.x).ToList(); }
+
+        /// <summary>Swaps the tile in the first wrong slot with the one that belongs there.</summary>
+        static bool SwapOnce(Func<Dictionary<int, string>> places)
+        {
+            var slots = places().Values.ToList();
+            int s = Enumerable.Range(0, slots.Count).FirstOrDefault(i => slots[i] != "part" + i, -1);
+            if (s < 0) return false;
+            Play.Do("tap " + slots[s], "tap part" + s, "wait 2");
+            return true;
+        }
+
+        static List<GameObject> Left(string picture)
+        {
+            return Parts().Where(p => p.GetComponent<SpriteRenderer>().sprite.name == picture && p.transform.position.x < 0).ToList();
+        }
+
+        [Fact]
+        public void FifteenWinsWhenTheLastTileSlidesInAndClosesItsGaps()
+        {
+            Random("Fifteen", "Play1", "Basket1");
+            Assert.Equal(new Color(0, 0, 0, 255), Play.Find("part5").GetComponent<SpriteRenderer>().color);
+            var slots = Grid();
+            Arrange(slots, 4, 5);
+            float width = Play.Find("part0").GetComponent<Collider>().bounds.size.x;
+            Assert.Equal(width + 0.1f, slots[2].x - slots[0].x, 3);
+            Play.Do("tap part4", "wait 0.6");
+            Assert.True(Play.Printed("log: True"));
+            Assert.Equal(width, T("part2").position.x - T("part0").position.x, 3);
+            Assert.Equal(255f, Play.Find("part5").GetComponent<SpriteRenderer>().color.r);
+            BackWithAStar("randomFifteenBasket1");
+        }
+
+        [Fact]
+        public void CombinedIsTheKidsSwapPuzzleWithTheLevelsGrid()
+        {
+            Random("Combined", "Play1", "Basket1");
+            Assert.Equal(4, Parts().Count);
+            while (SwapOnce(() => C_Cut_Puzzle.not_name_pos)) { }
+            Assert.True(Play.Printed("log: Winner"));
+            Assert.True(Play.Find("Next").activeSelf);
+            Assert.Equal("100", PlayerPrefs.GetString("randomCombinedBasket1"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ExchangeSwapsWithoutSoundsAndGoesBackOnAWin()
+        {
+            Random("Exchange", "Play1", "Garden1");
+            Assert.Equal(4, Parts().Count);
+            while (SwapOnce(() => C_Cut_Puzzle1.not_name_pos)) { }
+            Assert.True(Play.Printed("log: Winner"));
+            Assert.DoesNotContain(Engine.Output.SkipWhile(l => l != "load: Exchange"), l => l.StartsWith("sound:"));
+            BackWithAStar("randomExchangeGarden1");
+        }
+
+        [Fact]
+        public void TurnTurnsATappedTileOneWayASwipedOneTheOtherAndWinsUpright()
+        {
+            Random("Turn", "Play1", "Basket1");
+            Angles(90);
+            Play.Do("tap part0", "wait 1");
+            Assert.Equal(180f, Z("part0"), 1);
+            Swipe("part0");
+            Assert.Equal(90f, Z("part0"), 1);
+            Swipe("part0");
+            BackWithAStar("randomTurnBasket1");
+        }
+
+        [Fact]
+        public void TwoPhotosChangeWinsWithOnePictureWholeOnTheRight()
+        {
+            Random("TwoPhotosChange", "Play1", "Basket1", "Bicycle1");
+            Assert.Equal(24, Parts().Count);
+            foreach (var tile in Left("Basket1")) Play.Do(At("click", tile.transform.position), "wait 0.5");
+            Assert.Empty(Left("Basket1"));
+            BackWithAStar("randomTwoPhotosChangeBasket1");
+        }
+
+        [Fact]
+        public void HexCombinedShowsNextWhenEveryPieceIsUpright()
+        {
+            Random("HexCombined", "Play", "Car1Hex");
+            Assert.Equal(7, Parts().Count);
+            Angles(300);
+            Play.Do("tap part0", "wait 1");
+            Assert.True(Play.Find("Next").activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("Main-"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void HexExchangeWinsWhenEveryPieceIsHome()
+        {
+            Random("HexExchange", "Play", "Car1Hex");
+            Arrange(HexSlots(), 0, 6);
+            Play.Do("tap part0", "tap part6", "wait 2");
+            Assert.True(Play.Printed("log: Win"));
+            Play.Wait(2.5f);
+            Assert.Equal("Main-", Play.Scene);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void HexTurnsTurnsBySixtyDegreesAndWinsUpright()
+        {
+            Random("HexTurns", "Play", "Phone1Hex");
+            Angles(0);
+            T("part0").eulerAngles = new Vector3(0, 0, 60);
+            Play.Do("tap part0", "wait 1");
+            Assert.Equal(120f, Z("part0"), 1);
+            Swipe("part0");
+            Swipe("part0");
+            Play.Wait(2.5f);
+            Assert.Equal("Main-", Play.Scene);
+            Assert.Empty(Engine.Errors);
+        }
+
+        /// <summary>A level from a map (as the map leaves the shared state) raises the block, stars the level and loads the map.</summary>
+        [Fact]
+        public void AMapLevelRaisesItsBlockSavesItsStarAndLoadsTheMap()
+        {
+            Fresh();
+            PlayerPrefs.SetInt("CarLevel", 1);
+            Sate.PPPath = "CompanuCar";
+            Sate.PPPos = 1;
+            Sate.PPVal = 3;
+            SelectPhoto.LevelBlockName = "CarLevel";
+            SelectPhoto.MaxCurrent = 1;
+            new Level(new LevelModel { LevelBlock = 3, LevelNumber = 1, LevelType = "HexExchange", LevelImages = new[] { "Car1" }, LevelPartCount = new Vector2(3, 3) });
+            Engine.LoadScene("HexExchange");
+            Play.Wait(0.1f);
+            Arrange(HexSlots(), 1, 2);
+            Play.Do("tap part1", "tap part2", "wait 4.5");
+            Assert.Equal("CarLevel", Play.Scene);
+            Assert.Equal(2, PlayerPrefs.GetInt("CarLevel"));
+            Assert.Equal(3, PlayerPrefs.GetInt("CompanuCar1"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void PhotoModeCutsTheCameraFrameAndMovesTheButtonToTheCorner()
+        {
+            Play.Start("puzzles", "Turn", before: () => SelectPhoto.IsPhoto = true);
+            Assert.Empty(Parts());
+            Play.Do("tap PhotoButton", "wait 0.1");
+            Assert.True(Play.Printed("camera: on"));
+            Assert.IsType<WebCamTexture>(Play.Find("PhotoButton").GetComponent<Renderer>().material.mainTexture);
+            Play.Do("tap PhotoButton");
+            Assert.True(Play.Printed("camera: off"));
+            Play.Do("tap PhotoButton", "tap Shot", "wait 1.1");
+            Assert.True(Play.Printed("camera: paused"));
+            Assert.Equal(640, SelectPhoto.UsingImage.width);
+            Assert.NotEmpty(Parts());
+            Assert.Same(SelectPhoto.UsingImage, Play.Find("part0").GetComponent<SpriteRenderer>().sprite.texture);
+            Play.Wait(2);
+            Assert.Equal(-7.39f, T("PhotoButton").position.x, 1);
+            Assert.Equal(3.5f, T("PhotoButton").position.y, 1);
+            Assert.Equal(1.5f, T("PhotoButton").localScale.x);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void PhotoModeOfTwoPhotosChangeTakesTwoShotsOneASide()
+        {
+            Play.Start("puzzles", "TwoPhotosChange", before: () => SelectPhoto.IsPhoto = true);
+            Play.Do("tap PhotoButton", "tap Shot", "wait 1.1");
+            Assert.True(Parts().Count > 0 && Parts().All(p => p.transform.position.x < 0));
+            Assert.Equal(2, Engine.Output.Count(l => l == "camera: on"));
+            Assert.Equal(Vector3.zero, T("PhotoButton").position - new Vector3(0, 0, -2));
+            Play.Do("tap Shot", "wait 1.1");
+            Assert.True(Play.Printed("camera: off"));
+            Assert.Equal(Parts().Count / 2, Parts().Count(p => p.transform.position.x > 0));
+            Play.Wait(2);
+            Assert.Equal(-7.39f, T("PhotoButton").position.x, 1);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void CuttingHelpersCutTwoPicturesSideBySideAndMaskHexagons()
+        {
+            Play.Start("puzzles", "Turn");
+            C_Split.Delta = C_Split.XCorection = C_Split.YCorection = 0;
+            Texture2D a = new Texture2D(1280, 720), b = new Texture2D(1280, 720);
+            var tiles = new SpriteRenderer[8];
+            Vector3[] home = new Vector3[8], tight = new Vector3[8];
+            C_Split.SliceToTwo(a, b, 2, 2, tiles, home, tight);
+            Assert.All(tiles.Take(4), t => Assert.Same(a, t.sprite.texture));
+            Assert.All(tiles.Skip(4), t => Assert.Same(b, t.sprite.texture));
+            Assert.True(home.Take(4).Max(p => p.x) < home.Skip(4).Min(p => p.x));
+            Assert.All(home, p => Assert.Contains(tiles, t => t.transform.position == p));
+
+            var square = new Texture2D(128, 128);
+            var sr = new GameObject().AddComponent<SpriteRenderer>();
+            sr.sprite = Sprite.Create(square, new Rect(0, 0, 128, 128), new Vector2(0.5f, 0.5f));
+            C_Split.SqrToHex(sr);
+            Assert.Equal(new[] { 1f, 1f, 0f, 0f }, new[] { square.GetPixel(64, 64).a, square.GetPixel(64, 120).a, square.GetPixel(3, 64).a, square.GetPixel(3, 3).a });
+
+            var big = new Texture2D(512, 512);
+            GameObject cut = null;
+            var pieces = new HexSplitTexture().HexTexture2DSplit(big, 4, go => cut = go);
+            Assert.Same(cut, Assert.Single(pieces));
+            Assert.Equal("Image_Puzzle", cut.tag);
+            Assert.Equal(new Rect(0, 0, 288, 332), cut.GetComponent<SpriteRenderer>().sprite.rect);
+            Assert.Equal(new[] { 1f, 1f, 0f, 0f, 1f }, new[] { big.GetPixel(144, 166).a, big.GetPixel(10, 166).a, big.GetPixel(5, 5).a, big.GetPixel(280, 325).a, big.GetPixel(400, 400).a });
+        }
+
+        [Fact]
+        public void FifteenRefusesADiagonalTileAndASlideThatLeavesItUnsolvedDoesNotWin()
+        {
+            Random("Fifteen", "Play1", "Basket1");
+            var slots = Grid();
+            Arrange(slots, 4, 5);
+            Play.Do("tap part3", "wait 0.6");
+            Assert.Equal(slots[3], T("part3").position);
+            Assert.Equal(slots[4], T("part5").position);
+            Play.Do("tap part2", "wait 0.6");
+            Assert.Equal(slots[4], T("part2").position);
+            Assert.Equal(slots[2], T("part5").position);
+            Play.Wait(2.5f);
+            Assert.False(Play.Printed("log: True"));
+            Assert.Equal("Fifteen", Play.Scene);
+        }
+
+        [Fact]
+        public void HexExchangeDeselectsAPieceTappedTwiceAndSwapsOnlyAPair()
+        {
+            Random("HexExchange", "Play", "Car1Hex");
+            var slots = HexSlots();
+            Arrange(slots, 0, 6);
+            Play.Do("tap part2", "tap part2", "tap part3", "wait 2");
+            Assert.Equal(slots[2], T("part2").position);
+            Assert.False(T("part2").GetChild(0).gameObject.activeSelf);
+            Assert.True(T("part3").GetChild(0).gameObject.activeSelf);
+            Play.Do("tap part3", "tap part0", "tap part6", "wait 2");
+            Assert.True(Play.Printed("log: Win"));
+        }
+
+        [Fact]
+        public void TwoPhotosChangeSwapsATileWithItsCounterpartAndAHalfDoneRoundDoesNotWin()
+        {
+            Random("TwoPhotosChange", "Play1", "Basket1", "Bicycle1");
+            var left = Left("Basket1");
+            Assert.True(left.Count > 1);
+            var before = Parts().ToDictionary(p => p, p => p.transform.position);
+            Play.Do(At("click", before[left[0]]), "wait 0.5");
+            var moved = Parts().Where(p => p.transform.position != before[p]).ToList();
+            Assert.Equal(2, moved.Count);
+            var counterpart = moved.Single(p => p != left[0]);
+            Assert.Equal("Bicycle1", counterpart.GetComponent<SpriteRenderer>().sprite.name);
+            Assert.Equal(before[left[0]], counterpart.transform.position);
+            Assert.Equal(before[counterpart], left[0].transform.position);
+            Assert.True(left[0].transform.position.x > 0);
+            Play.Wait(2.5f);
+            Assert.Equal("TwoPhotosChange", Play.Scene);
+            Assert.NotEmpty(Left("Basket1"));
+            Assert.Empty(Engine.Errors);
+        }
+    }
+}
