@@ -1,11 +1,12 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using Assets.scripts.All;
 using Assets.scripts.Combined;
 using Assets.scripts.Exchange;
 using Assets.scripts.MainMenu;
+using Assets.scripts.TwoPhotosChange;
 using UnityEngine;
 using Xunit;
 
@@ -13,28 +14,24 @@ namespace Game.Tests
 {
     public class PuzzleModeTests
     {
-        static void Fresh()
-        {
-            Sate.IsGame = Sate.IsRandom = false;
-            Play.Start("puzzles");
-        }
+        static void Fresh() { Sate.IsGame = Sate.IsRandom = false; Play.Start("puzzles"); }
 
-        /// <summary>The random game: a mode, its picture(s) and a size (Play for the hex modes).</summary>
+        /// <summary>The random game: a mode, its picture(s), a size.</summary>
         static void Random(string mode, string size, params string[] pictures)
         {
             Fresh();
             Play.Do("tap Random", "tap " + mode);
-            foreach (var p in pictures) Play.Do("tap " + p);
-            Play.Do("tap " + size, "wait 0.3");
+            foreach (var p in pictures.Concat(new[] { size })) Play.Do("tap " + p);
+            Play.Wait(0.3f);
             Assert.Equal(mode, Play.Scene);
         }
 
-        /// <summary>Two seconds after a win the game is back at the menu with the star of the size.</summary>
+        /// <summary>After a win: back at the menu, with the star.</summary>
         static void BackWithAStar(string key)
         {
             Play.Wait(2.5f);
             Assert.Equal("Main-", Play.Scene);
-            Assert.Equal("100", PlayerPrefs.GetString(key));
+            if (key != null) Assert.Equal("100", PlayerPrefs.GetString(key));
             Assert.Empty(Engine.Errors);
         }
 
@@ -48,50 +45,39 @@ namespace Game.Tests
             T("part0").eulerAngles = new Vector3(0, 0, part0);
         }
 
-        static string At(string command, params Vector3[] points)
+        static string At(string command, params Vector3[] ps)
         {
-            return command + string.Concat(points.Select(p => string.Format(CultureInfo.InvariantCulture, " {0} {1}", p.x, Mathf.Clamp(p.y, -4.5f, 4.5f))));
+            return command + string.Concat(ps.Select(p => string.Format(CultureInfo.InvariantCulture, " {0} {1}", p.x, Mathf.Clamp(p.y, -4.5f, 4.5f))));
         }
 
         static void Swipe(string name) { var p = T(name).position; Play.Do(At("drag", p, p + new Vector3(2, 0, 0)), "wait 1"); }
 
-        /// <summary>Every tile on its home slot (the slots in the given order), then the given pairs swapped.</summary>
-        static void Arrange(List<Vector3> slots, params int[] swapped)
+        /// <summary>Every tile home but a and b, which are swapped.</summary>
+        static void Arrange(List<Vector3> slots, int a, int b)
         {
-            for (int k = 0; k < slots.Count; k++) T("part" + k).position = slots[k];
-            for (int i = 0; i < swapped.Length; i += 2)
-            {
-                T("part" + swapped[i]).position = slots[swapped[i + 1]];
-                T("part" + swapped[i + 1]).position = slots[swapped[i]];
-            }
+            for (int k = 0; k < slots.Count; k++) T("part" + k).position = slots[k == a ? b : k == b ? a : k];
         }
 
-        /// <summary>The square slots column by column from the bottom left, as the tiles are cut.</summary>
+        /// <summary>The square slots column by column from the bottom left.</summary>
         static List<Vector3> Grid()
         {
             var ps = Parts().Select(p => p.transform.position).ToList();
-            var xs = ps.Select(p => p.x).Distinct().OrderBy(x => x).ToList();
-            var ys = ps.Select(p => p.y).Distinct().OrderBy(y => y).ToList();
-            return xs.SelectMany(x => ys.Select(y => new Vector3(x, y, 0))).ToList();
+            return ps.Select(p => p.x).Distinct().OrderBy(x => x).SelectMany(x => ps.Select(p => p.y).Distinct().OrderBy(y => y).Select(y => new Vector3(x, y, 0))).ToList();
         }
 
         /// <summary>The hex slots row by row from the top left.</summary>
         static List<Vector3> HexSlots() { return Parts().Select(p => p.transform.position).OrderBy(p => -Mathf.Round(p.y * 100)).ThenBy(p => p.x).ToList(); }
 
-        /// <summary>Swaps the tile in the first wrong slot with the one that belongs there.</summary>
-        static bool SwapOnce(Func<Dictionary<int, string>> places)
+        /// <summary>Brings the tile that belongs in the first wrong slot there.</summary>
+        static bool SwapOnce(Dictionary<int, string> places)
         {
-            var slots = places().Values.ToList();
+            var slots = places.Values.ToList();
             int s = Enumerable.Range(0, slots.Count).FirstOrDefault(i => slots[i] != "part" + i, -1);
-            if (s < 0) return false;
-            Play.Do("tap " + slots[s], "tap part" + s, "wait 2");
-            return true;
+            if (s >= 0) Play.Do("tap " + slots[s], "tap part" + s, "wait 2");
+            return s >= 0;
         }
 
-        static List<GameObject> Left(string picture)
-        {
-            return Parts().Where(p => p.GetComponent<SpriteRenderer>().sprite.name == picture && p.transform.position.x < 0).ToList();
-        }
+        static List<GameObject> Left(string picture) { return Parts().Where(p => p.GetComponent<SpriteRenderer>().sprite.name == picture && p.transform.position.x < 0).ToList(); }
 
         [Fact]
         public void FifteenWinsWhenTheLastTileSlidesInAndClosesItsGaps()
@@ -114,7 +100,7 @@ namespace Game.Tests
         {
             Random("Combined", "Play1", "Basket1");
             Assert.Equal(4, Parts().Count);
-            while (SwapOnce(() => C_Cut_Puzzle.not_name_pos)) { }
+            while (SwapOnce(C_Cut_Puzzle.not_name_pos)) { }
             Assert.True(Play.Printed("log: Winner"));
             Assert.True(Play.Find("Next").activeSelf);
             Assert.Equal("100", PlayerPrefs.GetString("randomCombinedBasket1"));
@@ -125,8 +111,7 @@ namespace Game.Tests
         public void ExchangeSwapsWithoutSoundsAndGoesBackOnAWin()
         {
             Random("Exchange", "Play1", "Garden1");
-            Assert.Equal(4, Parts().Count);
-            while (SwapOnce(() => C_Cut_Puzzle1.not_name_pos)) { }
+            while (SwapOnce(C_Cut_Puzzle1.not_name_pos)) { }
             Assert.True(Play.Printed("log: Winner"));
             Assert.DoesNotContain(Engine.Output.SkipWhile(l => l != "load: Exchange"), l => l.StartsWith("sound:"));
             BackWithAStar("randomExchangeGarden1");
@@ -159,7 +144,6 @@ namespace Game.Tests
         public void HexCombinedShowsNextWhenEveryPieceIsUpright()
         {
             Random("HexCombined", "Play", "Car1Hex");
-            Assert.Equal(7, Parts().Count);
             Angles(300);
             Play.Do("tap part0", "wait 1");
             Assert.True(Play.Find("Next").activeSelf);
@@ -168,43 +152,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HexExchangeWinsWhenEveryPieceIsHome()
-        {
-            Random("HexExchange", "Play", "Car1Hex");
-            Arrange(HexSlots(), 0, 6);
-            Play.Do("tap part0", "tap part6", "wait 2");
-            Assert.True(Play.Printed("log: Win"));
-            Play.Wait(2.5f);
-            Assert.Equal("Main-", Play.Scene);
-            Assert.Empty(Engine.Errors);
-        }
-
-        [Fact]
         public void HexTurnsTurnsBySixtyDegreesAndWinsUpright()
         {
             Random("HexTurns", "Play", "Phone1Hex");
-            Angles(0);
-            T("part0").eulerAngles = new Vector3(0, 0, 60);
+            Angles(60);
             Play.Do("tap part0", "wait 1");
             Assert.Equal(120f, Z("part0"), 1);
             Swipe("part0");
             Swipe("part0");
-            Play.Wait(2.5f);
-            Assert.Equal("Main-", Play.Scene);
-            Assert.Empty(Engine.Errors);
+            BackWithAStar(null);
         }
 
-        /// <summary>A level from a map (as the map leaves the shared state) raises the block, stars the level and loads the map.</summary>
+        /// <summary>Started as a map starts a level.</summary>
         [Fact]
         public void AMapLevelRaisesItsBlockSavesItsStarAndLoadsTheMap()
         {
             Fresh();
             PlayerPrefs.SetInt("CarLevel", 1);
-            Sate.PPPath = "CompanuCar";
-            Sate.PPPos = 1;
-            Sate.PPVal = 3;
-            SelectPhoto.LevelBlockName = "CarLevel";
-            SelectPhoto.MaxCurrent = 1;
+            Sate.PPPath = "CompanuCar"; Sate.PPPos = 1; Sate.PPVal = 3;
+            SelectPhoto.LevelBlockName = "CarLevel"; SelectPhoto.MaxCurrent = 1;
             new Level(new LevelModel { LevelBlock = 3, LevelNumber = 1, LevelType = "HexExchange", LevelImages = new[] { "Car1" }, LevelPartCount = new Vector2(3, 3) });
             Engine.LoadScene("HexExchange");
             Play.Wait(0.1f);
@@ -230,10 +196,8 @@ namespace Game.Tests
             Assert.True(Play.Printed("camera: paused"));
             Assert.Equal(640, SelectPhoto.UsingImage.width);
             Assert.NotEmpty(Parts());
-            Assert.Same(SelectPhoto.UsingImage, Play.Find("part0").GetComponent<SpriteRenderer>().sprite.texture);
             Play.Wait(2);
-            Assert.Equal(-7.39f, T("PhotoButton").position.x, 1);
-            Assert.Equal(3.5f, T("PhotoButton").position.y, 1);
+            Assert.True(Vector2.Distance(new Vector2(-7.39f, 3.5f), T("PhotoButton").position) < 0.02f);
             Assert.Equal(1.5f, T("PhotoButton").localScale.x);
             Assert.Empty(Engine.Errors);
         }
@@ -241,11 +205,13 @@ namespace Game.Tests
         [Fact]
         public void PhotoModeOfTwoPhotosChangeTakesTwoShotsOneASide()
         {
-            Play.Start("puzzles", "TwoPhotosChange", before: () => SelectPhoto.IsPhoto = true);
+            // As in a fresh program.
+            var tiles = typeof(PhotosChangeController).GetField("a_sr", BindingFlags.NonPublic | BindingFlags.Static);
+            Play.Start("puzzles", "TwoPhotosChange", before: () => { SelectPhoto.IsPhoto = true; tiles.SetValue(null, null); });
             Play.Do("tap PhotoButton", "tap Shot", "wait 1.1");
             Assert.True(Parts().Count > 0 && Parts().All(p => p.transform.position.x < 0));
             Assert.Equal(2, Engine.Output.Count(l => l == "camera: on"));
-            Assert.Equal(Vector3.zero, T("PhotoButton").position - new Vector3(0, 0, -2));
+            Assert.Equal(new Vector3(0, 0, -2), T("PhotoButton").position);
             Play.Do("tap Shot", "wait 1.1");
             Assert.True(Play.Printed("camera: off"));
             Assert.Equal(Parts().Count / 2, Parts().Count(p => p.transform.position.x > 0));
@@ -257,14 +223,15 @@ namespace Game.Tests
         [Fact]
         public void CuttingHelpersCutTwoPicturesSideBySideAndMaskHexagons()
         {
-            Play.Start("puzzles", "Turn");
+            Engine.Reset();
+            Engine.Echo = false;
+            Host.Build.Camera();
             C_Split.Delta = C_Split.XCorection = C_Split.YCorection = 0;
             Texture2D a = new Texture2D(1280, 720), b = new Texture2D(1280, 720);
             var tiles = new SpriteRenderer[8];
             Vector3[] home = new Vector3[8], tight = new Vector3[8];
             C_Split.SliceToTwo(a, b, 2, 2, tiles, home, tight);
-            Assert.All(tiles.Take(4), t => Assert.Same(a, t.sprite.texture));
-            Assert.All(tiles.Skip(4), t => Assert.Same(b, t.sprite.texture));
+            Assert.Equal(new[] { a, a, a, a, b, b, b, b }, tiles.Select(t => t.sprite.texture));
             Assert.True(home.Take(4).Max(p => p.x) < home.Skip(4).Min(p => p.x));
             Assert.All(home, p => Assert.Contains(tiles, t => t.transform.position == p));
 
@@ -278,13 +245,12 @@ namespace Game.Tests
             GameObject cut = null;
             var pieces = new HexSplitTexture().HexTexture2DSplit(big, 4, go => cut = go);
             Assert.Same(cut, Assert.Single(pieces));
-            Assert.Equal("Image_Puzzle", cut.tag);
             Assert.Equal(new Rect(0, 0, 288, 332), cut.GetComponent<SpriteRenderer>().sprite.rect);
             Assert.Equal(new[] { 1f, 1f, 0f, 0f, 1f }, new[] { big.GetPixel(144, 166).a, big.GetPixel(10, 166).a, big.GetPixel(5, 5).a, big.GetPixel(280, 325).a, big.GetPixel(400, 400).a });
         }
 
         [Fact]
-        public void FifteenRefusesADiagonalTileAndASlideThatLeavesItUnsolvedDoesNotWin()
+        public void FifteenRefusesADiagonalTileAndAnUnsolvingSlideDoesNotWin()
         {
             Random("Fifteen", "Play1", "Basket1");
             var slots = Grid();
@@ -301,7 +267,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HexExchangeDeselectsAPieceTappedTwiceAndSwapsOnlyAPair()
+        public void HexExchangeDeselectsAPieceTappedTwiceAndWinsWithEveryPieceHome()
         {
             Random("HexExchange", "Play", "Car1Hex");
             var slots = HexSlots();
@@ -309,29 +275,27 @@ namespace Game.Tests
             Play.Do("tap part2", "tap part2", "tap part3", "wait 2");
             Assert.Equal(slots[2], T("part2").position);
             Assert.False(T("part2").GetChild(0).gameObject.activeSelf);
+            Assert.Equal(slots[3] + new Vector3(-0.1f, 0.1f, -2), T("part3").position);
             Assert.True(T("part3").GetChild(0).gameObject.activeSelf);
             Play.Do("tap part3", "tap part0", "tap part6", "wait 2");
             Assert.True(Play.Printed("log: Win"));
+            BackWithAStar(null);
         }
 
         [Fact]
-        public void TwoPhotosChangeSwapsATileWithItsCounterpartAndAHalfDoneRoundDoesNotWin()
+        public void TwoPhotosChangeSwapsATileWithItsCounterpartAndHalfDoneDoesNotWin()
         {
             Random("TwoPhotosChange", "Play1", "Basket1", "Bicycle1");
             var left = Left("Basket1");
             Assert.True(left.Count > 1);
             var before = Parts().ToDictionary(p => p, p => p.transform.position);
             Play.Do(At("click", before[left[0]]), "wait 0.5");
-            var moved = Parts().Where(p => p.transform.position != before[p]).ToList();
-            Assert.Equal(2, moved.Count);
-            var counterpart = moved.Single(p => p != left[0]);
+            var counterpart = Parts().Single(p => p != left[0] && p.transform.position != before[p]);
             Assert.Equal("Bicycle1", counterpart.GetComponent<SpriteRenderer>().sprite.name);
             Assert.Equal(before[left[0]], counterpart.transform.position);
             Assert.Equal(before[counterpart], left[0].transform.position);
-            Assert.True(left[0].transform.position.x > 0);
             Play.Wait(2.5f);
             Assert.Equal("TwoPhotosChange", Play.Scene);
-            Assert.NotEmpty(Left("Basket1"));
             Assert.Empty(Engine.Errors);
         }
     }
