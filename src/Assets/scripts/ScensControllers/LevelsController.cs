@@ -32,6 +32,7 @@ namespace Assets.scripts.ScensControllers
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
+                Sate.IsGame = true;
                 Application.LoadLevel(1);
             }
             if (Input.GetMouseButtonDown(0))
@@ -68,7 +69,7 @@ namespace Assets.scripts.ScensControllers
                 if (LevelModel.LevelType[0] =='H')
                 {
                     Sate.PPVal = 3;
-                    new Level(LevelModel);
+                    StartCoroutine(new Level(LevelModel).c_Rotate1(LevelModel.LevelType));
                 }
                 else
                 {
