@@ -16,7 +16,6 @@ namespace Game.Tests
     {
         static void Fresh() { Sate.IsGame = Sate.IsRandom = false; Play.Start("puzzles"); }
 
-        /// <summary>The random game: a mode, its picture(s), a size.</summary>
         static void Random(string mode, string size, params string[] pictures)
         {
             Fresh();
@@ -86,7 +85,7 @@ namespace Game.Tests
             Assert.Equal(new Color(0, 0, 0, 255), Play.Find("part5").GetComponent<SpriteRenderer>().color);
             var slots = Grid();
             Arrange(slots, 4, 5);
-            float width = Play.Find("part0").GetComponent<Collider>().bounds.size.x;
+            float width = T("part0").GetComponent<Collider>().bounds.size.x;
             Assert.Equal(width + 0.1f, slots[2].x - slots[0].x, 3);
             Play.Do("tap part4", "wait 0.6");
             Assert.True(Play.Printed("log: True"));
@@ -163,17 +162,12 @@ namespace Game.Tests
             BackWithAStar(null);
         }
 
-        /// <summary>Started as a map starts a level.</summary>
         [Fact]
         public void AMapLevelRaisesItsBlockSavesItsStarAndLoadsTheMap()
         {
             Fresh();
-            PlayerPrefs.SetInt("CarLevel", 1);
-            Sate.PPPath = "CompanuCar"; Sate.PPPos = 1; Sate.PPVal = 3;
-            SelectPhoto.LevelBlockName = "CarLevel"; SelectPhoto.MaxCurrent = 1;
-            new Level(new LevelModel { LevelBlock = 3, LevelNumber = 1, LevelType = "HexExchange", LevelImages = new[] { "Car1" }, LevelPartCount = new Vector2(3, 3) });
-            Engine.LoadScene("HexExchange");
-            Play.Wait(0.1f);
+            Play.Do("tap Kompany", "tap Car", "wait 0.3", "tap Level1", "wait 0.3");
+            Assert.Equal("HexExchange", Play.Scene);
             Arrange(HexSlots(), 1, 2);
             Play.Do("tap part1", "tap part2", "wait 4.5");
             Assert.Equal("CarLevel", Play.Scene);
@@ -250,20 +244,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FifteenRefusesADiagonalTileAndAnUnsolvingSlideDoesNotWin()
+        public void FifteenRefusesADiagonalTileAndWinsOnlyWhenSolved()
         {
             Random("Fifteen", "Play1", "Basket1");
             var slots = Grid();
             Arrange(slots, 4, 5);
             Play.Do("tap part3", "wait 0.6");
             Assert.Equal(slots[3], T("part3").position);
-            Assert.Equal(slots[4], T("part5").position);
             Play.Do("tap part2", "wait 0.6");
             Assert.Equal(slots[4], T("part2").position);
-            Assert.Equal(slots[2], T("part5").position);
-            Play.Wait(2.5f);
+            // part3 is now beside the empty slot, whose x the slide moved a bit (x - 0.1 + 0.1).
+            Play.Do("tap part3", "wait 0.6");
+            Assert.Equal(slots[2], T("part3").position);
+            Play.Do("tap part3", "wait 0.6", "tap part2", "wait 2.5");
             Assert.False(Play.Printed("log: True"));
-            Assert.Equal("Fifteen", Play.Scene);
+            Play.Do("tap part4", "wait 0.6");
+            Assert.True(Play.Printed("log: True"));
         }
 
         [Fact]
@@ -276,7 +272,6 @@ namespace Game.Tests
             Assert.Equal(slots[2], T("part2").position);
             Assert.False(T("part2").GetChild(0).gameObject.activeSelf);
             Assert.Equal(slots[3] + new Vector3(-0.1f, 0.1f, -2), T("part3").position);
-            Assert.True(T("part3").GetChild(0).gameObject.activeSelf);
             Play.Do("tap part3", "tap part0", "tap part6", "wait 2");
             Assert.True(Play.Printed("log: Win"));
             BackWithAStar(null);

@@ -175,13 +175,14 @@ namespace Assets.scripts.Fifteen
         private bool f_Chrck()
         {
             // A tile qualifies if it lies within m_radius on both axes and shares exactly one
-            // coordinate with the empty slot, so diagonal tiles are refused.
+            // coordinate with the empty slot, so diagonal tiles are refused. The coordinates are
+            // compared approximately: a select and unselect (x - 0.1 + 0.1) can move one by a bit.
             if (Mathf.Abs(m_empty.transform.position.x - m_temp.transform.position.x) < m_radius)
                 if (Mathf.Abs(m_empty.transform.position.y - m_temp.transform.position.y) < m_radius)
-                    if ((m_empty.transform.position.x == m_temp.transform.position.x &&
-                         m_empty.transform.position.y != m_temp.transform.position.y) ||
-                        (m_empty.transform.position.y == m_temp.transform.position.y &&
-                         m_empty.transform.position.x != m_temp.transform.position.x))
+                    if ((Mathf.Approximately(m_empty.transform.position.x, m_temp.transform.position.x) &&
+                         !Mathf.Approximately(m_empty.transform.position.y, m_temp.transform.position.y)) ||
+                        (Mathf.Approximately(m_empty.transform.position.y, m_temp.transform.position.y) &&
+                         !Mathf.Approximately(m_empty.transform.position.x, m_temp.transform.position.x)))
                         return true;
             return false;
         }
