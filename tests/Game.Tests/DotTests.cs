@@ -8,9 +8,9 @@ namespace Game.Tests
     public class DotTests
     {
         /// <summary>A fresh kids' run through the main menu into the dot-to-dot gallery.</summary>
-        static void Gallery()
+        static void Gallery(System.Action before = null)
         {
-            Play.Start("kids");
+            Play.Start("kids", before: before);
             Play.Do("tap Play", "wait 0.2", "tap Point", "wait 1", "tap Point", "wait 0.5");
         }
 
@@ -37,8 +37,7 @@ namespace Game.Tests
         [Fact]
         public void GalleryOpensTheSavedPicturesAndLoadsTheTappedOne()
         {
-            Localization.Local = Local.RUS;
-            Gallery();
+            Gallery(() => Localization.Local = Local.RUS);
             Assert.Equal("menu_point", Play.Scene);
             Assert.Equal("PointRus", Play.Find("Inscription").GetComponent<SpriteRenderer>().sprite.name);
             Localization.Local = Local.ENG;

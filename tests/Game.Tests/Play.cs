@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -14,6 +16,7 @@ namespace Game.Tests
         public static void Start(string program, string scene = null, int seed = 1, System.Action before = null)
         {
             Engine.Reset();
+            FreshStatics();
             Engine.Echo = false;
             Engine.PrefsPath = null;
             Random.InitState(seed);
@@ -22,6 +25,19 @@ namespace Game.Tests
             SceneTable.Install(program);
             Engine.LoadScene(scene);
             Engine.Run(0.1f);
+        }
+
+        static List<KeyValuePair<FieldInfo, object>> statics;
+
+        /// <summary>The game's static fields as a new process has them (taken at the first start).</summary>
+        static void FreshStatics()
+        {
+            if (statics == null)
+                statics = typeof(C_Split).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition)
+                    .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    .Where(f => !f.IsLiteral && !f.IsInitOnly)
+                    .Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null))).ToList();
+            foreach (var kv in statics) kv.Key.SetValue(null, kv.Value);
         }
 
         public static void Do(params string[] lines) { foreach (var l in lines) Commands.Run(l); }
