@@ -81,6 +81,33 @@ namespace Host
             return a;
         }
 
+        /// <summary>What the scripts' camera ray picks by tag: a sprite with a 3D collider and a sound.</summary>
+        public static GameObject Tagged(string name, string tag, float x, float y, float z = -1, int w = 100, int h = 100, string sound = "click")
+        {
+            var go = Sprite(name, Pic(name, w, h), x, y, z).gameObject;
+            go.tag = tag;
+            go.AddComponent<BoxCollider>();
+            Sound(go, sound);
+            return go;
+        }
+
+        /// <summary>Four background melodies on one object: the scripts play one of them.</summary>
+        public static GameObject Melody(float seconds = 30, string name = "Melody")
+        {
+            var go = Obj(name);
+            for (int i = 0; i < 4; i++) Sound(go, "melody" + i, seconds);
+            return go;
+        }
+
+        /// <summary>The loading picture with its clock, hidden until a scene loads.</summary>
+        public static GameObject Loading(out GameObject clock)
+        {
+            var image = Sprite("Loading", Pic("Loading", 1280, 720), 0, 0, -5).gameObject;
+            clock = Sprite("Clock", Pic("Clock"), 0, 0, -6, image.transform).gameObject;
+            image.SetActive(false);
+            return image;
+        }
+
         /// <summary>Takes the object out of the scene: only Instantiate copies it.</summary>
         public static GameObject Prefab(GameObject go) { return Engine.Prefab(go); }
 

@@ -17,33 +17,6 @@ namespace Host
             for (int i = 0; i < Count; i++) Build.Resource("Stiralka/Dust/" + i, 1000, 750);
         }
 
-        /// <summary>An object with a 3D collider and a click sound, tagged for the raycasts of the scripts.</summary>
-        static GameObject Button(string name, string tag, float x, float y)
-        {
-            var go = Build.Sprite(name, Build.Pic(name), x, y, -1).gameObject;
-            go.tag = tag;
-            go.AddComponent<BoxCollider>();
-            Build.Sound(go, "click");
-            return go;
-        }
-
-        /// <summary>The loading picture with its clock, hidden until a scene loads.</summary>
-        static GameObject Loading(out GameObject clock)
-        {
-            var image = Build.Sprite("Loading", Build.Pic("Loading", 1280, 720), 0, 0, -5).gameObject;
-            clock = Build.Sprite("Clock", Build.Pic("Clock"), 0, 0, -6, image.transform).gameObject;
-            image.SetActive(false);
-            return image;
-        }
-
-        /// <summary>Four background melodies, one of which the scene plays.</summary>
-        static GameObject Melody()
-        {
-            var go = Build.Obj("Melody");
-            for (int i = 0; i < 4; i++) Build.Sound(go, "melody" + i, 30);
-            return go;
-        }
-
         /// <summary>Four rows of five pictures; the locked ones are grey with their collider off.</summary>
         public static void Gallery()
         {
@@ -62,9 +35,9 @@ namespace Host
                 Build.Sound(item, "click");
                 menu.ml_PartsForOpen.Add(item);
             }
-            menu.mv_fon_melody = Melody();
-            menu.image = Loading(out menu.clock);
-            Button("Exit", "exit", -8, 4.4f);
+            menu.mv_fon_melody = Build.Melody();
+            menu.image = Build.Loading(out menu.clock);
+            Build.Tagged("Exit", "exit", -8, 4.4f);
             menu.mv_inscription = Build.Sprite("Inscription", Build.Pic("Title"), 0, 4.3f).gameObject;
             menu.ml_LangSprite = new List<Sprite> { Build.Pic("CleanRus", 400, 100), Build.Pic("CleanEng", 400, 100) };
         }
@@ -90,7 +63,7 @@ namespace Host
             game.backgraund = back;
             game.mv_audio = game.gameObject.AddComponent<AudioSource>();
             game.ml_scratch = Build.Clips("scratch", 3, 0.5f);
-            game.mv_fon_melody = Melody();
+            game.mv_fon_melody = Build.Melody();
             var effect = Build.Obj("FinishEffect");
             effect.AddComponent<ParticleSystem>();
             game.prefabEfectsFinish = Build.Prefab(effect);
@@ -101,9 +74,9 @@ namespace Host
                 item.AddComponent<GaleryItem>().id = i;
                 game.ml_prefabs_image.Add(Build.Prefab(item));
             }
-            game.image = Loading(out game.clock);
-            game.mv_button = Button("Next", "next", 7.5f, -4);
-            Button("Exit", "exit", -8, 4.4f);
+            game.image = Build.Loading(out game.clock);
+            game.mv_button = Build.Tagged("Next", "next", 7.5f, -4);
+            Build.Tagged("Exit", "exit", -8, 4.4f);
         }
     }
 }

@@ -15,39 +15,12 @@ namespace Host
 
         public static void Art() { }
 
-        /// <summary>An object with a 3D collider fitting its sprite, a tag and a sound: what the scripts' raycasts pick.</summary>
-        static GameObject Button(string name, string tag, float x, float y, int w = 100, int h = 100)
-        {
-            var go = Build.Sprite(name, Build.Pic(name, w, h), x, y, -1).gameObject;
-            go.tag = tag;
-            go.AddComponent<BoxCollider>();
-            Build.Sound(go, name);
-            return go;
-        }
-
-        /// <summary>The loading picture with its clock, hidden.</summary>
-        static GameObject Loading(out GameObject clock)
-        {
-            var image = Build.Sprite("Loading", Build.Pic("Loading", 1280, 720), 0, 0, -5).gameObject;
-            clock = Build.Sprite("Clock", Build.Pic("Clock"), 0, 0, -6, image.transform).gameObject;
-            image.SetActive(false);
-            return image;
-        }
-
-        /// <summary>The background melodies: the scripts play one of the first four.</summary>
-        static GameObject Melody()
-        {
-            var go = Build.Obj("Melody");
-            for (int i = 0; i < 4; i++) Build.Sound(go, "melody" + i, 20f);
-            return go;
-        }
-
         /// <summary>Six pictures a row, locked (grey, no collider) until the gallery opens them.</summary>
         public static void Gallery()
         {
             Build.Camera();
             var menu = Build.Obj("GalleryController").AddComponent<C_ChoiseImagePoint>();
-            menu.mv_fon_melody = Melody();
+            menu.mv_fon_melody = Build.Melody(20f);
             var grey = new Color(0.4f, 0.4f, 0.4f, 1f);
             for (int i = 0; i < Pictures; i++)
             {
@@ -65,8 +38,8 @@ namespace Host
                 Build.Sound(item, "open");
                 menu.ml_PartsForOpen.Add(item);
             }
-            Button("Exit", "exit", -8, 4.2f);
-            menu.image = Loading(out menu.clock);
+            Build.Tagged("Exit", "exit", -8, 4.2f, sound: "Exit");
+            menu.image = Build.Loading(out menu.clock);
             menu.mv_inscription = Build.Sprite("Inscription", Build.Pic("Title", 400, 100), 0, 3.8f).gameObject;
             menu.ml_LangSprite = new List<Sprite> { Build.Pic("PointRus", 400, 100), Build.Pic("PointEng", 400, 100) };
         }
@@ -85,7 +58,7 @@ namespace Host
             var levels = JsonMapper.ToObject(jsn.text)["level"];
             var c = Build.Obj("Controller").AddComponent<Contours>();
             c.jsn = jsn;
-            c.mv_fon_melody = Melody();
+            c.mv_fon_melody = Build.Melody(20f);
             c.points = new GameObject[0];
             var fon = Build.Sprite("Background", null, 0, 0, 1);
             fon.gameObject.AddComponent<FonActive>();
@@ -128,14 +101,14 @@ namespace Host
             Build.Sprite("Spark", Build.Pic("Spark", 30, 30), 0, 0, -3, burst.transform).gameObject.AddComponent<Rigidbody>();
             c.anime1 = Build.Prefab(burst.gameObject);
             // A toy: a tap plays its sound and throws a burst from it.
-            Button("Anime", "anime", 7.5f, 3.8f);
+            Build.Tagged("Anime", "anime", 7.5f, 3.8f, sound: "Anime");
             c.process = Build.Obj("Process");
             Build.Sound(c.process, "fanfare", 2f);
             c.mv_audio = Build.Sound(Build.Obj("PointSound"), "point");
             c.ml_AudioClips = Build.Clips("point", 3, 0.5f);
-            c.mv_button = Button("Next", "next", 7, -3.5f, 150, 150);
-            Button("Exit", "exit", -8, 4.2f);
-            c.image = Loading(out c.clock);
+            c.mv_button = Build.Tagged("Next", "next", 7, -3.5f, -1, 150, 150, "Next");
+            Build.Tagged("Exit", "exit", -8, 4.2f, sound: "Exit");
+            c.image = Build.Loading(out c.clock);
         }
     }
 }

@@ -37,29 +37,12 @@ namespace Host
             return go;
         }
 
-        /// <summary>A button the scripts find by tag under the camera ray.</summary>
-        static GameObject Button(string name, string tag, float x, float y)
-        {
-            var go = Build.Sprite(name, Build.Pic(name, 120, 120), x, y, -9).gameObject;
-            go.tag = tag;
-            go.AddComponent<BoxCollider>();
-            Build.Sound(go, "click");
-            return go;
-        }
-
-        static GameObject Melody()
-        {
-            var go = Build.Obj("Melody");
-            for (int i = 0; i < 4; i++) Build.Sound(go, "melody" + i, 30);
-            return go;
-        }
-
         public static void Gallery()
         {
             Build.Camera();
             var gallery = Build.Obj("Gallery").AddComponent<C_ChoiseImage>();
-            gallery.mv_fon_melody = Melody();
-            Button("Exit", "exit", -8, 4.3f);
+            gallery.mv_fon_melody = Build.Melody();
+            Build.Tagged("Exit", "exit", -8, 4.3f, -9, 120, 120);
             for (int i = 0; i < Pictures; i++)
             {
                 var go = Item(i, -6.25f + 2.5f * (i % 6), 2.2f - 2.3f * (i / 6));
@@ -83,9 +66,7 @@ namespace Host
             hard.text = Build.Obj("GridText", 4.5f, -4.2f).AddComponent<Text>();
             hard.text.text = "2 x 2";
             slider.AddComponent<SliderBar>().target = hard;
-            gallery.image = Build.Sprite("Loading", Build.Pic("Loading", 1280, 720), 0, 0, -5).gameObject;
-            gallery.clock = Build.Sprite("Clock", Build.Pic("Clock"), 0, 0, -6, gallery.image.transform).gameObject;
-            gallery.image.SetActive(false);
+            gallery.image = Build.Loading(out gallery.clock);
         }
 
         static void TypeButton(C_ChoiseImage gallery, string name, string type, float x)
@@ -106,9 +87,9 @@ namespace Host
             public Parts(GameObject owner)
             {
                 audio = Build.Sound(owner, "puzzle");
-                button = Button("Next", "next", 7.8f, -4.2f);
-                Button("Exit", "exit", -8, 4.3f);
-                melody = Melody();
+                button = Build.Tagged("Next", "next", 7.8f, -4.2f, -9, 120, 120);
+                Build.Tagged("Exit", "exit", -8, 4.3f, -9, 120, 120);
+                melody = Build.Melody();
                 particles = Build.Obj("Particles");
                 for (int i = 0; i < 2; i++) Build.Obj("Sparks" + i, 0, 0, 0, particles.transform).AddComponent<ParticleSystem>();
                 effect = Build.Obj("Finish");

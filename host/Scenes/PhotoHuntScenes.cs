@@ -23,21 +23,13 @@ namespace Host
             return go;
         }
 
-        /// <summary>The background tracks: the scripts play one of four sources.</summary>
-        static GameObject Melody()
-        {
-            var go = Build.Obj("FonMelody");
-            for (int i = 0; i < 4; i++) Build.Sound(go, "melody" + i, 60);
-            return go;
-        }
-
         /// <summary>Three mode buttons, each with a halo behind it, and the exit.</summary>
         public static void Menu()
         {
             Build.Camera();
             var menu = Build.Obj("FotoMenu").AddComponent<C_FotoMenu>();
             menu.period = 5;
-            menu.mv_fon_melody = Melody();
+            menu.mv_fon_melody = Build.Melody(60, "FonMelody");
             for (int i = 0; i < 3; i++)
             {
                 var b = Tappable("Mode" + (i + 1), 300, -5 + 5 * i, -0.5f, 2);
@@ -60,7 +52,7 @@ namespace Host
             var game = go.AddComponent<C_FotoGameContr>();
             game.period = 3;
             game.period_pod = 6;
-            game.mv_fon_melody = Melody();
+            game.mv_fon_melody = Build.Melody(60, "FonMelody");
             game.audio = Build.Sound(go, "effect");
             // Clip 0: a wrong card, 1: a found card, 2: a new round.
             game.ml_AudioClips = Build.Clips("foto effect", 3);

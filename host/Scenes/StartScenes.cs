@@ -123,9 +123,7 @@ namespace Host
             exit.tag = "exit";
             exit.AddComponent<BoxCollider2D>();
             Build.Sound(exit, "exit");
-            menu.image = Build.Sprite("Loading", Build.Pic("Loading", 1280, 720), 0, 0, -5).gameObject;
-            menu.clock = Build.Sprite("Clock", Build.Pic("Clock"), 0, 0, -6, menu.image.transform).gameObject;
-            menu.image.SetActive(false);
+            menu.image = Build.Loading(out menu.clock);
             menu.mv_inscription = Build.Sprite("Inscription", Build.Pic("Title"), 0, 3.5f).gameObject;
             menu.ml_LangSprite = new List<Sprite> { Build.Pic("MenuRus", 400, 150), Build.Pic("MenuEng", 400, 150) };
         }
