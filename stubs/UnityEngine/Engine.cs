@@ -220,11 +220,6 @@ namespace UnityEngine
             Report("exception: " + e.GetType().Name + ": " + e.Message + " " + where);
         }
 
-        internal static void Send(GameObject go, string name, object arg)
-        {
-            foreach (var b in go.components.OfType<MonoBehaviour>().ToList()) Call(b, name, arg);
-        }
-
         internal static void Activate(Behaviour b)
         {
             if (building || b.gameObject.isPrefab || b.destroyed) return;
@@ -371,10 +366,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float timeScale = 1f;
-        public static float fixedDeltaTime { get { return Engine.FrameStep; } }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float realtimeSinceStartup { get { return time; } }
     }
 
     public enum KeyCode { None, Escape, Space, Return, Backspace, Mouse0, Mouse1, LeftArrow, RightArrow, UpArrow, DownArrow, Menu }
@@ -408,8 +399,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && !held && wasHeld; }
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !oldKeys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && oldKeys.Contains(key); }
-        public static int touchCount { get { return held ? 1 : 0; } }
     }
 
     public enum EventType { MouseDown, MouseUp, MouseDrag, KeyDown, KeyUp, Repaint, Layout }
@@ -424,26 +413,21 @@ namespace UnityEngine
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
-        public static float dpi { get { return 320f; } }
     }
 
     public enum SystemLanguage { Afrikaans, Arabic, Belarusian, Chinese, Czech, Danish, Dutch, English, French, German, Greek, Italian, Japanese, Korean, Polish, Portuguese, Russian, Spanish, Swedish, Turkish, Ukrainian, Unknown }
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation = true;
     }
 
     public static class Application
     {
         /// <summary>The device language; the host may set it (English unless told otherwise).</summary>
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isPlaying { get { return true; } }
-        public static int loadedLevel { get { return Engine.SceneIndex; } }
         public static string loadedLevelName { get { return Engine.SceneName; } }
         public static void LoadLevel(string name) { Engine.RequestLoad(name, null); }
         public static void LoadLevel(int index) { Engine.RequestLoad(index, null); }
@@ -476,8 +460,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Set(key, value); }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (values.Remove(key)) dirty = true; }
-        public static void DeleteAll() { values.Clear(); dirty = true; }
-        public static void Save() { }
 
         /// <summary>Host: reads the prefs file (one "key TAB type TAB value" a line).</summary>
         public static void Read(string path)
@@ -506,7 +488,6 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
     /// <summary>Text assets come from the files under Assets/Resources beside the program; art and
@@ -542,7 +523,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Engine.Report("log: " + message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Engine.Report("warning: " + message); }
         public static void LogError(object message) { Engine.Report("error: " + message); }
     }
 }
@@ -561,8 +541,5 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         internal static void Clear() { sceneLoaded = null; }
         internal static void RaiseLoaded(Scene s) { if (sceneLoaded != null) sceneLoaded(s, LoadSceneMode.Single); }
-        public static Scene GetActiveScene() { return new Scene(Engine.SceneName, Engine.SceneIndex); }
-        public static void LoadScene(string name) { Application.LoadLevel(name); }
-        public static void LoadScene(int index) { Application.LoadLevel(index); }
     }
 }

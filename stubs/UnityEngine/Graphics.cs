@@ -8,18 +8,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     /// <summary>An orthographic camera looking along +z; the screen is Screen.width by Screen.height pixels.</summary>
     public class Camera : Behaviour
     {
         public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
         public RenderTexture targetTexture;
-        public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.SolidColor;
-        public int cullingMask = -1;
 
         public static Camera main
         {
@@ -57,7 +51,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         Material _material;
         public Material sharedMaterial;
         public Material material
@@ -65,7 +58,6 @@ namespace UnityEngine
             get { if (_material == null) _material = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null); return _material; }
             set { _material = value; sharedMaterial = value; }
         }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         internal override void OnCloned() { if (_material != null) _material = new Material(_material); }
 
@@ -91,24 +83,18 @@ namespace UnityEngine
         public override Bounds bounds { get { return sprite == null ? base.bounds : WorldBox(transform, sprite.bounds); } }
     }
 
-    public class MeshRenderer : Renderer { }
-
     public class LineRenderer : Renderer
     {
         readonly List<Vector3> points = new List<Vector3>();
-        public bool useWorldSpace = true;
-        public float startWidth = 1f, endWidth = 1f;
         public Color startColor = Color.white, endColor = Color.white;
         public int positionCount
         {
             get { return points.Count; }
             set { while (points.Count < value) points.Add(Vector3.zero); if (points.Count > value) points.RemoveRange(value, points.Count - value); }
         }
-        public void SetVertexCount(int count) { positionCount = count; }
         public void SetPosition(int index, Vector3 position) { if (index >= points.Count) positionCount = index + 1; points[index] = position; }
         public Vector3 GetPosition(int index) { return points[index]; }
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
         internal override void OnCloned()
         {
             base.OnCloned();
@@ -121,15 +107,12 @@ namespace UnityEngine
     {
         public string text = "";
         public Color color = Color.white;
-        public int fontSize;
-        public float characterSize = 1f;
     }
 
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
         /// <summary>The pivot in pixels from the rect's lower left corner.</summary>
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
@@ -149,16 +132,10 @@ namespace UnityEngine
         }
     }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
     public class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode;
     }
 
     /// <summary>A texture with a real pixel buffer; until a pixel is written every pixel is the fill colour.</summary>
@@ -166,10 +143,8 @@ namespace UnityEngine
     {
         internal Color[] pixels;
         public Color fill = Color.white;
-        public TextureFormat format = TextureFormat.RGBA32;
 
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
 
         Color[] Buffer()
         {
@@ -189,12 +164,6 @@ namespace UnityEngine
             return pixels == null ? fill : pixels[y * width + x];
         }
         public Color[] GetPixels() { return (Color[])Buffer().Clone(); }
-        public Color[] GetPixels(int x, int y, int w, int h)
-        {
-            var r = new Color[w * h];
-            for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) r[j * w + i] = GetPixel(x + i, y + j);
-            return r;
-        }
         public void SetPixel(int x, int y, Color c)
         {
             if (x < 0 || y < 0 || x >= width || y >= height) return;
@@ -235,9 +204,6 @@ namespace UnityEngine
             for (int y = Math.Max(0, y0); y < Math.Min(height, y1); y++)
                 for (int x = Math.Max(0, x0); x < Math.Min(width, x1); x++) b[y * width + x] = c;
         }
-        public bool Create() { return true; }
-        public void Release() { pixels = null; }
-        public bool IsCreated() { return true; }
     }
 
     public class Shader : Object
@@ -261,9 +227,6 @@ namespace UnityEngine
         public bool SetPass(int pass) { return true; }
         public void SetFloat(string prop, float value) { props[prop] = value; }
         public float GetFloat(string prop) { object v; return props.TryGetValue(prop, out v) ? (float)v : 0f; }
-        public void SetColor(string prop, Color value) { props[prop] = value; }
-        public void SetTexture(string prop, Texture value) { props[prop] = value; }
-        public bool HasProperty(string prop) { return props.ContainsKey(prop); }
     }
 
     /// <summary>Immediate-mode drawing: each quad is filled with the current colour into the active
@@ -287,7 +250,6 @@ namespace UnityEngine
         public static void Color(UnityEngine.Color c) { current = c; }
         public static void TexCoord2(float x, float y) { }
         public static void Vertex3(float x, float y, float z) { vertices.Add(new Vector3(x, y, z)); }
-        public static void Vertex(Vector3 v) { vertices.Add(v); }
         public static void End()
         {
             var rt = RenderTexture.active;

@@ -8,12 +8,9 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; private set; }
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
         }
     }
 
@@ -46,12 +43,9 @@ namespace UnityEngine
         void OnEnable() { if (playOnAwake && clip != null) Play(); }
     }
 
-    public class RuntimeAnimatorController : Object { }
-
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController;
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public string state = "";
 
@@ -59,10 +53,6 @@ namespace UnityEngine
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0f; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) ? (int)v : 0; }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
         public void Play(string stateName) { state = stateName; }
     }
 
@@ -77,18 +67,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         bool playing;
-        public bool loop = true;
-        public float duration = 1f, startLifetime = 1f, startSpeed = 1f, startSize = 1f, playbackSpeed = 1f;
-        public Color startColor = Color.white;
+        public float startLifetime = 1f;
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
-        public int particleCount { get; private set; }
         public void Play() { playing = true; }
-        public void Play(bool withChildren) { Play(); }
         public void Stop() { playing = false; }
-        public void Stop(bool withChildren) { Stop(); }
-        public void Pause() { playing = false; }
-        public void Clear() { particleCount = 0; }
-        public void Emit(int count) { particleCount += count; }
     }
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
-        public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         internal virtual bool HoldsXY(Vector3 world) { return false; }
 
@@ -62,7 +60,6 @@ namespace UnityEngine
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public static class Physics
@@ -99,24 +96,13 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
+        public Vector3 velocity;
         public bool useGravity = true, isKinematic;
-        public float mass = 1f, drag;
-        public void AddForce(Vector3 force) { velocity += force / mass; }
-    }
-
-    public class Rigidbody2D : Component
-    {
-        public Vector2 velocity;
-        public float gravityScale = 1f, angularVelocity;
-        public bool isKinematic;
-        public void AddForce(Vector2 force) { velocity += force; }
     }
 
     public class Collider2D : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         public Vector2 offset = Vector2.zero;
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         public virtual bool OverlapPoint(Vector2 point) { return false; }

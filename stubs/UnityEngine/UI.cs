@@ -13,13 +13,11 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
     public class Slider : Behaviour
@@ -38,13 +36,11 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
 
-    public class BaseEventData { }
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
-        public Vector2 position, pressPosition;
+        public Vector2 position;
     }
 
     public class EventSystem : Behaviour
@@ -62,7 +58,7 @@ namespace UnityEngine.EventSystems
             {
                 var handlers = go.GetComponents<IPointerDownHandler>().Where(h => ((Behaviour)h).isActiveAndEnabled).ToList();
                 if (handlers.Count == 0) continue;
-                var data = new PointerEventData { position = screen, pressPosition = screen };
+                var data = new PointerEventData { position = screen };
                 foreach (var h in handlers) h.OnPointerDown(data);
                 return;
             }
