@@ -99,14 +99,13 @@ public class InputManager : MonoBehaviour
 
     private List<InputBase> Under(Vector2 point)
     {
+        // The colliders come nearest first (increasing z), enabled ones of active objects only.
         List<InputBase> result = new List<InputBase>();
         foreach (Collider2D col in Physics2D.OverlapPointAll(point))
         {
-            if (!col.enabled || !col.gameObject.activeInHierarchy) continue;
             InputBase target = col.GetComponent<InputBase>();
             if (target != null && !result.Contains(target)) result.Add(target);
         }
-        result.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
         return result;
     }
 }

@@ -72,10 +72,9 @@ namespace UnityEngine
         /// <summary>Nearest first: smaller z, then the higher sorting order, then the later object.</summary>
         internal static IEnumerable<T> Order<T>(IEnumerable<T> found) where T : Component
         {
-            var list = found.ToList();
-            return list.OrderBy(c => c.transform.position.z)
-                .ThenByDescending(c => { var r = c.GetComponent<Renderer>(); return r == null ? int.MinValue : r.sortingOrder; })
-                .ThenByDescending(c => list.IndexOf(c));
+            return found.Select((c, i) => new { c, i }).OrderBy(x => x.c.transform.position.z)
+                .ThenByDescending(x => { var r = x.c.GetComponent<Renderer>(); return r == null ? int.MinValue : r.sortingOrder; })
+                .ThenByDescending(x => x.i).Select(x => x.c);
         }
 
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity)
