@@ -500,13 +500,19 @@ namespace UnityEngine
         /// <summary>Host: puts a placeholder asset at a resource path (several make a sheet).</summary>
         public static void Register(string path, Object asset) { assets.Add(new KeyValuePair<string, Object>(path, asset)); }
 
+        static bool textsRead;
+
+        /// <summary>The assets at a path; the text files are read once, on the first load.</summary>
         static IEnumerable<Object> At(string path)
         {
-            foreach (var kv in assets) if (kv.Key == path) yield return kv.Value;
-            string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
-            if (Directory.Exists(dir))
-                foreach (var f in Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f))
-                    yield return new TextAsset(File.ReadAllText(f)) { name = Path.GetFileName(path) };
+            if (!textsRead && Directory.Exists(Root))
+                foreach (var f in Directory.GetFiles(Root, "*", SearchOption.AllDirectories).OrderBy(f => f))
+                {
+                    var key = Path.ChangeExtension(Path.GetRelativePath(Root, f), null).Replace('\\', '/');
+                    Register(key, new TextAsset(File.ReadAllText(f)) { name = Path.GetFileName(key) });
+                }
+            textsRead = true;
+            return assets.Where(kv => kv.Key == path).Select(kv => kv.Value);
         }
 
         public static Object Load(string path) { return At(path).FirstOrDefault(); }
