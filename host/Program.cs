@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Host
 {
     /// <summary>
-    /// Starts one of the two programs at its boot scene and plays the engine's part: one typed
+    /// Starts one of the three programs at its boot scene and plays the engine's part: one typed
     /// command a line drives the frames and the input (see `help`).
     /// </summary>
     public static class Program
@@ -13,9 +13,9 @@ namespace Host
         public static int Main(string[] args)
         {
             string program = args.Length > 0 ? args[0] : "";
-            if (program != "kids" && program != "puzzles")
+            if (program != "kids" && program != "puzzles" && program != "layout")
             {
-                Console.WriteLine("usage: dotnet run --project host -- kids|puzzles");
+                Console.WriteLine("usage: dotnet run --project host -- kids|puzzles|layout");
                 return 2;
             }
             Engine.PrefsPath = Environment.GetEnvironmentVariable("GAME_PREFS") ?? Path.Combine(Directory.GetCurrentDirectory(), program + ".prefs");

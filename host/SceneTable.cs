@@ -28,7 +28,9 @@ namespace Host
                 LayoutScenes.Art();
             }
             Add("boot", () => StartScenes.Boot(program));
-            if (program == "kids")
+            // The layout program opens its menu first; its games lead on into the kids' scenes.
+            if (program == "layout") Add("Menu", LayoutScenes.Menu);
+            if (program != "puzzles")
             {
                 Add("start", StartScenes.StartScreen);
                 Add("mainmenu", StartScenes.MainMenu);
@@ -45,7 +47,7 @@ namespace Host
                 Add("menu_stiralka", CleaningScenes.Gallery);
                 Add("stiralka", CleaningScenes.Game);
                 Add("RateMeScene", StartScenes.RateMe);
-                Add("Menu", LayoutScenes.Menu);
+                if (program == "kids") Add("Menu", LayoutScenes.Menu);
                 Add("Levels", LayoutScenes.Levels);
                 Add("Galery", LayoutScenes.Galery);
             }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The sideways list of mini-game buttons: while RadioSwipe it follows the pointer; after GoToBack
-/// it settles back into the range where it may rest (x from minX to maxX).
+/// (or once a swipe ends) it settles back into the range where it may rest (x from minX to maxX).
 /// </summary>
 public class LevelsController : MonoBehaviour
 {
@@ -33,6 +33,8 @@ public class LevelsController : MonoBehaviour
         }
         else
         {
+            // A swipe that ended settles back, whichever button it began on.
+            if (swiping) GoToBack = true;
             swiping = false;
             if (GoToBack)
             {

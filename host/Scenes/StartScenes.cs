@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    /// <summary>The boot scene of both programs, and the kids' start screen, main menu and rate-me scene.</summary>
+    /// <summary>The boot scene of every program, and the kids' start screen, main menu and rate-me scene.</summary>
     public static class StartScenes
     {
         /// <summary>The sounds that SoundController loads by number.</summary>

@@ -9,10 +9,18 @@ namespace Game.Tests
         static string Sprite(string name) { return Play.Find(name).GetComponent<SpriteRenderer>().sprite.name; }
         static string LastOpened() { return Engine.Output.Last(l => l.StartsWith("open: ")); }
 
+        /// <summary>The layout program's start (boot, then Menu), and the screen its menu button opens.</summary>
+        static void Open(string screen, System.Action before = null)
+        {
+            Play.Start("layout", before: before);
+            if (screen != "Menu") Play.Do("tap Button" + screen, "wait 0.1");
+            Assert.Equal(screen, Play.Scene);
+        }
+
         [Fact]
         public void APressShowsThePressedSpriteAndOnlyAReleaseOnTheButtonRunsIt()
         {
-            Play.Start("kids", "Menu");
+            Open("Menu");
             Play.Do("down 0 1");
             Assert.Equal("ButtonLevelsPressed", Sprite("ButtonLevels"));
             Assert.True(Play.Find("ButtonLevels").GetComponent<ButtonController>().focus);
@@ -29,7 +37,7 @@ namespace Game.Tests
         [Fact]
         public void SoundsAndMusicToggleTheirPrefsAndSpritesAndClicksSoundOnlyWhileSoundsAreOn()
         {
-            Play.Start("kids", "Menu", before: () => PlayerPrefs.SetInt("MusicEnabled", 0));
+            Open("Menu", () => PlayerPrefs.SetInt("MusicEnabled", 0));
             Assert.Equal("MusicOff", Sprite("Music"));
             Assert.Equal("Sounds", Sprite("Sounds"));
             Play.Do("tap Music");
@@ -47,12 +55,12 @@ namespace Game.Tests
         [Fact]
         public void ATapOnAnUnlockedGameOpensItAndASwipeMovesTheListInstead()
         {
-            Play.Start("kids", "Levels");
+            Open("Levels");
             Play.Do("drag -6 -0.5 -9 -0.5", "drag -1.5 -0.5 5 -0.5", "wait 1");
             Assert.Equal(0f, Play.Find("List").transform.position.x, 1);
             Play.Do("drag 4 -0.5 0 -0.5", "wait 1");
             Assert.Equal(-4f, Play.Find("List").transform.position.x, 1);
-            Assert.False(Engine.Output.Count(l => l.StartsWith("load: ")) > 1 || Play.Find("Table").activeSelf);
+            Assert.False(Play.Scene != "Levels" || Play.Find("Table").activeSelf);
             Play.Do("tap Mosaic", "wait 0.1");
             Assert.True(Play.Printed("Scene 'Mosaic' couldn't be loaded"));
             Assert.Equal(5, MoneyController.Instance.ActiveMiniGame.MiniGameNumber);
@@ -60,19 +68,27 @@ namespace Game.Tests
             Assert.Equal("paru", Play.Scene);
             foreach (var game in new[] { "Contours0 point", "Cleaning0 stiralka" })
             {
-                Play.Start("kids", "Levels");
+                Open("Levels");
                 Play.Do("tap " + game.Split(' ')[0], "wait 0.1");
                 Assert.Equal(game.Split(' ')[1], Play.Scene);
             }
         }
 
         [Fact]
+        public void TheListSettlesIntoItsRangeAfterASwipeThatBeganOnAGameButton()
+        {
+            Open("Levels");
+            Play.Do("drag 4 -0.5 -3 -0.5", "drag 4 -0.5 -3 -0.5", "wait 1");
+            Assert.Equal(-7.5f, Play.Find("List").transform.position.x, 1);
+        }
+
+        [Fact]
         public void TheUnlockTableLeadsToThePurchaseAndHidesAndNothingUnlocks()
         {
-            Play.Start("kids", "Menu");
+            Open("Menu");
             Play.Do("tap Purchase");
             string purchase = LastOpened();
-            Play.Start("kids", "Levels");
+            Play.Do("tap ButtonLevels", "wait 0.1");
             Play.Do("tap Contours1");
             Assert.True(Play.Find("Table").activeSelf);
             Assert.True(MoneyController.Instance.TableActive);
@@ -92,7 +108,7 @@ namespace Game.Tests
         [Fact]
         public void LayoutButtonsChangeScreenAndStoreButtonsPrintTheirAddresses()
         {
-            Play.Start("kids", "Menu");
+            Open("Menu");
             Play.Do("tap Rate", "tap MoreGames");
             Assert.True(Play.Printed("open: market://details?id="));
             Assert.True(Play.Printed("open: market://search?q=pub:"));
@@ -107,7 +123,7 @@ namespace Game.Tests
         [Fact]
         public void AStickerIsGivenCountedAndKeptOnlyWhereTheAlbumHoldsIt()
         {
-            Play.Start("kids", "Galery");
+            Open("Galery");
             Play.Do("tap Sticker0", "wait 0.1");
             Assert.False(Play.Find("Sticker0").activeSelf);
             Assert.Equal("1", Play.Find("CountStickers").GetComponent<UnityEngine.UI.Text>().text);
@@ -122,7 +138,7 @@ namespace Game.Tests
         [Fact]
         public void ALockedGameNeverOpensNorDoesAPressBehindTheTableOrAReleaseOffAGame()
         {
-            Play.Start("kids", "Levels");
+            Open("Levels");
             Play.Do("tap Contours1", "tap Contours0", "tap ButtonMenu", "tap Contours1", "wait 0.5");
             Assert.Equal("Levels", Play.Scene);
             Play.Do("tap No", "wait 0.5", "drag -6 -0.5 -6 -3", "wait 0.5");
