@@ -54,6 +54,7 @@ namespace Host
             else
             {
                 Add("Main-", PuzzleMenuScenes.Menu);
+                Add("ChoiseMenu", PuzzleMenuScenes.Menu);
                 foreach (var block in Blocks) { var b = block; Add(b + "Level", () => MapScenes.Map(b)); }
                 Add("Fifteen", PuzzleModeScenes.Fifteen);
                 Add("Combined", PuzzleModeScenes.Combined);

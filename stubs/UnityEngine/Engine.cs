@@ -80,10 +80,10 @@ namespace UnityEngine
             pendingFrames = op == null ? 0 : 10;
         }
 
-        /// <summary>Loads a scene by name or build index now; prints the engine's message when there is none.</summary>
+        /// <summary>Loads a scene by name (in any case, as the engine matches it) or build index now; prints the engine's message when there is none.</summary>
         public static bool LoadScene(object scene)
         {
-            int index = scene is int ? (int)scene : Scenes.FindIndex(s => s.Key == (string)scene);
+            int index = scene is int ? (int)scene : Scenes.FindIndex(s => string.Equals(s.Key, (string)scene, StringComparison.OrdinalIgnoreCase));
             if (index < 0 || index >= Scenes.Count)
             {
                 Report("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings");

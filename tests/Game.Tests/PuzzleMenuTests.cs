@@ -112,11 +112,15 @@ namespace Game.Tests
             Fresh();
             Play.Do("tap Random", "tap TwoPhotosChange", "tap Basket1");
             Assert.False(Active("Play"));
-            Play.Do("tap Bicycle1", "tap Play3", "wait 0.3");
+            // Back undoes the first pick: the picture can be picked again and the next one is the first.
+            Play.Do("tap BackButton", "tap Bicycle1");
+            Assert.False(Active("Play"));
+            Play.Do("tap Basket1", "tap Play3", "wait 0.3");
             Assert.Equal("TwoPhotosChange", Play.Scene);
             Assert.Equal(5, SelectPhoto.N);
             Assert.Equal(9, SelectPhoto.M);
-            Assert.Equal("Bicycle1", SelectPhoto.UsingImageSecond.name);
+            Assert.Equal("Basket1", SelectPhoto.UsingImageSecond.name);
+            Assert.Empty(Engine.Errors);
         }
 
         [Fact]

@@ -107,6 +107,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACombinedMapLevelWonGoesOnToAnotherPictureAndExitsToTheMenu()
+        {
+            Fresh();
+            Play.Do("tap Kompany", "tap Garden", "wait 0.3", "tap Level1", "wait 0.3", "tap Star1", "wait 0.5");
+            Assert.Equal("Combined", Play.Scene);
+            while (SwapOnce(C_Cut_Puzzle.not_name_pos)) { }
+            Assert.Equal(2, PlayerPrefs.GetInt("GardenLevel"));
+            Play.Do("tap Next", "wait 0.5");
+            Assert.Equal(2, Engine.Output.Count(l => l == "load: Combined"));
+            Assert.Equal(4, Parts().Count);
+            Play.Do("tap Exit", "wait 0.5");
+            Assert.NotNull(Object.FindObjectOfType<RandomGame>());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void ExchangeSwapsWithoutSoundsAndGoesBackOnAWin()
         {
             Random("Exchange", "Play1", "Garden1");

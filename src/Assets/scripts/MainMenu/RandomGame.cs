@@ -586,7 +586,7 @@ namespace Assets.scripts.MainMenu {
                                 // Only the first pick pushes a back action. It re-enables the
                                 // first picture and clears both selections.
                                 _functionsStack.Push(() => {
-                                    _fotoBack.SetActive(false);
+                                    if (_fotoBack != null) _fotoBack.SetActive(false);
                                     SelectPhoto.UsingImageSecond = null;
                                     _tmpImage.GetComponent<Collider>().enabled = true;
                                     _tmpImage.GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, 255);
