@@ -15,7 +15,7 @@ namespace Host
   down X Y / move X Y / up X Y   press, move (held or not), release
   drag X1 Y1 X2 Y2     press, move across, release
   tap NAME             click on the named object
-  call NAME METHOD [ARG]   what a UI button or animation event calls on that object
+  call NAME METHOD [ARG]   what a UI button or animation event calls on that object (public)
   key NAME             hold a key for one frame (Escape)
   wait SECONDS         let the frames run
   show [TEXT]          the live objects (only those whose name holds TEXT)
@@ -31,7 +31,7 @@ namespace Host
             Engine.Run(0.1f);
         }
 
-        /// <summary>Runs one command line; false on quit.</summary>
+        /// <summary>Runs one command line; false on quit, or once the game has quit.</summary>
         public static bool Run(string line)
         {
             var a = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
@@ -61,7 +61,7 @@ namespace Host
             {
                 Console.WriteLine("cannot do that: " + e.Message + " (try help)");
             }
-            return true;
+            return !Engine.Quitting;
         }
 
         static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -112,7 +112,7 @@ namespace Host
             if (go == null) { Console.WriteLine("no object named '" + name + "'"); return; }
             foreach (var c in go.GetComponents<Component>())
             {
-                var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                     .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
                 if (m == null) continue;
                 object[] args = null;
@@ -153,6 +153,13 @@ namespace Host
             if (sc != Vector3.one) s += string.Format(CultureInfo.InvariantCulture, " scale ({0:0.##}, {1:0.##})", sc.x, sc.y);
             var sr = go.GetComponent<SpriteRenderer>();
             if (sr != null && sr.sprite != null) s += " sprite " + sr.sprite.name;
+            // A sprite of a sheet is cut from the sheet's texture.
+            if (sr != null && sr.sprite != null && sr.sprite.texture != null && sr.sprite.texture.name != sr.sprite.name) s += " sheet " + sr.sprite.texture.name;
+            var r = go.GetComponent<Renderer>();
+            if (r != null && r.sortingOrder != 0) s += " order " + r.sortingOrder;
+            var an = go.GetComponent<Animator>();
+            if (an != null) foreach (var kv in an.All) s += " " + kv.Key + "=" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+            if (an != null && an.speed != 1) s += string.Format(CultureInfo.InvariantCulture, " speed {0:0.##}", an.speed);
             if (sr != null && sr.color != Color.white) s += " " + sr.color;
             var tm = go.GetComponent<TextMesh>();
             if (tm != null) s += " text \"" + tm.text + "\"";

@@ -18,6 +18,7 @@ namespace Host
                 Console.WriteLine("usage: dotnet run --project host -- kids|puzzles|layout");
                 return 2;
             }
+            Application.systemLanguage = DeviceLanguage(Environment.GetEnvironmentVariable("LANG"));
             Engine.PrefsPath = Environment.GetEnvironmentVariable("GAME_PREFS") ?? Path.Combine(Directory.GetCurrentDirectory(), program + ".prefs");
             PlayerPrefs.Read(Engine.PrefsPath);
             Console.WriteLine("prefs: " + Engine.PrefsPath);
@@ -30,6 +31,21 @@ namespace Host
             }
             Engine.Quit();
             return 0;
+        }
+
+        /// <summary>The device's language is the machine's (LANG, as ru_RU.UTF-8), for the languages the game reads; English otherwise.</summary>
+        public static SystemLanguage DeviceLanguage(string lang)
+        {
+            switch ((lang ?? "").Split('_', '.')[0])
+            {
+                case "ru": return SystemLanguage.Russian;
+                case "uk": return SystemLanguage.Ukrainian;
+                case "be": return SystemLanguage.Belarusian;
+                case "fr": return SystemLanguage.French;
+                case "pt": return SystemLanguage.Portuguese;
+                case "es": return SystemLanguage.Spanish;
+                default: return SystemLanguage.English;
+            }
         }
     }
 }

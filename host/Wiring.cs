@@ -46,7 +46,7 @@ namespace Host
 
         public void Invoke()
         {
-            var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .First(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
             object[] args = arg == null ? null : new[] { System.Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
             var r = m.Invoke(target, args);

@@ -13,8 +13,17 @@ namespace Host
         /// <summary>The levels of each block in Levels.xml.</summary>
         const int PerBlock = 3;
 
-        /// <summary>The character sheet that the map's child wears (its head and body; no bow).</summary>
-        public static void Art() { Build.Resource("Characters/Girl/Head", 100, 100); Build.Resource("Characters/Girl/Body", 100, 100); }
+        /// <summary>The character sheet that the map's child wears: one texture cut into its head and body (no bow).</summary>
+        public static void Art()
+        {
+            var sheet = Build.Tex("Girl", 200, 100);
+            for (int i = 0; i < 2; i++)
+            {
+                var part = Sprite.Create(sheet, new Rect(100 * i, 0, 100, 100), new Vector2(0.5f, 0.5f));
+                part.name = i == 0 ? "Head" : "Body";
+                Resources.Register("Characters/Girl", part);
+            }
+        }
 
         /// <summary>A UI button: a sprite with a 2D collider (out of the map's ray) whose click calls the settings.</summary>
         static void Button(string name, float x, float y, Transform parent, LevelSetings target)

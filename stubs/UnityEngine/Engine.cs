@@ -24,6 +24,8 @@ namespace UnityEngine
         public static bool Echo = true;
         public static string PrefsPath;
         public static int SceneIndex = -1;
+        /// <summary>Set by Application.Quit: no frame runs after it; the host ends.</summary>
+        public static bool Quitting;
         public static string SceneName = "";
 
         internal static readonly List<GameObject> Live = new List<GameObject>();
@@ -66,6 +68,7 @@ namespace UnityEngine
             AudioListener.volume = 1;
             RenderTexture.active = null;
             SceneIndex = -1; SceneName = "";
+            Quitting = false;
             SceneManager.Clear();
         }
 
@@ -113,6 +116,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            if (Quitting) return;
             Time.frameCount++;
             Time.deltaTime = FrameStep;
             Time.time += FrameStep;
@@ -434,7 +438,7 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); Engine.RequestLoad(name, op); return op; }
         public static AsyncOperation LoadLevelAsync(int index) { var op = new AsyncOperation(); Engine.RequestLoad(index, op); return op; }
         public static void OpenURL(string url) { Engine.Report("open: " + url); }
-        public static void Quit() { Engine.Report("quit"); }
+        public static void Quit() { Engine.Report("quit"); Engine.Quitting = true; }
     }
 
     public class PlayerPrefsException : Exception

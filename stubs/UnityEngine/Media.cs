@@ -47,6 +47,8 @@ namespace UnityEngine
     {
         public float speed = 1f;
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        /// <summary>Host: the parameters that were set.</summary>
+        public IEnumerable<KeyValuePair<string, object>> All { get { return parameters; } }
         public string state = "";
 
         public void SetBool(string name, bool value) { parameters[name] = value; }

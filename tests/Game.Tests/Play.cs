@@ -15,16 +15,22 @@ namespace Game.Tests
         /// <summary>A fresh start of the program (no prefs) at its boot scene, or straight at a scene.</summary>
         public static void Start(string program, string scene = null, int seed = 1, System.Action before = null)
         {
-            Engine.Reset();
-            FreshStatics();
-            Engine.Echo = false;
-            Engine.PrefsPath = null;
-            Random.InitState(seed);
+            NewProcess(seed);
             if (before != null) before();
             if (scene == null) { Commands.Start(program); return; }
             SceneTable.Install(program);
             Engine.LoadScene(scene);
             Engine.Run(0.1f);
+        }
+
+        /// <summary>What a new process has: no objects, prefs or loads, the game's static fields as they start.</summary>
+        public static void NewProcess(int seed = 1)
+        {
+            Engine.Reset();
+            FreshStatics();
+            Engine.Echo = false;
+            Engine.PrefsPath = null;
+            Random.InitState(seed);
         }
 
         static List<KeyValuePair<FieldInfo, object>> statics;

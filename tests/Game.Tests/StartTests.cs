@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -35,11 +37,45 @@ namespace Game.Tests
             Assert.True(Play.Printed("not paid"));
             Assert.True(Play.Find("NoAds").activeSelf);
             Assert.Equal(0, PlayerPrefs.GetInt("admob"));
-            Play.Do("tap Exit");
-            Assert.True(Play.Printed("push: in "));
-            Assert.True(PlayerPrefs.HasKey("TimeNextPush"));
             Play.Do("tap Play", "wait 0.2");
             Assert.Equal("mainmenu", Play.Scene);
+        }
+
+        /// <summary>The host program as the shell starts it, with LANG set and the lines typed; the prefs file it leaves.</summary>
+        static string Shell(string program, string lang, params string[] lines)
+        {
+            Play.NewProcess();
+            string prefs = Path.GetTempFileName(), oldLang = Environment.GetEnvironmentVariable("LANG");
+            Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
+            Environment.SetEnvironmentVariable("LANG", lang);
+            Console.SetIn(new StringReader(string.Join("\n", lines)));
+            try { Assert.Equal(0, Host.Program.Main(new[] { program })); }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_PREFS", null);
+                Environment.SetEnvironmentVariable("LANG", oldLang);
+                Application.systemLanguage = SystemLanguage.English;
+            }
+            return File.ReadAllText(prefs);
+        }
+
+        [Fact]
+        public void TheDeviceLanguageIsTheMachinesSetting()
+        {
+            Shell("kids", "ru_RU.UTF-8", "wait 1");
+            Assert.Equal("TitleRus", Play.Find("Inscription").GetComponent<SpriteRenderer>().sprite.name);
+            Shell("kids", "de_DE.UTF-8", "wait 1");
+            Assert.Equal("TitleEng", Play.Find("Inscription").GetComponent<SpriteRenderer>().sprite.name);
+        }
+
+        [Fact]
+        public void ExitEndsTheProgramWithTheReminderScheduledAndSaved()
+        {
+            string prefs = Shell("kids", "en_US.UTF-8", "wait 1", "tap Exit", "tap Play", "wait 1");
+            Assert.Equal("start", Play.Scene);
+            // f_Exit schedules the reminder, and so does OnApplicationQuit, which the quit sends once.
+            Assert.Equal(2, Engine.Output.Count(l => l.StartsWith("push: in ")));
+            Assert.Contains("TimeNextPush", prefs);
         }
 
         static void LaterRun(int alreadyOpen)
