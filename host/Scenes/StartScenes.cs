@@ -24,7 +24,7 @@ namespace Host
             manager.AddComponent<SoundController>();
             manager.AddComponent<BillingManager>();
             var rate = Build.Obj("RateMe").AddComponent<RateMePlugin.RateMeModule>();
-            // The store page of the game; the bundle id is a placeholder of this build.
+            // The store page that a positive star opens: a placeholder page in this build.
             rate.storeUrl = "market://details?id=com.example.kidsgame";
             var push = Build.Obj("PushManager").AddComponent<C_PushInTime>();
             push.mv_WhenShowNotifHour = 18;

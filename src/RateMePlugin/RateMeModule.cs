@@ -10,15 +10,14 @@ namespace RateMePlugin {
     /// </summary>
     public class RateMeModule : MonoBehaviour {
         private const string RatedKey = "RateMeRated";
-        private const string PositiveKey = "RateMePositive";
 
         public static RateMeModule Instance;
         public static event Action<bool> OnDialogueShown;
 
         public string nextScene;
         /// <summary>
-        /// The game's own store page (the address the start menu's rate button opens), set on the
-        /// boot scene's object.
+        /// The store page that a positive star opens, set on the boot scene's object (a
+        /// placeholder page in this build).
         /// </summary>
         public string storeUrl;
 
@@ -63,7 +62,6 @@ namespace RateMePlugin {
         private void OnStarClicked(bool positive, float x) {
             StarScript.OnStarClicked -= OnStarClicked;
             PlayerPrefs.SetInt(RatedKey, 1);
-            PlayerPrefs.SetInt(PositiveKey, positive ? 1 : 0);
             if (positive)
                 Application.OpenURL(storeUrl);
             Application.LoadLevel(nextScene);

@@ -13,7 +13,7 @@ namespace DG.Tweening
 
     // The Add modes turn by the given angles from the start; both use the same Euler angles as
     // the call (DORotate: eulerAngles, DOLocalRotate: localEulerAngles).
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     // Only referenced as a type (DOTweenAnimationExtensions).
     public class DOTweenAnimation : MonoBehaviour { }
@@ -219,17 +219,16 @@ namespace DG.Tweening
 
         static Tweener Rotate(Transform t, bool local, Vector3 endValue, float duration, RotateMode mode)
         {
-            Vector3 s = default, end = default, path = default;
+            Vector3 s = default, path = default;
             return DOTween.Add(t, duration, () =>
             {
                 s = local ? t.localEulerAngles : t.eulerAngles;
-                end = mode == RotateMode.Fast || mode == RotateMode.FastBeyond360 ? endValue : s + endValue;
                 path = mode == RotateMode.Fast
                     ? s + new Vector3(Shortest(s.x, endValue.x), Shortest(s.y, endValue.y), Shortest(s.z, endValue.z))
-                    : end;
+                    : endValue;
             }, f =>
             {
-                Vector3 v = f >= 1 ? end : Lerp(s, path, f);
+                Vector3 v = f >= 1 ? endValue : Lerp(s, path, f);
                 if (local) t.localEulerAngles = v; else t.eulerAngles = v;
             });
         }

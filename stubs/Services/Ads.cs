@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace AdmobAd
 {
-    public enum AdLayout { Top_Left, Top_Centered, Top_Right, Bottom_Left, Bottom_Centered, Bottom_Right }
+    public enum AdLayout { Top_Left, Bottom_Centered }
 
     public enum BannerAdType { Universal_Banner_320x50, Universal_SmartBanner }
 }

@@ -106,7 +106,7 @@ namespace UnityEngine
                 if (g.activeInHierarchy)
                     foreach (var b in g.components.OfType<Behaviour>().ToList())
                         if (!b.awoken) Activate(b);
-            SceneManager.RaiseLoaded(new Scene(SceneName, index));
+            SceneManager.RaiseLoaded(new Scene(SceneName));
             foreach (var g in Live.Where(g => g.persistent && g.activeInHierarchy).ToList())
                 foreach (var b in g.components.OfType<MonoBehaviour>().ToList()) Call(b, "OnLevelWasLoaded", index);
             return true;
@@ -301,7 +301,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+            var go = new GameObject(src.name) { tag = src.tag };
             go.activeSelfValue = src.activeSelfValue;
             map[src] = go;
             map[src.transform] = go.transform;
@@ -372,7 +372,7 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Backspace, Mouse0, Mouse1, LeftArrow, RightArrow, UpArrow, DownArrow, Menu }
+    public enum KeyCode { Escape }
 
     /// <summary>The pointer and keys as the host sets them for each frame.</summary>
     public static class Input
@@ -405,7 +405,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !oldKeys.Contains(key); }
     }
 
-    public enum EventType { MouseDown, MouseUp, MouseDrag, KeyDown, KeyUp, Repaint, Layout }
+    public enum EventType { MouseDown, MouseUp }
     public class Event
     {
         public static Event current { get; internal set; }
@@ -419,7 +419,7 @@ namespace UnityEngine
         public static int height { get { return 720; } }
     }
 
-    public enum SystemLanguage { Afrikaans, Arabic, Belarusian, Chinese, Czech, Danish, Dutch, English, French, German, Greek, Italian, Japanese, Korean, Polish, Portuguese, Russian, Spanish, Swedish, Turkish, Ukrainian, Unknown }
+    public enum SystemLanguage { Belarusian, English, French, Portuguese, Russian, Spanish, Ukrainian }
 
     public class AsyncOperation : YieldInstruction
     {
@@ -457,7 +457,6 @@ namespace UnityEngine
         static T Get<T>(string key, T def) { object v; return values.TryGetValue(key ?? "", out v) && v is T ? (T)v : def; }
         static void Set(string key, object v) { values[key ?? ""] = v; dirty = true; }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
@@ -539,12 +538,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
     public struct Scene
     {
-        public Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        public Scene(string name) { this.name = name; }
         public string name { get; private set; }
-        public int buildIndex { get; private set; }
     }
     public static class SceneManager
     {

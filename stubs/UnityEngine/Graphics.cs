@@ -79,7 +79,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
         public override Bounds bounds { get { return sprite == null ? base.bounds : WorldBox(transform, sprite.bounds); } }
     }
 
@@ -226,14 +225,13 @@ namespace UnityEngine
         public int passCount { get { return 1; } }
         public bool SetPass(int pass) { return true; }
         public void SetFloat(string prop, float value) { props[prop] = value; }
-        public float GetFloat(string prop) { object v; return props.TryGetValue(prop, out v) ? (float)v : 0f; }
     }
 
     /// <summary>Immediate-mode drawing: each quad is filled with the current colour into the active
     /// render texture, in the 0..1 coordinates of LoadOrtho.</summary>
     public static class GL
     {
-        public const int TRIANGLES = 4, QUADS = 7, LINES = 1;
+        public const int QUADS = 7;
         static readonly List<Vector3> vertices = new List<Vector3>();
         static UnityEngine.Color current = UnityEngine.Color.white;
         static int mode;

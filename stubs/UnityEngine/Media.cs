@@ -17,14 +17,13 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
-        public bool loop, mute, playOnAwake;
+        public float volume = 1f;
+        public bool loop;
         float startedAt = -1f;
         bool playing;
 
@@ -35,12 +34,11 @@ namespace UnityEngine
         {
             playing = true;
             startedAt = Time.time;
-            Engine.Report("sound: " + (clip == null ? "(no clip)" : clip.name) + " [" + name + "]" + (AudioListener.volume == 0f || mute ? " (muted)" : ""));
+            Engine.Report("sound: " + (clip == null ? "(no clip)" : clip.name) + " [" + name + "]" + (AudioListener.volume == 0f ? " (muted)" : ""));
         }
         public void PlayOneShot(AudioClip c) { var old = clip; clip = c; Play(); clip = old; }
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }
-        void OnEnable() { if (playOnAwake && clip != null) Play(); }
     }
 
     public class Animator : Behaviour
@@ -49,22 +47,14 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         /// <summary>Host: the parameters that were set.</summary>
         public IEnumerable<KeyValuePair<string, object>> All { get { return parameters; } }
-        public string state = "";
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0f; }
-        public void Play(string stateName) { state = stateName; }
     }
 
     /// <summary>The old engine's particle record.</summary>
-    public struct Particle
-    {
-        public Vector3 position, velocity;
-        public float size, energy, startEnergy, rotation;
-        public Color color;
-    }
+    public struct Particle { }
 
     public class ParticleSystem : Component
     {

@@ -65,7 +65,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool persistent, isPrefab;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
@@ -84,7 +83,6 @@ namespace UnityEngine
         {
             get { var p = transform.parent; return activeSelfValue && !destroyed && (ReferenceEquals(p, null) || p.gameObject.activeInHierarchy); }
         }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public void SetActive(bool value)
         {
@@ -110,7 +108,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
+                if (req.required != null && GetComponent(req.required) == null) AddComponent(req.required);
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             if (activeInHierarchy && c is Behaviour) Engine.Activate((Behaviour)c);
@@ -377,8 +375,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-        public RequireComponent(Type t) { m_Type0 = t; }
+        public Type required;
+        public RequireComponent(Type t) { required = t; }
     }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }

@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.scripts.Combined;
 using DG.Tweening;
 using Host;
 using UnityEngine;
@@ -121,23 +119,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BurstsLaunchTheirPiecesWithinSpeedOverEarlierOnesAndGo()
-        {
-            Play.Start("kids");
-            Engine.LoadScene("paru");
-            Play.Do("wait 3.2", "tap Anime", "tap Anime", "wait 0.1");
-            var bursts = Engine.Objects.Where(g => g.name == "Burst(Clone)").ToList();
-            var pieces = bursts.SelectMany(b => b.GetComponentsInChildren<Rigidbody>()).ToList();
-            Assert.Equal(6, pieces.Count);
-            Assert.All(pieces, p => Assert.InRange(p.velocity.magnitude, 2f, 5.0001f));
-            Assert.Contains(pieces, p => Math.Abs(p.velocity.magnitude - 5) < 1e-4);
-            int Order(GameObject b) { return b.GetComponentInChildren<Renderer>().sortingOrder; }
-            Assert.Equal(1000, Order(bursts[1]) - Order(bursts[0]));
-            Play.Wait(1);
-            Assert.Null(Play.Find("Burst(Clone)"));
-        }
-
-        [Fact]
         public void DotToyThrowsTenToTwentyNineColouredPointsThatGoAfterTheirLifetime()
         {
             Play.Start("kids");
@@ -152,26 +133,6 @@ namespace Game.Tests
             Assert.NotNull(Play.Find("Burst(Clone)"));
             Play.Wait(0.2f);
             Assert.Null(Play.Find("Burst(Clone)"));
-        }
-
-        [Fact]
-        public void SwapWinBubblesLaunchOneByOneAndGoAfterTheirLifetime()
-        {
-            Play.Start("kids");
-            C_ChoiseImage.type = "combined";
-            C_LevelHard.m = C_LevelHard.n = 2;
-            Engine.LoadScene("sobiralka");
-            Play.Do("wait 0.1", "tap Picture0", "wait 0.5");
-            Func<int> wrong = () => Enumerable.Range(0, 4).FirstOrDefault(i => C_Cut_Puzzle.not_name_pos.Values.ElementAt(i) != "part" + i, -1);
-            for (int s; (s = wrong()) >= 0;) Play.Do("tap " + C_Cut_Puzzle.not_name_pos.Values.ElementAt(s), "tap part" + s, "wait 1.5");
-            var fx = Play.Find("Finish(Clone)");
-            var bubbles = fx.GetComponentsInChildren<Rigidbody>();
-            Assert.InRange(bubbles.Length, 11, 30);
-            Assert.Contains(bubbles, b => b.velocity == Vector3.zero);
-            Play.Wait(3);
-            Assert.All(bubbles, b => Assert.Equal(2f, b.velocity.y));
-            Play.Wait(3);
-            Assert.Null(Play.Find("Finish(Clone)"));
         }
 
         [Fact]

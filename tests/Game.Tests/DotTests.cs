@@ -135,6 +135,7 @@ namespace Game.Tests
             Play.Do("tap Exit", "wait 0.2");
             Assert.Equal("RateMeScene", Play.Scene);
             Play.Do("tap Star2", "wait 0.2");
+            Assert.False(Play.Printed("open: "));
             Assert.Equal("menu_point", Play.Scene);
             Play.Do("tap Picture1", "wait 1", "key Escape", "wait 0.2");
             Assert.Equal("menu_point", Play.Scene);

@@ -83,10 +83,17 @@ namespace Game.Tests
             Assert.True(Play.Printed("log: Winner"));
             Assert.True(Play.Printed("sound: swap2"));
             Assert.True(Play.Find("Next").activeSelf);
+            // The win's bubbles launch one by one, rise, and go after their lifetime.
+            var rising = Play.Find("Finish(Clone)").GetComponentsInChildren<Rigidbody>();
+            Assert.InRange(rising.Length, 11, 30);
+            Assert.Contains(rising, b => b.velocity == Vector3.zero);
             Play.Wait(3);
+            Assert.All(rising, b => Assert.Equal(2f, b.velocity.y));
             int bubbles = Engine.Objects.Count(g => g.CompareTag("animeb"));
             Play.Do("tap Bubble(Clone)");
             Assert.Equal(bubbles - 1, Engine.Objects.Count(g => g.CompareTag("animeb")));
+            Play.Wait(3);
+            Assert.Null(Play.Find("Finish(Clone)"));
             Play.Do("tap Next");
             Play.Wait(0.5f);
             Assert.Equal("combined", Play.Scene);

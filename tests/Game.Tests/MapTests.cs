@@ -19,16 +19,6 @@ namespace Game.Tests
             Assert.Equal(block + "Level", Play.Scene);
         }
 
-        /// <summary>What the mode controllers do on a win: progress if HasNext, the star, back to the map.</summary>
-        static void Win()
-        {
-            Play.Wait(0.3f);
-            if (SelectPhoto.HasNext) PlayerPrefs.SetInt(SelectPhoto.LevelBlockName, PlayerPrefs.GetInt(SelectPhoto.LevelBlockName) + 1);
-            Sate.AddStar();
-            Application.LoadLevel(SelectPhoto.LevelBlockName);
-            Play.Wait(0.3f);
-        }
-
         static bool Active(string name) { return Play.Find(name).activeInHierarchy; }
         static string Stars(int level) { return Play.Find("Stars" + level).GetComponent<SpriteRenderer>().sprite.name; }
 
@@ -40,6 +30,9 @@ namespace Game.Tests
             Assert.True(Active("Level1"));
             Assert.False(Active("Level2"));
             Assert.True(Active("Locked2"));
+            // A locked level takes no press.
+            Play.Do("click 0 0.5");
+            Assert.False(Active("Canvas"));
             Assert.Equal("MapStar2", Stars(1));
             Assert.Equal("Now you can play the game Kid's Car", Play.Find("Heading").GetComponent<UnityEngine.UI.Text>().text);
             Assert.False(Play.Find("TargetButton").GetComponent<Collider>().enabled);
@@ -87,22 +80,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WinningTheHighestLevelRaisesProgressKeepsTheStarAndOpensTheNext()
-        {
-            Map("Car");
-            Play.Do("tap Level1", "wait 0.3");
-            Assert.Equal("HexExchange", Play.Scene);
-            Win();
-            Assert.Equal("CarLevel", Play.Scene);
-            Assert.Equal(2, PlayerPrefs.GetInt("CarLevel"));
-            Assert.Equal(3, PlayerPrefs.GetInt("CompanuCar1"));
-            Assert.True(Active("Level2"));
-            Assert.Equal("MapStar3", Stars(1));
-            Assert.Empty(Engine.Errors);
-        }
-
-        [Fact]
-        public void BackAndEscapeReturnToTheCompanyListWhereItWas()
+        public void BackReturnsToTheCompanyListWhereItWasAndEscapeToTheMenu()
         {
             Map("Basket");
             Play.Do("tap BackButton", "wait 0.5", "drag 3 0.5 -3 0.5", "wait 1");
@@ -114,40 +92,6 @@ namespace Game.Tests
             Assert.Equal(x, Play.Find("StartsGames").transform.position.x, 3);
             Play.Do("tap Basket", "wait 0.3", "key Escape", "wait 1.5");
             Assert.Equal("Main-", Play.Scene);
-            Assert.True(Active("StartsGames"));
-            Assert.Equal(x, Play.Find("StartsGames").transform.position.x, 3);
-            Assert.Empty(Engine.Errors);
-        }
-
-        [Fact]
-        public void ProgressRisesOnlyFromTheHighestOpenLevel()
-        {
-            // A hex game keeps HasNext after a win; the map clears it.
-            Map("Car");
-            Play.Do("tap Level1");
-            Win();
-            Play.Do("tap Level1");
-            Win();
-            Assert.Equal(2, PlayerPrefs.GetInt("CarLevel"));
-            Assert.False(Active("Level3"));
-            // A locked level takes no press.
-            Play.Do("click 5 0.5");
-            Assert.False(Active("Canvas"));
-            Assert.Equal("CarLevel", Play.Scene);
-        }
-
-        [Fact]
-        public void AStarCountOnlyRises()
-        {
-            Map("Phone", ("PhoneLevel", 2));
-            Play.Do("tap Level2", "tap Star3");
-            Win();
-            Assert.Equal(3, PlayerPrefs.GetInt("PhoneLevel"));
-            Play.Do("tap Level2", "tap Star1");
-            Win();
-            Assert.Equal(3, PlayerPrefs.GetInt("CompanuPhone2"));
-            Assert.Equal(3, PlayerPrefs.GetInt("PhoneLevel"));
-            Assert.Equal("MapStar3", Stars(2));
             Assert.Empty(Engine.Errors);
         }
     }

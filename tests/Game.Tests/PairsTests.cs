@@ -93,7 +93,9 @@ namespace Game.Tests
             Open();
             Play.Do("tap Exit", "wait 0.2");
             Assert.Equal("RateMeScene", Play.Scene);
-            Play.Do("tap Star2", "wait 0.2");
+            // A positive star opens the store page; any star records the rating.
+            Play.Do("tap Star5", "wait 0.2");
+            Assert.True(Play.Printed("open: market://details?id=com.example"));
             Assert.Equal("mainmenu", Play.Scene);
             Engine.LoadScene("paru");
             Engine.Output.Clear();
@@ -106,9 +108,15 @@ namespace Game.Tests
         public void AnimeTapsPlayTheirSoundAndBurst()
         {
             Open();
-            Play.Do("tap Anime");
+            Play.Do("tap Anime", "tap Anime", "wait 0.1");
             Assert.True(Play.Printed("sound: Anime [Anime]"));
-            Assert.NotNull(Play.Find("Burst(Clone)"));
+            // Each burst launches its pieces within its speed, drawn over the earlier burst.
+            var bursts = Engine.Objects.Where(g => g.name == "Burst(Clone)").ToList();
+            var pieces = bursts.SelectMany(b => b.GetComponentsInChildren<Rigidbody>()).ToList();
+            Assert.Equal(6, pieces.Count);
+            Assert.All(pieces, p => Assert.InRange(p.velocity.magnitude, 2f, 5.0001f));
+            Assert.Contains(pieces, p => System.Math.Abs(p.velocity.magnitude - 5) < 1e-4);
+            Assert.Equal(1000, bursts[1].GetComponentInChildren<Renderer>().sortingOrder - bursts[0].GetComponentInChildren<Renderer>().sortingOrder);
             Play.Do("tap AnimeB1");
             Assert.True(Play.Printed("sound: pop"));
             Assert.True(Play.Find("Spark1").GetComponent<ParticleSystem>().isPlaying);

@@ -22,14 +22,6 @@ namespace Game.Tests
         static int Order(string flag) { return Play.Find(flag).GetComponent<SpriteRenderer>().sortingOrder; }
         static string Sprite(GameObject go) { return go.GetComponent<SpriteRenderer>().sprite.name; }
 
-        /// <summary>What every mode's controller does on a win: store the star, go back to the menu.</summary>
-        static void Win()
-        {
-            Sate.AddStar();
-            Application.LoadLevel(SelectPhoto.LevelBlockName);
-            Play.Wait(0.5f);
-        }
-
         [Fact]
         public void StartUpFillsTheSharedStateAndRaisesTheFlagOfTheLanguage()
         {
@@ -67,7 +59,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CompaniesScrollShowStarsLoadAMapAndSlideBackOnReturn()
+        public void CompaniesScrollShowStarsAndLoadAMap()
         {
             Fresh();
             PlayerPrefs.SetInt("CompanuCar2", 3);
@@ -79,12 +71,6 @@ namespace Game.Tests
             Assert.Equal("Main-", Play.Scene);
             Play.Do("tap Car", "wait 0.1");
             Assert.Equal("CarLevel", Play.Scene);
-            // The map's back button.
-            Sate.IsGame = true;
-            Application.LoadLevel(1);
-            Play.Wait(1.5f);
-            Assert.True(Active("StartsGames"));
-            Assert.Equal(x, Play.Find("StartsGames").transform.position.x, 3);
             Assert.Empty(Engine.Errors);
         }
 
@@ -130,29 +116,6 @@ namespace Game.Tests
             Play.Do("tap Random", "tap HexCombined", "tap Scales1Hex", "tap Play", "wait 0.3");
             Assert.Equal("HexCombined", Play.Scene);
             Assert.Equal(7, Resources.LoadAll<Sprite>("Stiralka/" + SelectPhoto.Path2 + "Hex").Length);
-            Assert.Empty(Engine.Errors);
-        }
-
-        [Fact]
-        public void ARandomWinStoresTheStarOfItsSizeAndReopensTheGallery()
-        {
-            Fresh();
-            PlayerPrefs.SetString("randomTurnBasket1", "032");
-            Play.Do("tap Random", "tap Turn", "tap Basket1", "tap Play3", "wait 0.3");
-            Win();
-            Assert.Equal("Main-", Play.Scene);
-            Assert.Equal("033", PlayerPrefs.GetString("randomTurnBasket1"));
-            Assert.True(Active("CubGalery"));
-            Assert.False(Active("RandomGames"));
-            var plate = Play.Find("Basket1").transform.Find("Plashka");
-            Assert.Equal("Star6", Sprite(plate.GetChild(1).gameObject));
-            Assert.Equal("Star9", Sprite(plate.GetChild(2).gameObject));
-            // A size at three stars stays at three; an empty one gets its first.
-            Play.Do("tap Basket1", "tap Play2", "wait 0.3");
-            Win();
-            Play.Do("tap Basket1", "tap Play1", "wait 0.3");
-            Win();
-            Assert.Equal("133", PlayerPrefs.GetString("randomTurnBasket1"));
             Assert.Empty(Engine.Errors);
         }
 

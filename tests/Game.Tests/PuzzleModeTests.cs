@@ -189,7 +189,63 @@ namespace Game.Tests
             Assert.Equal("CarLevel", Play.Scene);
             Assert.Equal(2, PlayerPrefs.GetInt("CarLevel"));
             Assert.Equal(3, PlayerPrefs.GetInt("CompanuCar1"));
+            Assert.True(Play.Find("Level2").activeInHierarchy);
+            Assert.Equal("MapStar3", Play.Find("Stars1").GetComponent<SpriteRenderer>().sprite.name);
+            // Won again, a level below the highest open one raises nothing (the hex game keeps HasNext; the map clears it).
+            Play.Do("tap Level1", "wait 0.3");
+            Arrange(HexSlots(), 1, 2);
+            Play.Do("tap part1", "tap part2", "wait 4.5");
+            Assert.Equal("CarLevel", Play.Scene);
+            Assert.Equal(2, PlayerPrefs.GetInt("CarLevel"));
             Assert.Empty(Engine.Errors);
+        }
+
+        /// <summary>Fifteen won: the tile beside the gap (the last tile) slides in.</summary>
+        static void WinFifteen()
+        {
+            var slots = Grid();
+            Arrange(slots, slots.Count - 2, slots.Count - 1);
+            Play.Do("tap part" + (slots.Count - 2), "wait 3");
+        }
+
+        [Fact]
+        public void AMapLevelWonWithFewerStarsKeepsItsBest()
+        {
+            Fresh();
+            PlayerPrefs.SetInt("PhoneLevel", 2);
+            Play.Do("tap Kompany", "tap Phone", "wait 0.3", "tap Level2", "tap Star3", "wait 0.3");
+            Assert.Equal("Fifteen", Play.Scene);
+            WinFifteen();
+            Assert.Equal("PhoneLevel", Play.Scene);
+            Assert.Equal(3, PlayerPrefs.GetInt("PhoneLevel"));
+            Play.Do("tap Level2", "tap Star1", "wait 0.3");
+            WinFifteen();
+            Assert.Equal(3, PlayerPrefs.GetInt("CompanuPhone2"));
+            Assert.Equal(3, PlayerPrefs.GetInt("PhoneLevel"));
+            Assert.Equal("MapStar3", Play.Find("Stars2").GetComponent<SpriteRenderer>().sprite.name);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ARandomWinAddsAStarToItsSizeUpToThreeAndReopensTheGallery()
+        {
+            Fresh();
+            PlayerPrefs.SetString("randomTurnBasket1", "032");
+            Play.Do("tap Random", "tap Turn", "tap Basket1", "tap Play3", "wait 0.3");
+            Angles(90);
+            Swipe("part0");
+            BackWithAStar(null);
+            Assert.Equal("033", PlayerPrefs.GetString("randomTurnBasket1"));
+            Assert.True(Play.Find("CubGalery").activeInHierarchy);
+            Assert.False(Play.Find("RandomGames").activeInHierarchy);
+            var plate = Play.Find("Basket1").transform.Find("Plashka");
+            Assert.Equal("Star6", plate.GetChild(1).GetComponent<SpriteRenderer>().sprite.name);
+            Assert.Equal("Star9", plate.GetChild(2).GetComponent<SpriteRenderer>().sprite.name);
+            Play.Do("tap Basket1", "tap Play2", "wait 0.3");
+            Angles(90);
+            Swipe("part0");
+            BackWithAStar(null);
+            Assert.Equal("033", PlayerPrefs.GetString("randomTurnBasket1"));
         }
 
         [Fact]

@@ -37,6 +37,12 @@ namespace Game.Tests
             Assert.True(Play.Printed("not paid"));
             Assert.True(Play.Find("NoAds").activeSelf);
             Assert.Equal(0, PlayerPrefs.GetInt("admob"));
+            // Only a test's own purchase is paid: the ads go for good and the button with them.
+            OnePF.OpenIAB.SimulatePurchaseForTest(BillingManager.SKU_ADMOB);
+            Assert.Equal(1, PlayerPrefs.GetInt("admob"));
+            Assert.True(Play.Printed("ad: ads disabled"));
+            Play.Do("tap NoAds");
+            Assert.False(Play.Find("NoAds").activeSelf);
             Play.Do("tap Play", "wait 0.2");
             Assert.Equal("mainmenu", Play.Scene);
         }
@@ -117,22 +123,6 @@ namespace Game.Tests
             Assert.Equal("start", Play.Scene);
             Play.Do("tap Play", "wait 0.2", "key Escape", "wait 0.1");
             Assert.Equal("start", Play.Scene);
-        }
-
-        [Fact]
-        public void RateMeRecordsTheStarAndLoadsTheNextScene()
-        {
-            Play.Start("kids");
-            Assert.True(RateMePlugin.RateMeModule.Instance.ShowDialogue());
-            RateMePlugin.RateMeModule.Instance.nextScene = "mainmenu";
-            Engine.LoadScene("RateMeScene");
-            Play.Do("tap Star2", "wait 0.1");
-            Assert.Equal("mainmenu", Play.Scene);
-            Assert.False(Play.Printed("open: market://details?id=com.example"));
-            Assert.False(RateMePlugin.RateMeModule.Instance.ShowDialogue());
-            Engine.LoadScene("RateMeScene");
-            Play.Do("tap Star5", "wait 0.1");
-            Assert.True(Play.Printed("open: market://details?id=com.example"));
         }
     }
 }

@@ -32,7 +32,6 @@ namespace Assets.scripts.ScensControllers
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
-                Sate.IsGame = true;
                 Application.LoadLevel(1);
             }
             if (Input.GetMouseButtonDown(0))
