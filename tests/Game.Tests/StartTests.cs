@@ -62,7 +62,9 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("LANG", oldLang);
                 Application.systemLanguage = SystemLanguage.English;
             }
-            return File.ReadAllText(prefs);
+            string saved = File.ReadAllText(prefs);
+            File.Delete(prefs);
+            return saved;
         }
 
         [Fact]
