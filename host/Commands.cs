@@ -152,14 +152,20 @@ namespace Host
             var sc = go.transform.localScale;
             if (sc != Vector3.one) s += string.Format(CultureInfo.InvariantCulture, " scale ({0:0.##}, {1:0.##})", sc.x, sc.y);
             var sr = go.GetComponent<SpriteRenderer>();
-            if (sr != null && sr.sprite != null) s += " sprite " + sr.sprite.name;
-            // A sprite of a sheet is cut from the sheet's texture.
-            if (sr != null && sr.sprite != null && sr.sprite.texture != null && sr.sprite.texture.name != sr.sprite.name) s += " sheet " + sr.sprite.texture.name;
+            if (sr != null && sr.sprite != null)
+            {
+                s += " sprite " + sr.sprite.name;
+                // A sprite of a sheet is cut from the sheet's texture.
+                if (sr.sprite.texture != null && sr.sprite.texture.name != sr.sprite.name) s += " sheet " + sr.sprite.texture.name;
+            }
             var r = go.GetComponent<Renderer>();
             if (r != null && r.sortingOrder != 0) s += " order " + r.sortingOrder;
             var an = go.GetComponent<Animator>();
-            if (an != null) foreach (var kv in an.All) s += " " + kv.Key + "=" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
-            if (an != null && an.speed != 1) s += string.Format(CultureInfo.InvariantCulture, " speed {0:0.##}", an.speed);
+            if (an != null)
+            {
+                foreach (var kv in an.All) s += " " + kv.Key + "=" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                if (an.speed != 1) s += string.Format(CultureInfo.InvariantCulture, " speed {0:0.##}", an.speed);
+            }
             if (sr != null && sr.color != Color.white) s += " " + sr.color;
             var tm = go.GetComponent<TextMesh>();
             if (tm != null) s += " text \"" + tm.text + "\"";
