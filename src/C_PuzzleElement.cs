@@ -74,11 +74,11 @@ public class C_PuzzleElement : MonoBehaviour {
         if (!right)
         {
             // Splits deg into whole speed-sized steps plus a remainder; e.g. deg 10, speed 3 gives
-            // three steps and corect 1.
+            // three steps and corect -1, since the last step turns about -z.
             if (deg % speed != 0)
             {
                 corect = (deg / speed);
-                corect = deg - Mathf.FloorToInt(corect) * speed;
+                corect = Mathf.FloorToInt(corect) * speed - deg;
             }
             for (int i = 0; i < Mathf.FloorToInt(deg / speed); i++)
             {
@@ -93,10 +93,10 @@ public class C_PuzzleElement : MonoBehaviour {
             if (de % speed != 0)
             {
                 corect = (de / speed);
-                corect = de - Mathf.FloorToInt(corect) * speed;
+                corect = Mathf.CeilToInt(corect) * speed - de;
             }
             // de is negative here, so the loop counts down to the negative step count.
-            for (int i = 0; i > Mathf.FloorToInt(de / speed); i--)
+            for (int i = 0; i > Mathf.CeilToInt(de / speed); i--)
             {
                 rotate = true;
                 transform.RotateAround(center, new Vector3(0f, 0f, -90f), speed);

@@ -45,9 +45,9 @@ public class C_Split  {
 
 
 
-		// This shifts the shared static by half a gap on every call, so repeated calls keep
-		// drifting the horizontal correction left.
-		XCorection  -= (float)(delta / 2);
+		// The layout is shifted left by half a gap from the set correction, which stays as it is
+		// for the next call.
+		float xCorection = XCorection - (float)(delta / 2);
 
 		float originalH;
 		if (m % 2 == 0) {
@@ -63,9 +63,9 @@ public class C_Split  {
 		float originalW;
 		if (n % 2 == 0) {
 			originalW = ((sprite [0].gameObject.GetComponent<Collider> ()).bounds.size.x + delta) * (n / 2) * -1f 
-				+ (sprite [0].gameObject.GetComponent<Collider> ()).bounds.size.x / 2 + XCorection;
+				+ (sprite [0].gameObject.GetComponent<Collider> ()).bounds.size.x / 2 + xCorection;
 		} else {
-			originalW = ((sprite [0].gameObject.GetComponent<Collider> ()).bounds.size.x + delta) * (n / 2) * -1f + XCorection;
+			originalW = ((sprite [0].gameObject.GetComponent<Collider> ()).bounds.size.x + delta) * (n / 2) * -1f + xCorection;
 		}
 		
 		float W = originalW;

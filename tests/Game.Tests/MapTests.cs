@@ -46,7 +46,7 @@ namespace Game.Tests
             Assert.True(Active("Level3"));
             Assert.True(Active("TargetBlink"));
             Assert.Equal(1f, Play.Find("TargetButton").GetComponent<Animator>().speed);
-            Assert.Equal(3, Engine.Output.FindAll(l => l == "open: market://details?id=com.example.car").Count);
+            Assert.Single(Engine.Output.FindAll(l => l == "open: market://details?id=com.example.car"));
             Play.Wait(4.1f);
             Assert.False(Active("TargetBlink"));
             Assert.Empty(Engine.Errors);

@@ -150,8 +150,11 @@ namespace Game.Tests
         {
             Random("TwoPhotosChange", "Play1", "Basket1", "Bicycle1");
             Assert.Equal(24, Parts().Count);
+            var right = Parts().Select(p => p.transform.position).Where(p => p.x > 0).ToList();
             foreach (var tile in Left("Basket1")) Play.Do(At("click", tile.transform.position), "wait 0.5");
             Assert.Empty(Left("Basket1"));
+            // The won picture is shown whole on the right-hand slots.
+            Assert.All(Parts().Where(p => p.GetComponent<SpriteRenderer>().sprite.name == "Basket1"), p => Assert.Contains(p.transform.position, right));
             BackWithAStar("randomTwoPhotosChangeBasket1");
         }
 
@@ -159,9 +162,15 @@ namespace Game.Tests
         public void HexCombinedShowsNextWhenEveryPieceIsUpright()
         {
             Random("HexCombined", "Play", "Car1Hex");
+            // With every piece upright before a win, the idle hint has none to show and the game goes on.
+            Angles(0);
+            Assert.True(System.Threading.Tasks.Task.Run(() => Play.Wait(3.5f)).Wait(5000));
             Angles(300);
             Play.Do("tap part0", "wait 1");
             Assert.True(Play.Find("Next").activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("Main-"));
+            // A piece turned once round after the win does not win the board again.
+            for (int i = 0; i < 6; i++) Play.Do("tap part0", "wait 0.6");
             Assert.Equal(1, PlayerPrefs.GetInt("Main-"));
             Assert.Empty(Engine.Errors);
         }
@@ -313,6 +322,23 @@ namespace Game.Tests
             Assert.Same(cut, Assert.Single(pieces));
             Assert.Equal(new Rect(0, 0, 288, 332), cut.GetComponent<SpriteRenderer>().sprite.rect);
             Assert.Equal(new[] { 1f, 1f, 0f, 0f, 1f }, new[] { big.GetPixel(144, 166).a, big.GetPixel(10, 166).a, big.GetPixel(5, 5).a, big.GetPixel(280, 325).a, big.GetPixel(400, 400).a });
+        }
+
+        [Fact]
+        public void FifteenDealsOnlyBoardsThatSlidesCanSolve()
+        {
+            for (int deal = 0; deal < 8; deal++)
+            {
+                Random("Fifteen", "Play1", "Basket1");
+                var slots = Grid();
+                var at = Enumerable.Range(0, slots.Count).Select(k => slots.IndexOf(T("part" + k).position)).ToList();
+                // A slide changes the parity of both the order and the gap's distance from its home
+                // (the last slot; the slots go up the columns of two rows).
+                int parity = at.SelectMany((s, i) => at.Skip(i + 1).Where(t => t < s)).Count();
+                int gap = at.Last(), home = at.Count - 1;
+                parity += Mathf.Abs(gap / 2 - home / 2) + Mathf.Abs(gap % 2 - home % 2);
+                Assert.Equal(0, parity % 2);
+            }
         }
 
         [Fact]

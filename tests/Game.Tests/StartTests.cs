@@ -74,6 +74,9 @@ namespace Game.Tests
             Assert.Equal("TitleRus", Play.Find("Inscription").GetComponent<SpriteRenderer>().sprite.name);
             Shell("kids", "de_DE.UTF-8", "wait 1");
             Assert.Equal("TitleEng", Play.Find("Inscription").GetComponent<SpriteRenderer>().sprite.name);
+            // A language saved by an earlier run wins over the device's.
+            Play.Start("kids", before: () => PlayerPrefs.SetString("PlayerLocalization", "RUS"));
+            Assert.Equal("TitleRus", Play.Find("Inscription").GetComponent<SpriteRenderer>().sprite.name);
         }
 
         [Fact]

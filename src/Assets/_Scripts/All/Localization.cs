@@ -15,7 +15,6 @@ namespace Assets._Scripts.All
 		{
 			get
 			{
-				PlayerPrefs.DeleteKey(Path);
 				if (_local != Local.none)
 				{
 					return _local;

@@ -46,8 +46,8 @@ namespace Assets.scripts.Fifteen
             C_Split.slice(sp, n, m, a_sr, m_toWin, m_toStart, true);
 
             // Reshuffles positions while every tile still sits on its solved position, so the
-            // board never starts solved.
-            while (!a_sr.Where((t, i) => t.gameObject.transform.position != m_toWin[i]).Any())
+            // board never starts solved, or while the sliding moves cannot solve it.
+            while (!a_sr.Where((t, i) => t.gameObject.transform.position != m_toWin[i]).Any() || !f_Solvable())
             {
                 System.Random rn = new System.Random();
                 for (int j = a_sr.Length - 1; j >= 0; j--)
@@ -104,6 +104,24 @@ namespace Assets.scripts.Fifteen
         {
             if (_go)
                 f_Click();
+        }
+
+        /// <summary>
+        /// A slide swaps the empty slot with a neighbour, which flips both the parity of the
+        /// tiles' order and that of the empty slot's distance from its home (the last slot), so
+        /// only a deal where the two agree can be solved.
+        /// </summary>
+        private static bool f_Solvable()
+        {
+            int[] slot = a_sr.Select(t => System.Array.IndexOf(m_toWin, t.gameObject.transform.position)).ToArray();
+            int parity = 0;
+            for (int i = 0; i < nm; i++)
+                for (int j = i + 1; j < nm; j++)
+                    if (slot[i] > slot[j]) parity++;
+            // Slots go column by column, m to a column.
+            int empty = slot[nm - 1];
+            parity += Mathf.Abs(empty / m - (nm - 1) / m) + Mathf.Abs(empty % m - (nm - 1) % m);
+            return parity % 2 == 0;
         }
 
         private void Emty()

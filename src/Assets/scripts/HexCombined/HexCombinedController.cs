@@ -234,14 +234,13 @@ namespace Assets.scripts.HexCombined
                 time = Time.time;
                 effect = true;
             }
-            // After delta (3 s) without a mouse release, one unsolved tile is punched in scale as
-            // a hint; the timer then restarts.
-            if (Time.time > time + delta && effect && !end)
+            // After delta (3 s) without a mouse release, one unsolved tile, if the board is built
+            // and has one, is punched in scale as a hint; the timer then restarts.
+            if (Time.time > time + delta && effect && !end && a_sr != null && Array.Exists(a_sr, t => t.gameObject.transform.eulerAngles.z >= 0.1f))
             {
                 effect = false;
                 var rand = UnityEngine.Random.Range(0, a_sr.Length);
-                // Keeps drawing until it finds an unsolved tile; this never ends if every tile is
-                // at 0 degrees, which the end flag guards once a win is reached.
+                // Keeps drawing until it finds an unsolved tile, which the condition above ensures.
                 while (a_sr[rand].gameObject.transform.eulerAngles.z < 0.1f)
                 {
                     rand = UnityEngine.Random.Range(0, a_sr.Length);
@@ -360,7 +359,8 @@ namespace Assets.scripts.HexCombined
                 if (Mathf.Abs(a_sr[i].gameObject.transform.eulerAngles.z) < 0.1f)
                     elementOnRightPlace++;
             }
-            if (elementOnRightPlace != ma_sprites.Length)
+            // A board already won is not won again.
+            if (elementOnRightPlace != ma_sprites.Length || end)
                 yield break;
             //WIN
 
@@ -393,10 +393,11 @@ namespace Assets.scripts.HexCombined
         }
 
         /// <summary>
-        /// Clears the static selection state so the next scene does not inherit it.
+        /// Clears the static selection state and tiles so the next scene does not inherit them.
         /// </summary>
         void OnDestroy()
         {
+            a_sr = null;
             SelectPhoto.HasNext = false;
             SelectPhoto.LevelBlockName = null;
             SelectPhoto.IsCompany = false;

@@ -12,8 +12,8 @@ namespace Assets.scripts.MainMenu
         public PhotoToScreen(SpriteRenderer sp)
         {
             // Assumes the camera is centred on the origin, so the bottom-left world point is minus
-            // half the view; the y term relies on the negative sign cancelling elsewhere.
-            float _screenHeight = Camera.main.ScreenToWorldPoint(Vector3.zero).y * 2; ;
+            // half the view.
+            float _screenHeight = -Camera.main.ScreenToWorldPoint(Vector3.zero).y * 2; ;
             float _screenWidth = -Camera.main.ScreenToWorldPoint(Vector3.zero).x * 2; ;
 
             float _spriteHeight = sp.sprite.bounds.size.y * sp.gameObject.transform.localScale.y;

@@ -521,7 +521,7 @@ namespace Assets.scripts.MainMenu {
                 // The release counts as a tap only if the pointer moved less than 100 pixels from
                 // the press and the same object was hit. Longer moves are scrolls.
                 if (hit.collider.gameObject.CompareTag("StartGames") && Vector3.Distance(_clockStartPos, Input.mousePosition) < 100f) {
-                    if (!_tmpSelect.Equals(hit.collider.gameObject)) {
+                    if (_tmpSelect == null || !_tmpSelect.Equals(hit.collider.gameObject)) {
                         _tmpSelect = null;
                         return;
                     }

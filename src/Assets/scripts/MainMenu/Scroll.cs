@@ -77,14 +77,14 @@ namespace Assets.scripts.MainMenu
                     // Offset from the press point; the object moves by the same amount from where
                     // it was at the press, so a drag of 2 units moves it 2 units.
                     float _difference = _realTimeScroling.y - _t.y;
-                    // Lerps from this component's own transform, not from ScrolableObject, toward
-                    // the target by deltaTime*4 of the gap each frame.
-                    ScrolableObject.position = Vector3.Lerp(transform.position, new Vector3(ScrolableObject.position.x, _startSOPos.y - _difference, ScrolableObject.position.z), Time.deltaTime * 4);
+                    // Lerps from where ScrolableObject is toward the target by deltaTime*4 of the
+                    // gap each frame.
+                    ScrolableObject.position = Vector3.Lerp(ScrolableObject.position, new Vector3(ScrolableObject.position.x, _startSOPos.y - _difference, ScrolableObject.position.z), Time.deltaTime * 4);
                 }
                 else
                 {
                     float _difference = _realTimeScroling.x - _t.x;
-                    ScrolableObject.position = Vector3.Lerp(transform.position, new Vector3(_startSOPos.x - _difference, ScrolableObject.position.y, ScrolableObject.position.z), Time.deltaTime * 4);
+                    ScrolableObject.position = Vector3.Lerp(ScrolableObject.position, new Vector3(_startSOPos.x - _difference, ScrolableObject.position.y, ScrolableObject.position.z), Time.deltaTime * 4);
                 }
             }
         }

@@ -258,15 +258,12 @@ namespace Assets.scripts.ScensControllers
 
         public void ShowCanvas()
         {
-            for (int i = 0; i < Locked.Length; i++)
+            try
             {
-                try
-                {
-                    OK();
-                }
-                catch
-                {
-                }
+                OK();
+            }
+            catch
+            {
             }
         }
 

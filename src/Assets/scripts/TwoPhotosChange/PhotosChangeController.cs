@@ -59,9 +59,10 @@ internal class PhotosChangeController : MonoBehaviour, IInit
     void IInit.ScenInit()
     {
         // Old tiles are cleared only before the first photo; the second call must keep the first
-        // photo's tiles.
+        // photo's tiles. Clicks wait until the new pair is built.
         if (photoCount == 0)
         {
+            go = false;
             for (int i = 0; i < a_sr.Length; i++)
             {
                 if (a_sr[i])
@@ -316,12 +317,13 @@ internal class PhotosChangeController : MonoBehaviour, IInit
     }
 
     /// <summary>
-    /// Moves each tile at most one unit toward its start slot; mod picks which photo's start
+    /// Moves each tile at most one unit toward the start slot of the side it is on; mod (the
+    /// first photo won, so its tiles are on the second photo's side) picks which photo's start
     /// positions go to which array.
     /// </summary>
     private static void MoveToCenter(bool mod)
     {
-        if (mod)
+        if (!mod)
         {
             for (int i = 0; i < m_toStart.Length; i++)
             {
