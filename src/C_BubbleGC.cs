@@ -443,7 +443,7 @@ public class C_BubbleGC : MonoBehaviour
         gmo.transform.position = new Vector3(gmo.transform.position.x, endPoint, 0f);
         gmo.GetComponent<C_Bubble>().isBusy = false;
 
-        if (block)
+        if (block && !sbor)
         {
             StartCoroutine(f_FlyBusket());
         }

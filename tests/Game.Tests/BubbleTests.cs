@@ -138,5 +138,24 @@ namespace Game.Tests
             Assert.Equal(4, C_BubbleGC.toys_count);
             Assert.True(InSpot(toy));
         }
+
+        [Fact]
+        public void ABubblePoppedAsTheLastToysGoInLetsTheBasketLiftAway()
+        {
+            Open();
+            for (int i = 0; i < 200 && !C_BubbleGC.block; i++) { Play.Wait(1); if (Flying() != null) Play.Do("tap " + Flying().name); }
+            for (int i = 0; i < 200 && !C_BubbleGC.sbor; i++) Play.Wait(0.1f);
+            // Quick drops, with a bubble popped after the second: its pop ends as the basket lifts.
+            for (int i = 0; i < 10 && C_BubbleGC.toys_count > 0; i++)
+            {
+                var p = Toys().First(t => !InSpot(t)).transform.position;
+                Play.Do(string.Format(CultureInfo.InvariantCulture, "down {0} {1}", p.x, p.y), "move 0 -2.8", "wait 0.4", "up 0 -2.8");
+                if (i == 1) Play.Do("tap " + Flying().name);
+            }
+            Play.Wait(10);
+            Assert.False(C_BubbleGC.block);
+            Assert.Equal(7f, UnityEngine.Object.FindObjectOfType<C_BubbleGC>().mv_Basket.transform.position.y, 1);
+            Assert.Empty(Engine.Errors);
+        }
     }
 }
