@@ -130,9 +130,9 @@ public class C_ContrButtMenu : MonoBehaviour
     public void f_Puzzle()
     {
 
-        f_CheckDist(1.9f);
         if (access)
         {
+            f_CheckDist(1.9f);
             if (hit.collider.gameObject.GetComponent<C_ButtMenuItem>().isActive)
             {
 

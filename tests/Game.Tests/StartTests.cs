@@ -126,5 +126,14 @@ namespace Game.Tests
             Play.Do("tap Play", "wait 0.2", "key Escape", "wait 0.1");
             Assert.Equal("start", Play.Scene);
         }
+
+        [Fact]
+        public void MainMenuRefusesASecondTapWhileTheStripGlides()
+        {
+            Play.Start("kids");
+            Play.Do("tap Play", "wait 1", "tap Puzzle", "wait 0.1", "tap Puzzle", "wait 1");
+            Assert.Equal(1, Engine.Output.Count(l => l.StartsWith("sound: whoosh")));
+            Assert.Equal("mainmenu", Play.Scene);
+        }
     }
 }
