@@ -473,9 +473,13 @@ public class C_FotoGameContr : MonoBehaviour
                                 // the animal's sound play before the animal moves to the frame.
                                 yield return new WaitForSeconds(1);
                             }
+                            else if (ml_Choises.Count == mv_IDMode)
+                                yield break;
 
                             // The round is complete when the number of distinct found Ids equals
-                            // the mode number, which is also the number of correct cards.
+                            // the mode number, which is also the number of correct cards. A tap on
+                            // a found card once all are found stops above: the tap that found the
+                            // last one finishes the round.
                             if (ml_Choises.Count == mv_IDMode)
                             {
                                 GetComponent<C_NeedFish>().f_CatchYes();
@@ -543,6 +547,8 @@ public class C_FotoGameContr : MonoBehaviour
                                     yield return new WaitForSeconds(1);
                                 }
                             }
+                            else if (ml_Choises.Count == mv_IDMode)
+                                yield break;
 
                             if (ml_Choises.Count == mv_IDMode)
                             {
@@ -612,6 +618,8 @@ public class C_FotoGameContr : MonoBehaviour
                                     yield return new WaitForSeconds(1);
                                 }
                             }
+                            else if (ml_Choises.Count == mv_IDMode)
+                                yield break;
 
 
                             if (ml_Choises.Count == mv_IDMode)

@@ -28,6 +28,9 @@ public class C_FotoMenu : MonoBehaviour
 				mv_fon_melody.GetComponents<AudioSource> ()[UnityEngine.Random.Range (0, 4)].Play ();
 				time = Time.time;
 				SoundController.Instance.f_PlaySound (new int[] { 4 }, false, 0f);
+				if (load) {
+						f_Load ();
+				}
 		}
 
 		public void f_Load ()

@@ -23,7 +23,7 @@ namespace Host
             return go;
         }
 
-        /// <summary>Three mode buttons, each with a halo behind it, and the exit.</summary>
+        /// <summary>Three mode buttons (the parts a grant opens), each with a halo behind it, and the exit.</summary>
         public static void Menu()
         {
             Build.Camera();
@@ -37,6 +37,7 @@ namespace Host
                 var halo = Build.Sprite("Halo" + (i + 1), Build.Pic("Halo", 360, 360), b.transform.position.x, -0.5f, 1, b.transform).gameObject;
                 halo.SetActive(false);
                 menu.ml_ButtonOreol.Add(halo);
+                menu.ml_PartsForOpen.Add(b);
             }
             Tappable("Exit", 100, -8, 4.2f, 1, "exit");
         }

@@ -142,5 +142,28 @@ namespace Game.Tests
             }
             Assert.Equal(new[] { wanted[2] }, shaken);
         }
+
+        [Fact]
+        public void TheLastCardTappedAgainDuringThePauseFinishesTheRoundOnce()
+        {
+            Open(1);
+            var part = Animal().transform.GetChild(0).GetComponent<SpriteRenderer>();
+            int order = part.sortingOrder;
+            string tap = "tap Card" + Wanted()[0];
+            Play.Do(tap, "wait 0.5", tap, "wait 1");
+            Assert.Equal(order + 5, part.sortingOrder);
+        }
+
+        [Fact]
+        public void LoadParamsOpenTheQueuedPartsOnce()
+        {
+            Play.Start("kids");
+            C_FotoMenu.f_SetLoadParams(2);
+            Engine.LoadScene("my_game");
+            Play.Wait(0.1f);
+            Engine.LoadScene("my_game");
+            Play.Wait(0.1f);
+            Assert.Equal(2, PlayerPrefs.GetInt("FotoLevelsOpen"));
+        }
     }
 }
