@@ -62,8 +62,9 @@ public class CarteElement : InputBase
                 // A face-down card may only turn over while CountActiveCard allows another open
                 // card.
                 if (!Carte.Instance.CountActiveCard()) return false;
-                // The flip is gated by radio, which only changes when a tween completes, so taps
-                // during the half-second rotation are ignored and CheckCarte runs once per flip.
+                // The flip is gated by radio, set as the flip starts, so taps during the
+                // half-second rotation are ignored and CheckCarte runs once per flip.
+                radio = true;
                 transform.DOLocalRotate(new Vector3(0, 180, 0), 0.5f).SetEase(Ease.OutSine).OnComplete(()=>{active = true;Carte.Instance.CheckCarte(indecator, number); radio = true;});
             }
         }

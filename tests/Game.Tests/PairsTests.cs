@@ -135,5 +135,18 @@ namespace Game.Tests
             Engine.LoadScene("paru");
             Assert.Equal(4, PlayerPrefs.GetInt("CarteLevelsOpen"));
         }
+
+        [Fact]
+        public void ACardTappedTwiceWhileTurningTurnsOnceAndItsPairStillOpens()
+        {
+            Open();
+            var a = Cards()[0];
+            var b = Cards().First(c => c != a && c.Indecator == a.Indecator);
+            Click(a); Click(a);
+            Play.Wait(0.6f);
+            Click(b);
+            Play.Wait(0.8f);
+            Assert.Equal(2, Cards().Length);
+        }
     }
 }
