@@ -303,6 +303,9 @@ public class ButtonController : InputBase
             case Button.ButtonAddSticker:
                 ButtonAddSticker();
                 break;
+            case Button.PlayAssociation:
+                PlayAssociation();
+                break;
             case Button.Levels:
                 Levels();
                 break;

@@ -149,5 +149,15 @@ namespace Game.Tests
             Assert.False(Play.Printed("load: point"));
             Assert.Empty(Engine.Errors);
         }
+
+        [Fact]
+        public void AButtonOfTheAssociationTypeOpensThatGame()
+        {
+            Open("Levels");
+            Play.Find("Association").GetComponent<ButtonController>().type = ButtonController.Button.PlayAssociation;
+            Play.Do("call Association OnButtonPress", "wait 0.1");
+            Assert.True(Play.Printed("Scene 'Association' couldn't be loaded"));
+            Assert.Equal(7, MoneyController.Instance.ActiveMiniGame.MiniGameNumber);
+        }
     }
 }
