@@ -30,9 +30,9 @@ public class C_ChoiseImageClear : MonoBehaviour
         // Picks one of the first four AudioSource components at random, so the melody object needs
         // at least four.
         mv_fon_melody.GetComponents<AudioSource>()[Random.Range(0, 4)].Play();
-        // Enables the first PuzzleLevelsOpen gallery items; that count must not exceed
+        // Enables the first CleaningLevelsOpen gallery items; that count must not exceed
         // ml_PartsForOpen.Count or indexing throws.
-        for (int i = 0; i < PlayerPrefs.GetInt("PuzzleLevelsOpen"); i++)
+        for (int i = 0; i < PlayerPrefs.GetInt("CleaningLevelsOpen"); i++)
         {
             ml_PartsForOpen[i].GetComponent<BoxCollider>().enabled = true;
             ml_PartsForOpen[i].GetComponent<GaleryItem>().canOpen = true;
@@ -52,14 +52,14 @@ public class C_ChoiseImageClear : MonoBehaviour
     {
         // Unlocks partForLoad items after the already open ones, e.g. 5 open and partForLoad 3
         // opens items 5 to 7, then stores 8.
-        for (int i = PlayerPrefs.GetInt("PuzzleLevelsOpen");i < PlayerPrefs.GetInt("PuzzleLevelsOpen") + partForLoad;i++)
+        for (int i = PlayerPrefs.GetInt("CleaningLevelsOpen");i < PlayerPrefs.GetInt("CleaningLevelsOpen") + partForLoad;i++)
         {
             ml_PartsForOpen[i].GetComponent<BoxCollider>().enabled = true;
             ml_PartsForOpen[i].GetComponent<GaleryItem>().canOpen = true;
             ml_PartsForOpen[i].GetComponent<UnityEngine.UI.Image>().color = new Color(1, 1, 1, 1);
         }
 
-        PlayerPrefs.SetInt("PuzzleLevelsOpen", PlayerPrefs.GetInt("PuzzleLevelsOpen") + partForLoad);
+        PlayerPrefs.SetInt("CleaningLevelsOpen", PlayerPrefs.GetInt("CleaningLevelsOpen") + partForLoad);
         load = false;
     }
 

@@ -32,7 +32,7 @@ public class C_ChoiseImagePoint : MonoBehaviour
         // plays.
         mv_fon_melody.GetComponents<AudioSource>()[(Random.Range(0, 4))].Play();
         // The saved open count must not exceed ml_PartsForOpen.Count, or indexing throws.
-        for (int i = 0; i < PlayerPrefs.GetInt("PuzzleLevelsOpen"); i++)
+        for (int i = 0; i < PlayerPrefs.GetInt("ContoursLevelsOpen"); i++)
         {
             ml_PartsForOpen[i].GetComponent<BoxCollider>().enabled = true;
             ml_PartsForOpen[i].GetComponent<GaleryItem>().canOpen = true;
@@ -50,15 +50,16 @@ public class C_ChoiseImagePoint : MonoBehaviour
     {
         // Unlocks the partForLoad pictures right after those already saved as open; the saved
         // count is read before it is raised, so 18 open plus 2 granted unlocks indices 18 and 19.
-        for (int i = PlayerPrefs.GetInt("PuzzleLevelsOpen"); i < PlayerPrefs.GetInt("PuzzleLevelsOpen") + partForLoad; i++)
+        for (int i = PlayerPrefs.GetInt("ContoursLevelsOpen"); i < PlayerPrefs.GetInt("ContoursLevelsOpen") + partForLoad; i++)
         {
             ml_PartsForOpen[i].GetComponent<BoxCollider>().enabled = true;
             ml_PartsForOpen[i].GetComponent<GaleryItem>().canOpen = true;
             ml_PartsForOpen[i].GetComponent<Image>().color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
+            ml_PartsForOpen[i].transform.GetChild(0).GetComponent<Image>().color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
         }
         // The saved count is raised only after the loop, so the next visit's Start unlocks these
         // pictures too and f_Load does not grant them twice.
-        PlayerPrefs.SetInt("PuzzleLevelsOpen", PlayerPrefs.GetInt("PuzzleLevelsOpen") + partForLoad);
+        PlayerPrefs.SetInt("ContoursLevelsOpen", PlayerPrefs.GetInt("ContoursLevelsOpen") + partForLoad);
         // Clearing the flag makes a grant apply to one scene start only.
         load = false;
     }

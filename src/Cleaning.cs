@@ -53,7 +53,7 @@ public class Cleaning : BaseController
         RateMePlugin.RateMeModule.OnDialogueShown += f_DeInteractible;
       // Marks gallery prefabs as openable so the "next" button can tell whether the following
       // picture is unlocked.
-      for (int i = 0; i < PlayerPrefs.GetInt("PuzzleLevelsOpen");i++)
+      for (int i = 0; i < PlayerPrefs.GetInt("CleaningLevelsOpen");i++)
       {
         ml_prefabs_image[i].gameObject.GetComponent<GaleryItem>().canOpen = true;
       }

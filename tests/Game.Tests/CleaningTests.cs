@@ -102,5 +102,19 @@ namespace Game.Tests
             Play.Do("tap Background");
             Assert.Equal("0", Picture);
         }
+
+        [Fact]
+        public void GalleryAndNextFollowTheCleaningCountNotThePuzzles()
+        {
+            Play.Start("kids");
+            PlayerPrefs.SetInt("PuzzleLevelsOpen", 7);
+            Engine.LoadScene("menu_stiralka");
+            Play.Wait(0.1f);
+            Assert.False(Play.Find("Picture6").GetComponent<BoxCollider>().enabled);
+            Play.Do("tap Picture5", "wait 0.5");
+            Clean();
+            Play.Do("tap Next", "wait 0.5");
+            Assert.Equal("0", Picture);
+        }
     }
 }

@@ -144,5 +144,17 @@ namespace Game.Tests
             Play.Do("tap Point", "wait 1", "tap Point", "wait 0.5", "key Escape", "wait 0.2");
             Assert.Equal("mainmenu", Play.Scene);
         }
+
+        [Fact]
+        public void GalleryOpensTheDotCountNotThePuzzles()
+        {
+            Play.Start("kids");
+            PlayerPrefs.SetInt("PuzzleLevelsOpen", 9);
+            PlayerPrefs.SetInt("ContoursLevelsOpen", 7);
+            Engine.LoadScene("menu_point");
+            Play.Wait(0.1f);
+            Assert.True(Play.Find("Picture6").GetComponent<BoxCollider>().enabled);
+            Assert.False(Play.Find("Picture7").GetComponent<BoxCollider>().enabled);
+        }
     }
 }
