@@ -22,7 +22,7 @@ public class C_Press : MonoBehaviour
             // The scale is saved on every press, so a second press before release would store the
             // already-shrunk scale.
             start_scale = transform.localScale;
-            scale=new Vector3(transform.localScale.x - (transform.localScale.x*0.1f), transform.localScale.y - (transform.localScale.y*0.1f),0);
+            scale=new Vector3(transform.localScale.x - (transform.localScale.x*0.1f), transform.localScale.y - (transform.localScale.y*0.1f), transform.localScale.z);
             
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;

@@ -53,7 +53,7 @@ public class Carte : BaseController {
         }
     }
 
-    void f_DeInteractible(bool enab)
+    static void f_DeInteractible(bool enab)
     {
         if (!enab)
         {

@@ -79,7 +79,7 @@ public class Cleaning : BaseController
 	}
 
 
-    private void f_DeInteractible(bool enab)
+    private static void f_DeInteractible(bool enab)
     {
         if (!enab)
             ManagerGoogle.Instance.ShowSmallBanner();

@@ -189,7 +189,7 @@ public class Contours : BaseController
     /// <summary>
     /// Call it when rase me dialog shown
     /// </summary>
-    private void f_DeInteractible(bool enab)
+    private static void f_DeInteractible(bool enab)
     {
         if (!enab)
         {
