@@ -65,7 +65,7 @@ public class CarteElement : InputBase
                 // The flip is gated by radio, set as the flip starts, so taps during the
                 // half-second rotation are ignored and CheckCarte runs once per flip.
                 radio = true;
-                transform.DOLocalRotate(new Vector3(0, 180, 0), 0.5f).SetEase(Ease.OutSine).OnComplete(()=>{active = true;Carte.Instance.CheckCarte(indecator, number); radio = true;});
+                transform.DOLocalRotate(new Vector3(0, 180, 0), 0.5f).SetEase(Ease.OutSine).OnComplete(()=>{active = true;Carte.Instance.CheckCarte(indecator, number);});
             }
         }
         else
