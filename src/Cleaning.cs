@@ -53,7 +53,7 @@ public class Cleaning : BaseController
         RateMePlugin.RateMeModule.OnDialogueShown += f_DeInteractible;
       // Marks gallery prefabs as openable so the "next" button can tell whether the following
       // picture is unlocked.
-      for (int i = 0; i < PlayerPrefs.GetInt("PuzzleLevelsOpen");i++)
+      for (int i = 0; i < PlayerPrefs.GetInt("CleaningLevelsOpen");i++)
       {
         ml_prefabs_image[i].gameObject.GetComponent<GaleryItem>().canOpen = true;
       }
@@ -79,7 +79,7 @@ public class Cleaning : BaseController
 	}
 
 
-    private void f_DeInteractible(bool enab)
+    private static void f_DeInteractible(bool enab)
     {
         if (!enab)
             ManagerGoogle.Instance.ShowSmallBanner();
