@@ -28,7 +28,7 @@ namespace Assets.scripts.ScensControllers
 
         void Start()
         {
-            // The same "Companu" + enum-name prefix is rebuilt in ShowOpenStAars for the star
+            // The same "Companu" + enum-name prefix is rebuilt in ShowOpenStars for the star
             // keys, so the two must stay identical.
             Sate.PPPath = "Companu" + ThiLevelsEnum;
             Sate.IsRandom = false;
@@ -40,7 +40,7 @@ namespace Assets.scripts.ScensControllers
             // Stays 1 when nothing is saved, and it is also the value UnlockLevel gets if the
             // lookup below fails before assigning it.
             int currlvl = 1;
-            ShowOpenStAars();
+            ShowOpenStars();
             // Button is optional on this screen. If it or its Collider is missing, the exception
             // is swallowed.
             try
@@ -221,7 +221,7 @@ namespace Assets.scripts.ScensControllers
         /// saved value indexes StarSprite, so an unsaved level shows StarSprite[0], and StarSprite
         /// needs one more entry than the highest saved star count.
         /// </summary>
-        void ShowOpenStAars()
+        void ShowOpenStars()
         {
             string lvl = "Companu" + ThiLevelsEnum;
             for (int i = 0; i < StarsRenderers.Length; i++)
