@@ -42,7 +42,7 @@ namespace Assets.scripts.MainMenu {
 
         private GameObject _typeLevel, _fotoBack;
 
-        private Vector3 _clockStartPos;
+        private Vector3 _clickStartPos;
 
         private readonly Stack<Function> _functionsStack = new Stack<Function>();
 
@@ -106,7 +106,7 @@ namespace Assets.scripts.MainMenu {
                 CubGalery.transform.GetChild(i).Find("Plashka").gameObject.SetActive(false);
             }
 
-            var list = new List<LevelModel>();
+            var levels = new List<LevelModel>();
 
             var textasset = (TextAsset)Resources.Load("Levels", typeof(TextAsset));
             var reader = XmlReader.Create(new System.IO.StringReader(textasset.text));
@@ -124,7 +124,7 @@ namespace Assets.scripts.MainMenu {
                 if (reader.Name == "level") {
                     var image = reader.GetAttribute("image");
                     if (image == null) continue;
-                    list.Add(new LevelModel {
+                    levels.Add(new LevelModel {
                         LevelBlock = levelBlock,
                         LevelImages = image.Split(' '),
                         LevelType = reader.GetAttribute("type"),
@@ -137,7 +137,7 @@ namespace Assets.scripts.MainMenu {
             for (int i = 0; i < HexGalery.transform.childCount; i++) {
                 // The gallery item is matched to the first level whose first image equals its
                 // Path. Items with no matching level are only dimmed and keep their collider.
-                var level = list.Where(levelsModel => levelsModel.LevelImages[0] == HexGalery.transform.GetChild(i).gameObject.GetComponent<GaleryItem>().Path).FirstOrDefault();
+                var level = levels.Where(levelsModel => levelsModel.LevelImages[0] == HexGalery.transform.GetChild(i).gameObject.GetComponent<GaleryItem>().Path).FirstOrDefault();
 
                 if (level == null) {
                     HexGalery.transform.GetChild(i).gameObject.GetComponent<SpriteRenderer>().color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
@@ -290,16 +290,16 @@ namespace Assets.scripts.MainMenu {
         }
 
         void Update() {
-            var screen = Camera.main.ScreenPointToRay(Input.mousePosition);
+            var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
 
             if (Input.GetMouseButtonDown(0)) {
-                if (!Physics.Raycast(screen, out hit, 500)) return;
+                if (!Physics.Raycast(ray, out hit, 500)) return;
                 // The Lock collider sits over the menu while the language icons move, and it
                 // swallows every tap until _GoTo finishes.
                 if (hit.collider.gameObject.name == "Lock") return;
                 // The press position is saved so the release can tell a tap from a scroll drag.
-                _clockStartPos = Input.mousePosition;
+                _clickStartPos = Input.mousePosition;
 
                 if (hit.collider.gameObject.CompareTag("Languages")) {
                     // With the list open, tapping a flag closes the list and selects that
@@ -387,10 +387,10 @@ namespace Assets.scripts.MainMenu {
                     var value = string.IsNullOrEmpty(PlayerPrefs.GetString(Sate.PPPath))
                         ? "000"
                         : PlayerPrefs.GetString(Sate.PPPath);
-                    var i = int.Parse(string.Empty + value[0]);
+                    var stars = int.Parse(string.Empty + value[0]);
                     // PPVal is the stored count plus one, capped at 3. For example, a value of
                     // "120" read by Play2 gives a digit of 2 and a PPVal of 3.
-                    Sate.PPVal = i < 3 ? i + 1 : 3;
+                    Sate.PPVal = stars < 3 ? stars + 1 : 3;
                     Sate.PPPos = 0;
                     Sate.IsRandom = true;
                     StartCoroutine(new Level(_levelModel).c_Rotate1(_levelModel.LevelType));
@@ -402,8 +402,8 @@ namespace Assets.scripts.MainMenu {
                     var value = string.IsNullOrEmpty(PlayerPrefs.GetString(Sate.PPPath))
                         ? "000"
                         : PlayerPrefs.GetString(Sate.PPPath);
-                    var i = int.Parse(string.Empty + value[1]);
-                    Sate.PPVal = i < 3 ? i + 1 : 3;
+                    var stars = int.Parse(string.Empty + value[1]);
+                    Sate.PPVal = stars < 3 ? stars + 1 : 3;
                     Sate.PPPos = 1;
                     Sate.IsRandom = true;
                     StartCoroutine(new Level(_levelModel).c_Rotate1(_levelModel.LevelType));
@@ -416,8 +416,8 @@ namespace Assets.scripts.MainMenu {
                     var value = string.IsNullOrEmpty(PlayerPrefs.GetString(Sate.PPPath))
                         ? "000"
                         : PlayerPrefs.GetString(Sate.PPPath);
-                    var i = int.Parse(string.Empty + value[2]);
-                    Sate.PPVal = i < 3 ? i + 1 : 3;
+                    var stars = int.Parse(string.Empty + value[2]);
+                    Sate.PPVal = stars < 3 ? stars + 1 : 3;
                     Sate.PPPos = 2;
                     Sate.IsRandom = true;
                     StartCoroutine(new Level(_levelModel).c_Rotate1(_levelModel.LevelType));
@@ -513,14 +513,14 @@ namespace Assets.scripts.MainMenu {
             }
 
             if (Input.GetMouseButtonUp(0)) {
-                if (!Physics.Raycast(screen, out hit, 500)) {
+                if (!Physics.Raycast(ray, out hit, 500)) {
                     _tmpSelect = null;
                     return;
                 }
 
                 // The release counts as a tap only if the pointer moved less than 100 pixels from
                 // the press and the same object was hit. Longer moves are scrolls.
-                if (hit.collider.gameObject.CompareTag("StartGames") && Vector3.Distance(_clockStartPos, Input.mousePosition) < 100f) {
+                if (hit.collider.gameObject.CompareTag("StartGames") && Vector3.Distance(_clickStartPos, Input.mousePosition) < 100f) {
                     if (_tmpSelect == null || !_tmpSelect.Equals(hit.collider.gameObject)) {
                         _tmpSelect = null;
                         return;
@@ -531,7 +531,7 @@ namespace Assets.scripts.MainMenu {
                     Application.LoadLevel(hit.collider.gameObject.name + "Level");
                 }
 
-                if (hit.collider.CompareTag("Galery") && _tmpSelect != null && Vector3.Distance(_clockStartPos, Input.mousePosition) < 100f) {
+                if (hit.collider.CompareTag("Galery") && _tmpSelect != null && Vector3.Distance(_clickStartPos, Input.mousePosition) < 100f) {
                     // This is stored before the same-object check so that a return from the level
                     // can rebuild the random gallery with this mode's icon.
                     Sate.Crutch = _typeLevel.GetComponent<SpriteRenderer>().sprite;
@@ -657,11 +657,11 @@ namespace Assets.scripts.MainMenu {
                 // at the origin. The larger ratio is used so the image covers the whole screen.
                 // For example, with a 10x6 view and a 5x5 sprite, the ratios are 1.2 and 2, and
                 // the scale is 2.
-                float index = -2 * Camera.main.ScreenToWorldPoint(Vector3.zero).y / sr.sprite.bounds.size.y;
-                if (index < Mathf.Abs(2 * Camera.main.ScreenToWorldPoint(Vector3.zero).x / sr.sprite.bounds.size.x)) {
-                    index = Mathf.Abs(2 * Camera.main.ScreenToWorldPoint(Vector3.zero).x / sr.sprite.bounds.size.x);
+                float scale = -2 * Camera.main.ScreenToWorldPoint(Vector3.zero).y / sr.sprite.bounds.size.y;
+                if (scale < Mathf.Abs(2 * Camera.main.ScreenToWorldPoint(Vector3.zero).x / sr.sprite.bounds.size.x)) {
+                    scale = Mathf.Abs(2 * Camera.main.ScreenToWorldPoint(Vector3.zero).x / sr.sprite.bounds.size.x);
                 }
-                _fotoBack.transform.localScale = new Vector3(_fotoBack.transform.localScale.x * index, _fotoBack.transform.localScale.y * index, _fotoBack.transform.localScale.z * index);
+                _fotoBack.transform.localScale = new Vector3(_fotoBack.transform.localScale.x * scale, _fotoBack.transform.localScale.y * scale, _fotoBack.transform.localScale.z * scale);
             } else {
                 _fotoBack.SetActive(true);
                 sr = _fotoBack.GetComponent<SpriteRenderer>();
@@ -874,13 +874,13 @@ namespace Assets.scripts.MainMenu {
 
                 var stars = Stars(CubGalery.transform.GetChild(i).GetComponent<GaleryItem>().Path);
 
-                var transform = CubGalery.transform.GetChild(i).Find("Plashka");
+                var plate = CubGalery.transform.GetChild(i).Find("Plashka");
 
                 for (int j = 0; j < stars.Length; j++) {
                     // The sprite index is the digit times (j + 1). A 0 always picks sprite 0, and
                     // a 1 in slot j picks sprite j + 1. For example, "011" gives indexes 0, 2 and
                     // 3. StarSprites must be long enough for the largest digit stored.
-                    transform.GetChild(j).gameObject.GetComponent<SpriteRenderer>().sprite = StarSprites[stars[j] * (j + 1)];
+                    plate.GetChild(j).gameObject.GetComponent<SpriteRenderer>().sprite = StarSprites[stars[j] * (j + 1)];
                 }
             }
         }
