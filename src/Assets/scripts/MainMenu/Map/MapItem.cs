@@ -23,7 +23,7 @@ namespace Assets.scripts.MainMenu.Map
             var xmlsource = (TextAsset)Resources.Load("Levels", typeof(TextAsset));
 
             var xr = XmlReader.Create(new StringReader(xmlsource.text));
-            var c = 0;
+            var levelBlock = 0;
             while (xr.Read())
             {
                 if (xr.NodeType == XmlNodeType.Element)
@@ -31,11 +31,11 @@ namespace Assets.scripts.MainMenu.Map
                     // Level elements take the block of the most recent LevelBlock before them; a
                     // level ahead of any block gets block 0.
                     if (xr.Name == "LevelBlock")
-                        c = int.Parse(xr.GetAttribute("block"));
+                        levelBlock = int.Parse(xr.GetAttribute("block"));
 
                     if (xr.Name == "level")
                     {
-                        var images = @xr.GetAttribute("image");
+                        var images = xr.GetAttribute("image");
 
                         // Levels with no image attribute are skipped; for the rest number, n and m
                         // must be integers or int.Parse throws.
@@ -43,9 +43,9 @@ namespace Assets.scripts.MainMenu.Map
                         {
                             LevelsModels.Add(new LevelModel()
                                         {
-                                            LevelBlock = c,
+                                            LevelBlock = levelBlock,
                                             LevelImages = images.Split(' '),
-                                            LevelType = @xr.GetAttribute("type"),
+                                            LevelType = xr.GetAttribute("type"),
                                             LevelNumber = int.Parse(xr.GetAttribute("number")),
                                             LevelPartCount = new Vector2(int.Parse(xr.GetAttribute("n")), int.Parse(xr.GetAttribute("m")))
                                         });
