@@ -21,10 +21,10 @@ namespace Assets.scripts.MainMenu
         public static void AddStar()
         {
             // With IsRandom and no saved string, three zero digits are used, one per position.
-            string _pis = PlayerPrefs.GetString(PPPath);
-            if (System.String.IsNullOrEmpty(_pis))
+            string _savedStars = PlayerPrefs.GetString(PPPath);
+            if (System.String.IsNullOrEmpty(_savedStars))
                 if (IsRandom)
-                    _pis = "000";
+                    _savedStars = "000";
 
             if (!IsRandom)
             {
@@ -39,10 +39,10 @@ namespace Assets.scripts.MainMenu
 
                 // Rewrites the digit at PPPos; a PPPos beyond the string length changes nothing,
                 // and a PPVal of 10 or more writes several characters.
-                for (int i = 0; i < _pis.Length; i++)
+                for (int i = 0; i < _savedStars.Length; i++)
                 {
                     if (PPPos != i)
-                        _PPValCoppy += _pis[i];
+                        _PPValCoppy += _savedStars[i];
                     else
                         _PPValCoppy += PPVal;
                 }
