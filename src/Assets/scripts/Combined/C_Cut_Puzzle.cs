@@ -124,12 +124,12 @@ namespace Assets.scripts.Combined
 			
 			
 
-			Vector3 tardetPos = new Vector3 (m_left + radius, m_top - radius, -2f);
+			Vector3 targetPos = new Vector3 (m_left + radius, m_top - radius, -2f);
 
 			// The loop checks only x; a Lerp factor of 5 * deltaTime covers about 10% of the
 			// remaining gap per frame at 50 fps.
-			while (Mathf.Abs (photoButton.transform.position.x - tardetPos.x) > 0.01f) {
-				photoButton.transform.position = Vector3.Lerp (photoButton.transform.position, tardetPos, 5f * Time.deltaTime);
+			while (Mathf.Abs (photoButton.transform.position.x - targetPos.x) > 0.01f) {
+				photoButton.transform.position = Vector3.Lerp (photoButton.transform.position, targetPos, 5f * Time.deltaTime);
 
 				yield return null;
 			}
@@ -564,9 +564,9 @@ namespace Assets.scripts.Combined
 				// Next(i) returns a value below i, so every piece is swapped with an earlier one.
 				// For more than one piece, none stays at its cut position.
 				int j = rand.Next(i);
-				SpriteRenderer tpm =sprite[i];
+				SpriteRenderer tmp =sprite[i];
 				sprite[i] = sprite[j];
-				sprite[j] = tpm;
+				sprite[j] = tmp;
 			}
 			
 			
@@ -595,9 +595,9 @@ namespace Assets.scripts.Combined
 
 			// Moves the whole grid left by half a gap.
 			tmpX = tmpX - cor / 2;
-			int num = 0;
+			int piece = 0;
 
-				// The outer loop steps x, the inner loop steps y, and num walks through the
+				// The outer loop steps x, the inner loop steps y, and piece walks through the
 				// shuffled pieces in that order.
 				for (int j = 0; j < n; j++)//для n-strok
 				{
@@ -607,7 +607,7 @@ namespace Assets.scripts.Combined
 
 
 
-						sprite[num].gameObject.transform.position = new Vector3(tmpX, tmpY, -6f);
+						sprite[piece].gameObject.transform.position = new Vector3(tmpX, tmpY, -6f);
 					
 
 
@@ -615,12 +615,12 @@ namespace Assets.scripts.Combined
 						for (int key=0; key<n*m; key++)
 						{
 							
-							if (c[key]==sprite[num])
+							if (c[key]==sprite[piece])
 							{
 								// The key is the piece's cut index, and insertion order follows
 								// layout position. f_swap relies on that order when it compares
 								// the value lists.
-								C_Cut_Puzzle.not_name_pos.Add(key,sprite[num].gameObject.name);
+								C_Cut_Puzzle.not_name_pos.Add(key,sprite[piece].gameObject.name);
 							}
 						}
 
@@ -629,14 +629,14 @@ namespace Assets.scripts.Combined
 
 
 
-						tmpY = tmpY + sprite[num].gameObject.GetComponent<Collider>().bounds.size.y + cor;
-						num = num + 1;
+						tmpY = tmpY + sprite[piece].gameObject.GetComponent<Collider>().bounds.size.y + cor;
+						piece = piece + 1;
 
 					}
 					// Back to the first row for the next column.
 					tmpY = _tmp_y;
 					
-					tmpX = tmpX + sprite[num - 1].gameObject.GetComponent<Collider>().bounds.size.x + cor;
+					tmpX = tmpX + sprite[piece - 1].gameObject.GetComponent<Collider>().bounds.size.x + cor;
 
 
 			}

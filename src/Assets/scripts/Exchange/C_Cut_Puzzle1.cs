@@ -108,10 +108,10 @@ namespace Assets.scripts.Exchange
 			
 			
 			
-			Vector3 tardetPos = new Vector3 (m_left + radius, m_top - radius, -2f);
+			Vector3 targetPos = new Vector3 (m_left + radius, m_top - radius, -2f);
 			
-			while (Mathf.Abs (photoButton.transform.position.x - tardetPos.x) > 0.01f) {
-				photoButton.transform.position = Vector3.Lerp (photoButton.transform.position, tardetPos, 5f * Time.deltaTime);
+			while (Mathf.Abs (photoButton.transform.position.x - targetPos.x) > 0.01f) {
+				photoButton.transform.position = Vector3.Lerp (photoButton.transform.position, targetPos, 5f * Time.deltaTime);
 				
 				yield return null;
 			}

@@ -75,11 +75,11 @@ namespace Assets.scripts.Fifteen
             float m_top = -Camera.main.ScreenToWorldPoint(Vector3.zero).y;
             float radius = photoButton.GetComponent<SphereCollider>().radius*1.5f;
 
-            Vector3 tardetPos = new Vector3(m_left + radius, m_top - radius, -2);
+            Vector3 targetPos = new Vector3(m_left + radius, m_top - radius, -2);
             // Ends on x alone; y is assumed to converge by then.
-            while (Mathf.Abs(photoButton.transform.position.x - tardetPos.x) > 0.01f)
+            while (Mathf.Abs(photoButton.transform.position.x - targetPos.x) > 0.01f)
             {
-                photoButton.transform.position = Vector3.Lerp(photoButton.transform.position, tardetPos, 5f*Time.deltaTime);
+                photoButton.transform.position = Vector3.Lerp(photoButton.transform.position, targetPos, 5f*Time.deltaTime);
                 yield return null;
             }
             photoButton.transform.localScale=new Vector3(1.5f,1.5f);
@@ -190,7 +190,7 @@ namespace Assets.scripts.Fifteen
             print(f_Win());
         }
 
-        private bool f_Chrck()
+        private bool f_Check()
         {
             // A tile qualifies if it lies within m_radius on both axes and shares exactly one
             // coordinate with the empty slot, so diagonal tiles are refused. The coordinates are
@@ -215,7 +215,7 @@ namespace Assets.scripts.Fifteen
                 // never matches.
                 if (!m_RaycastHit.collider.CompareTag("Image_Puzzle")) return;
                 m_temp = m_RaycastHit.collider.GetComponent<C_PuzzleElement>();
-                if (f_Chrck())
+                if (f_Check())
                 {
                     m_temp.f_Select();
                     m_image.f_Select();
