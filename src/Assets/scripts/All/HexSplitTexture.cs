@@ -23,7 +23,6 @@ namespace Assets.scripts.All
             // The hex size comes from the screen, not the texture. n must be nonzero, and the x by
             // b rect must fit inside the texture.
             int width = Screen.width; int height = Screen.height;
-            Vector2 pointToMutate = new Vector2(texture.width / 2, texture.height / 2);
             width = (int)(width * border);
             height = (int)(height * border);
             // Example: screen width 1000 and n = 5 give width 900, x = 180, y = 90, a =
@@ -31,7 +30,6 @@ namespace Assets.scripts.All
             // the height.
             int x = width / n; int y = x / 2;
             int a = (int)(y * 2 / Math.Sqrt(3)); int b = 2 * a;
-            int z = 0;
             // Integer division, so odd sizes round the centre down.
             Vector2 centerHex = new Vector2(x / 2, b / 2);
             Vector2 HexPoint6 = new Vector2(centerHex.x, centerHex.y + a);
@@ -92,7 +90,7 @@ namespace Assets.scripts.All
         static GameObject ObjInit(Sprite sprite)
         {
             var gm = new GameObject();
-            Sprite spr = gm.AddComponent<SpriteRenderer>().sprite = sprite;
+            gm.AddComponent<SpriteRenderer>().sprite = sprite;
             gm.AddComponent<BoxCollider>();
             gm.AddComponent<C_PuzzleElement>();
             gm.tag = "Image_Puzzle";

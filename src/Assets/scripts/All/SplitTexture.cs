@@ -127,7 +127,7 @@ internal class SplitTexture
     {
         Debug.Log(sprite);
         GameObject instance = new GameObject();
-        Sprite s = instance.AddComponent<SpriteRenderer>().sprite = sprite;
+        instance.AddComponent<SpriteRenderer>().sprite = sprite;
 
         instance.AddComponent<BoxCollider>();
         instance.AddComponent<C_PuzzleElement>();

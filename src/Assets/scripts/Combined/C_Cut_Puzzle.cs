@@ -422,8 +422,6 @@ namespace Assets.scripts.Combined
 			pos2 = g2.transform.position;
 			
 			access=true;
-			Vector3 a=g1.transform.position;
-			Vector3 b=g2.transform.position;
 			
 			// Clearing here lets the next pair be picked once access drops back to false.
 			l_ray.Clear();
@@ -547,7 +545,7 @@ namespace Assets.scripts.Combined
 			
 			SplitTexture s=new SplitTexture();
 			
-			Array.ForEach(s.Texture2DSplit(texture,new Vector2(n,m),null) as GameObject[],
+			Array.ForEach(s.Texture2DSplit(texture,new Vector2(n,m),null),
 			              el =>{ 
 				sprite[z] = el.GetComponent<SpriteRenderer>();
 				C_Cut_Puzzle.name_pos[z] = el.name;

@@ -292,8 +292,6 @@ namespace Assets.scripts.Exchange
 			
 			// Sets the movement targets and locks input until both tiles land.
 			access=true;
-			Vector3 a=g1.transform.position;
-			Vector3 b=g2.transform.position;
 			
 			l_ray.Clear();
 		}
