@@ -78,12 +78,12 @@ public class C_TurnsController : MonoBehaviour, IInit
         var radius = photoButton.GetComponent<SphereCollider>().radius*1.5f;
         // Keeps the button one and a half collider radii in from the top-left corner, at z -2, in
         // front of the tiles.
-        var tardetPos = new Vector3(m_left + radius, m_top - radius, -2);
+        var targetPos = new Vector3(m_left + radius, m_top - radius, -2);
         // Only x is checked; the lerp closes a fixed fraction each frame, so the loop ends once x
         // is within 0.01.
-        while (Mathf.Abs(photoButton.transform.position.x - tardetPos.x) > 0.01f)
+        while (Mathf.Abs(photoButton.transform.position.x - targetPos.x) > 0.01f)
         {
-            photoButton.transform.position = Vector3.Lerp(photoButton.transform.position, tardetPos, 5 * Time.deltaTime);
+            photoButton.transform.position = Vector3.Lerp(photoButton.transform.position, targetPos, 5 * Time.deltaTime);
             yield return null;
         }
         photoButton.transform.localScale = new Vector3(1.5f, 1.5f);

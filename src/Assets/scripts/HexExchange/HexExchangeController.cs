@@ -242,11 +242,11 @@ namespace Assets.scripts.HexExchange
             // vertically on y = 0.
             var top = -Camera.main.ScreenToWorldPoint(Vector3.zero).y;
             var radius = PhotoButton.GetComponent<SphereCollider>().radius * 1.5f;
-            var tardetPos = new Vector3(left + radius, top - radius, -2);
+            var targetPos = new Vector3(left + radius, top - radius, -2);
 
-            while (Mathf.Abs(PhotoButton.transform.position.x - tardetPos.x) > 0.01f)
+            while (Mathf.Abs(PhotoButton.transform.position.x - targetPos.x) > 0.01f)
             {
-                PhotoButton.transform.position = Vector3.Lerp(PhotoButton.transform.position, tardetPos, 5f * Time.deltaTime);
+                PhotoButton.transform.position = Vector3.Lerp(PhotoButton.transform.position, targetPos, 5f * Time.deltaTime);
                 yield return null;
             }
             PhotoButton.transform.localScale = new Vector3(1.5f, 1.5f);

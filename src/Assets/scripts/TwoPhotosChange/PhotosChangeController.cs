@@ -127,10 +127,10 @@ internal class PhotosChangeController : MonoBehaviour, IInit
             var m_left = Camera.main.ScreenToWorldPoint(Vector3.zero).x;
             var m_top = -Camera.main.ScreenToWorldPoint(Vector3.zero).y;
             var radius = photoButton.GetComponent<SphereCollider>().radius * 1.5f;
-            var tardetPos = new Vector3(m_left + radius, m_top - radius);
-            while (Mathf.Abs(photoButton.transform.position.x - tardetPos.x) > 0.01f)
+            var targetPos = new Vector3(m_left + radius, m_top - radius);
+            while (Mathf.Abs(photoButton.transform.position.x - targetPos.x) > 0.01f)
             {
-                photoButton.transform.position = Vector3.Lerp(photoButton.transform.position, tardetPos, 5 * Time.deltaTime);
+                photoButton.transform.position = Vector3.Lerp(photoButton.transform.position, targetPos, 5 * Time.deltaTime);
                 yield return null;
             }
             photoButton.transform.localScale = new Vector3(1.5f, 1.5f);
