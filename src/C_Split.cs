@@ -316,11 +316,11 @@ public class C_Split  {
 	}
 
 	private static bool InHex(ref Vector3[] hex, ref Vector3 C,Vector3 D){
-		bool flag = true; 
+		bool crossesEvery = true; 
 		for (int i = 0; i < hex.Length - 1; i++) {
-			flag &= Intersect (ref hex [i], ref hex [i + 1], ref C, ref D );
+			crossesEvery &= Intersect (ref hex [i], ref hex [i + 1], ref C, ref D );
 		}
-		return flag;
+		return crossesEvery;
 	}
 
 	/// <summary>
@@ -336,11 +336,11 @@ public class C_Split  {
 	}
 
 	private static bool F(ref Vector3[] hex, ref Vector3 b1, Vector3 b2){
-		bool flag = false;
+		bool crossesAny = false;
 		for (int i = 0; i < hex.Length - 1; i++) {
-			flag |= transection(ref hex [i], ref hex [i + 1], ref b1, ref b2);
+			crossesAny |= transection(ref hex [i], ref hex [i + 1], ref b1, ref b2);
 		}
-		return flag;
+		return crossesAny;
 	}
 
 	private static bool transection(ref Vector3 a1, ref Vector3 a2, ref Vector3 b1, ref Vector3 b2){

@@ -113,17 +113,17 @@ public class C_TurnsController : MonoBehaviour, IInit
     {
         for (var i = 0; i < nm; i++)
         {
-            var gameObject1 = Instantiate(ms_Prefab, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
-            if (gameObject1 != null)
+            var piece = Instantiate(ms_Prefab, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+            if (piece != null)
             {
-                var part = gameObject1.GetComponent<C_PuzzleElement>();
+                var part = piece.GetComponent<C_PuzzleElement>();
                 part.deg = 90;
                 part.IsBox = true;
             }
-            gameObject1.name = "part" + i;
-            gameObject1.tag = "Image_Puzzle";
-            var collider = gameObject1.AddComponent<BoxCollider>();
-            a_sr[i] = gameObject1.GetComponent<SpriteRenderer>();
+            piece.name = "part" + i;
+            piece.tag = "Image_Puzzle";
+            var collider = piece.AddComponent<BoxCollider>();
+            a_sr[i] = piece.GetComponent<SpriteRenderer>();
         }
     }
 

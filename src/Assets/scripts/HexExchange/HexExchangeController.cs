@@ -80,21 +80,21 @@ namespace Assets.scripts.HexExchange
                 _partSpriteRenderers[i].sortingOrder = 2;
                 collider.radius = _partSpriteRenderers[i].sprite.bounds.size.x / 2;
 
-                var darckSpriteRenderer = new GameObject("shadow");
+                var shadow = new GameObject("shadow");
                 var darchSprite = DarckSprite;
-                darckSpriteRenderer.AddComponent<SpriteRenderer>().sprite = darchSprite;
+                shadow.AddComponent<SpriteRenderer>().sprite = darchSprite;
 
                 // Shadow is scaled to 0.1 less than the tile width and then given 0.1 extra scale;
                 // it is offset down-right and behind, and left hidden.
                 var tempK = (sprites[i].bounds.size.x - 0.1f) / darchSprite.bounds.size.x;
-                darckSpriteRenderer.transform.SetParent(gameObject.transform);
-                darckSpriteRenderer.transform.localScale = new Vector3(
-                    darckSpriteRenderer.transform.localScale.x * tempK + 0.1f,
-                    darckSpriteRenderer.transform.localScale.y * tempK + 0.1f,
-                    darckSpriteRenderer.transform.localScale.z * tempK);
-                darckSpriteRenderer.transform.position += new Vector3(0.15f, -0.15f, 1);
+                shadow.transform.SetParent(gameObject.transform);
+                shadow.transform.localScale = new Vector3(
+                    shadow.transform.localScale.x * tempK + 0.1f,
+                    shadow.transform.localScale.y * tempK + 0.1f,
+                    shadow.transform.localScale.z * tempK);
+                shadow.transform.position += new Vector3(0.15f, -0.15f, 1);
 
-                darckSpriteRenderer.SetActive(false);
+                shadow.SetActive(false);
 
 
                 var _3d = new GameObject("3D");
