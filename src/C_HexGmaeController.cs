@@ -143,7 +143,7 @@ public class C_HexGmaeController : MonoBehaviour, IInit {
 		float y = (countInLiane * a_sr[0].sprite.bounds.size.x / 2) - a_sr[0].sprite.bounds.size.x /2;
 		// The starting height is half the stacked rows' height, using 0.75 of the tile height per
 		// row as hex rows overlap.
-		float h = (a_sr.Length / countInLiane) * (float)((a_sr[0].sprite.bounds.size.y * multyplier) / 2);
+		float h = (a_sr.Length / countInLiane) * ((a_sr[0].sprite.bounds.size.y * multyplier) / 2);
 		
 		Vector3 pos_ = new Vector3(-y, h);
 		

@@ -47,7 +47,7 @@ public class C_Split  {
 
 		// The layout is shifted left by half a gap from the set correction, which stays as it is
 		// for the next call.
-		float xCorection = XCorection - (float)(delta / 2);
+		float xCorection = XCorection - delta / 2;
 
 		float originalH;
 		if (m % 2 == 0) {

@@ -245,7 +245,6 @@ namespace Assets.scripts.HexCombined
                 {
                     rand = UnityEngine.Random.Range(0, a_sr.Length);
                 }
-                var scal = a_sr[rand].gameObject.transform.localScale;
                 print(a_sr[rand].gameObject.transform.localScale.x);
                 a_sr[rand].transform.DOPunchScale(new Vector3(a_sr[rand].gameObject.transform.localScale.x, a_sr[rand].gameObject.transform.localScale.y, a_sr[rand].gameObject.transform.localScale.z) / 3, 1, 1);
 
