@@ -105,7 +105,7 @@ public class Carte : BaseController {
                 if (hit.collider.gameObject.tag == "anime")
                 {
                     hit.collider.gameObject.GetComponent<AudioSource>().Play();
-                    GameObject object1 = Instantiate(anime1, hit.collider.gameObject.transform.position, Quaternion.identity) as GameObject;
+                    GameObject efect = Instantiate(anime1, hit.collider.gameObject.transform.position, Quaternion.identity) as GameObject;
                 }
                 if (hit.collider.gameObject.tag == "animeb")
                 {

@@ -150,9 +150,9 @@ public class Cleaning : BaseController
 	{
 		animating = true;
         mv_button.gameObject.SetActive(true);
-        Vector3 second_pos = mv_button.transform.localScale;
+        Vector3 scale = mv_button.transform.localScale;
         mv_button.transform.localScale = Vector3.zero;
-        mv_button.transform.DOScale(second_pos, 0.5f).OnComplete(()=>
+        mv_button.transform.DOScale(scale, 0.5f).OnComplete(()=>
         {           
             mv_button.transform.DOPunchScale(new Vector3(0.1f, 0.1f, 0.1f), 0.5f, 10, 1);
         });

@@ -132,7 +132,7 @@ public class Contours : BaseController
     private Vector2[] arrayPositionPointsJs; // position of point in JSON
     private GameObject gmoBluePoint;
     public GameObject anime1;
-    private int srartPoint;
+    private int startPoint;
     private GameObject mv_partObj;
     private float time;
     public AudioSource mv_audio;
@@ -287,7 +287,7 @@ public class Contours : BaseController
     /// </summary>
     public override void Init()
     {
-        srartPoint = 0;
+        startPoint = 0;
         numberText = 1;
         objectMal.GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0f);
         start = false;
