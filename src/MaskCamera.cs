@@ -43,9 +43,8 @@ public class MaskCamera : InputBase
         dust1.GetComponent<SpriteRenderer>().sprite = levelDust[Cleaning.level];
        dust.GetComponent<SpriteRenderer>().sprite = levelDust[Cleaning.level];
         dust.transform.localScale = Vector3.one;
-        Bounds opredelenie = dust.GetComponent<Renderer>().bounds;
         // Caches the dust's world bounds so touches can be mapped into the mask grid.
-        screen_rect.x = opredelenie.min.x;
+        screen_rect.x = dust.GetComponent<Renderer>().bounds.min.x;
         screen_rect.y = dust.GetComponent<Renderer>().bounds.min.y;
         screen_rect.width = dust.GetComponent<Renderer>().bounds.size.x;
         screen_rect.height = dust.GetComponent<Renderer>().bounds.size.y;
