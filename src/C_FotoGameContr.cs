@@ -160,9 +160,9 @@ public class C_FotoGameContr : MonoBehaviour
                 obj.transform.localScale = mv_ScaleOneAnimalF[n];
                 mv_PosOnFoto = mv_PosOneAnimalonFoto[n];
                 mv_ScaleOnFoto = mv_ScaleOneAnimalonFoto[n];
-                int ato = Random.Range(0, 2);
+                int layout = Random.Range(0, 2);
                 SoundController.Instance.f_PlaySound(new[] { obj.GetComponent<C_AnimalButtOne>().mv_CardsSettings[0].soundIndex });
-                if (ato == 0)
+                if (layout == 0)
                 {
                     // Every card prefab whose Id is in the animal's mv_CardsId becomes a correct
                     // card. Its slot, prefab index, Id and object are recorded in parallel lists
@@ -210,7 +210,7 @@ public class C_FotoGameContr : MonoBehaviour
                     }
 
                 }
-                else if (ato == 1)
+                else if (layout == 1)
                 {
                     for (int i = 0; i < ml_Card.Count; i++)
                     {
@@ -537,8 +537,8 @@ public class C_FotoGameContr : MonoBehaviour
                                 // The sound for the tapped card is the settings entry whose index
                                 // equals the card Id. Last() throws if no entry matches, so every
                                 // correct Id needs one.
-                                var files = obj.GetComponent<C_AnimalButtTwo>().mv_CardsSettings.Where(a => a.index == rayhit.collider.gameObject.GetComponent<C_Item>().Id);
-                                SoundController.Instance.f_PlaySound(new[] { files.Last().soundIndex });
+                                var settings = obj.GetComponent<C_AnimalButtTwo>().mv_CardsSettings.Where(a => a.index == rayhit.collider.gameObject.GetComponent<C_Item>().Id);
+                                SoundController.Instance.f_PlaySound(new[] { settings.Last().soundIndex });
                                 // In mode 2, hints stop and the pause happens only when the second
                                 // card is found.
                                 if (ml_Choises.Count > 1)
@@ -607,8 +607,8 @@ public class C_FotoGameContr : MonoBehaviour
                                 ml_Choises.Add(rayhit.collider.gameObject.GetComponent<C_Item>().Id);
                                 rayhit.collider.gameObject.GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.5f);
                                 ml_rightAnswerAlready.Add(rayhit.collider.gameObject.GetComponent<C_Item>().Id);
-                                var files = obj.GetComponent<C_AnimalButtThree>().mv_CardsSettings.Where(a => a.index == rayhit.collider.gameObject.GetComponent<C_Item>().Id);
-                                SoundController.Instance.f_PlaySound(new[] { files.Last().soundIndex });
+                                var settings = obj.GetComponent<C_AnimalButtThree>().mv_CardsSettings.Where(a => a.index == rayhit.collider.gameObject.GetComponent<C_Item>().Id);
+                                SoundController.Instance.f_PlaySound(new[] { settings.Last().soundIndex });
 
                                 // In mode 3, hints stop and the pause happens only when the third
                                 // card is found.
