@@ -418,8 +418,7 @@ public class C_BubbleGC : MonoBehaviour
         // Half the visible width from an orthographic camera; the random x stays within a third of
         // it of the current x.
         float x = y * Screen.width / Screen.height;
-        float x_pos = UnityEngine.Random.Range(obj.transform.position.x - x / 3f, obj.transform.position.x + x / 3f);
-        return x_pos;
+        return UnityEngine.Random.Range(obj.transform.position.x - x / 3f, obj.transform.position.x + x / 3f);
     }
     #region Утсановка обратного положения обьекта
     public void f_SetStartPos(GameObject gmo)
