@@ -30,7 +30,7 @@ public class C_ContrButtMenu : MonoBehaviour
     bool click;
     public AudioSource mv_audio;
 
-    Vector3 v = new Vector3();
+    Vector3 stripPosAtPress = new Vector3();
 
     private Vector3 first_pos;
 
@@ -210,18 +210,18 @@ public class C_ContrButtMenu : MonoBehaviour
 
     }
     /// <summary>
-    /// Num is a slot offset; the target x is num × panel_active_width / button count, so with width
+    /// Slot is a slot offset; the target x is slot × panel_active_width / button count, so with width
     /// 600 and 6 buttons, 1.9 gives x = 190.
     /// </summary>
-    public void f_CheckDist(float num)
+    public void f_CheckDist(float slot)
     {
         if (hit.collider != null)
         {
             access = false;
-            print(Vector3.Distance(panel.transform.localPosition, new Vector3(num * (panel_active_width / ml_Butt.Count), panel.transform.position.y, 0)));
+            print(Vector3.Distance(panel.transform.localPosition, new Vector3(slot * (panel_active_width / ml_Butt.Count), panel.transform.position.y, 0)));
             // Within 40 units the panel already counts as centred, so only the tapped button
             // becomes active and the caller can open its game.
-            if (Vector3.Distance(panel.transform.localPosition, new Vector3(num * (panel_active_width / ml_Butt.Count), panel.transform.position.y, 0)) < 40)
+            if (Vector3.Distance(panel.transform.localPosition, new Vector3(slot * (panel_active_width / ml_Butt.Count), panel.transform.position.y, 0)) < 40)
             {
                 access = true;
 
@@ -236,7 +236,7 @@ public class C_ContrButtMenu : MonoBehaviour
 
             // Starts the glide every time; taps made while it runs are refused because access
             // stays false until it ends.
-            StartCoroutine("f_Translate", new Vector3(num * (panel_active_width / ml_Butt.Count), panel.transform.position.y, 0));
+            StartCoroutine("f_Translate", new Vector3(slot * (panel_active_width / ml_Butt.Count), panel.transform.position.y, 0));
         }
 
     }
@@ -244,12 +244,12 @@ public class C_ContrButtMenu : MonoBehaviour
      {
        if( Event.current.type == EventType.MouseDown )
        {
-           v = ml_Butt[0].transform.parent.localPosition;
+           stripPosAtPress = ml_Butt[0].transform.parent.localPosition;
        }      
 
        // A release after dragging the strip more than 8 units is a swipe, so every button loses
        // its active state.
-       if( ((Event.current.type == EventType.MouseUp) && (Vector3.Distance(ml_Butt[0].transform.parent.transform.localPosition, v) > 8))   )
+       if( ((Event.current.type == EventType.MouseUp) && (Vector3.Distance(ml_Butt[0].transform.parent.transform.localPosition, stripPosAtPress) > 8))   )
        {
 
            foreach (var t in ml_Butt)
