@@ -10,8 +10,7 @@ public class CK_LoadData : MonoBehaviour
     public static T f_LoadData<T>(string path) where T : Object
     {
         // Gives null when nothing is at the path or the asset is not a T.
-        Object data = Resources.Load(path);
-        return data as T;
+        return Resources.Load(path) as T;
     }
     /// <summary>
     /// Appends the matches to the list without clearing it, so calling this twice adds them twice.

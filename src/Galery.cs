@@ -37,7 +37,7 @@ public class Galery : MonoBehaviour
     /// </summary>
     public void AddSticker(ButtonController button)
     {
-        CurentSticker = Instantiate(stickerPrefab, button.transform.position, Quaternion.identity) as GameObject;
+        CurentSticker = Instantiate(stickerPrefab, button.transform.position, Quaternion.identity);
         CurentSticker.GetComponent<SpriteRenderer>().sprite = button.sprites[0];
         count++;
         countStickers.PrintCount(count);
