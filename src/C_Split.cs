@@ -23,8 +23,6 @@ public class C_Split  {
 	}
 
 	public static void slice(Texture2D texture, int n, int m, SpriteRenderer[] sprite, Vector3[] pos, Vector3[] pos2, bool randomize = true){
-		int hightSprait = texture.height / m;
-		int widthSpraite = texture.width / n;
 		
 		int count = 0;
 		
@@ -126,8 +124,6 @@ public class C_Split  {
 	/// first in sprite, so sprite needs 2 * n * m entries.
 	/// </summary>
 	public static void SliceToTwo(Texture2D texture1, Texture2D texture2, int n, int m, SpriteRenderer[] sprite, Vector3[] pos, Vector3[] pos2){
-		int hightSprait = texture1.height / m;
-		int widthSpraite = texture1.width / n;
 
 
 		int count = 0;
@@ -210,8 +206,6 @@ public class C_Split  {
 	/// the odd and even start offsets swapped.
 	/// </summary>
 	public static void SliceAndRotation(Texture2D texture, int n, int m, SpriteRenderer[] sprite){
-		int hightSprait = texture.height / m;
-		int widthSpraite = texture.width / n;
 		int count = 0;
 
 		SplitTexture split = new SplitTexture ();

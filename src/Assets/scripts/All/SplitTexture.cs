@@ -59,8 +59,8 @@ internal class SplitTexture
 
         Vector2 ScreenCenter = new Vector2(texture.width / 2, texture.height / 2);
         Debug.Log("ScreenCenter = " + ScreenCenter);
-        ScreenWidth = (int)((float)ScreenWidth * border);
-        ScreenHeight = (int)((float)ScreenHeight * border);
+        ScreenWidth = (int)(ScreenWidth * border);
+        ScreenHeight = (int)(ScreenHeight * border);
         Debug.Log("ScreenWidth = " + ScreenWidth);
         Debug.Log("ScreenHeight = " + ScreenHeight);
         // With a 1000x800 area after the 70% cut and nm = (4, 4), pieces are 250x200 and become

@@ -537,8 +537,6 @@ namespace Assets.scripts.Combined
 		{
 
 			
-			int h = texture.height/m;
-			int w = texture.width/n;
 			int z = 0;
 			
 			

@@ -12,8 +12,6 @@ namespace Assets.scripts.Exchange
         /// </summary>
         public static void slice(Texture2D texture, int n, int m, SpriteRenderer[] sprite)
         {
-            var rows_number = texture.height / m;
-            var columns_numer = texture.width / n;
 
             int z = 0;
             SplitTexture _media = new SplitTexture();
