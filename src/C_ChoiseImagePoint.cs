@@ -30,7 +30,7 @@ public class C_ChoiseImagePoint : MonoBehaviour
         GoogleAnalytics.Instance.LogScreen("puzzle_image");
         // Random.Range with ints excludes the upper bound, so one of the first four AudioSources
         // plays.
-        mv_fon_melody.GetComponents<AudioSource>()[(Random.Range(0, 4))].Play();
+        mv_fon_melody.GetComponents<AudioSource>()[Random.Range(0, 4)].Play();
         // The saved open count must not exceed ml_PartsForOpen.Count, or indexing throws.
         for (int i = 0; i < PlayerPrefs.GetInt("ContoursLevelsOpen"); i++)
         {

@@ -210,8 +210,8 @@ public class C_ContrButtMenu : MonoBehaviour
 
     }
     /// <summary>
-    /// Slot is a slot offset; the target x is slot × panel_active_width / button count, so with width
-    /// 600 and 6 buttons, 1.9 gives x = 190.
+    /// The target x is slot × panel_active_width / button count, so with width 600 and 6 buttons,
+    /// slot 1.9 gives x = 190.
     /// </summary>
     public void f_CheckDist(float slot)
     {
@@ -313,7 +313,7 @@ public class C_ContrButtMenu : MonoBehaviour
        
     }
 
-    void CheckPos(Vector3 newpos, Vector3 lastpos, float delta)
+    void CheckPos(Vector3 lastpos, Vector3 newpos, float delta)
     {
         if (Vector3.Distance(lastpos, newpos) > delta)
         {

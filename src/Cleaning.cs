@@ -221,20 +221,20 @@ public class Cleaning : BaseController
                 // over at the first picture.
                 if (C_ChoiseImageClear.id_level + 1 < ml_prefabs_image.Count && ml_prefabs_image[C_ChoiseImageClear.id_level + 1].gameObject.GetComponent<GaleryItem>().canOpen)
                 {
-                    MonoBehaviour.print(1);
+                    print(1);
                     C_ChoiseImageClear.id_level++;
                     StartCoroutine(c_Rotate("stiralka"));
                 }
                 else
                 {
-                    MonoBehaviour.print(2);
+                    print(2);
                     C_ChoiseImageClear.id_level = 0;
                    StartCoroutine(c_Rotate("stiralka"));
                 }
                 hit.collider.gameObject.GetComponent<AudioSource>().Play();
                 
             }
-            if ((hit.collider).gameObject.tag == "animeb")
+            if (hit.collider.gameObject.tag == "animeb")
             {
                 mv_audio.clip = ml_audioClips[0];
                 mv_audio.Play();
@@ -317,7 +317,7 @@ public class Cleaning : BaseController
 
     public GameObject image;
     public GameObject clock;
-    void CheckPos(Vector3 newpos, Vector3 lastpos, float delta)
+    void CheckPos(Vector3 lastpos, Vector3 newpos, float delta)
     {
        
         if (Vector3.Distance(lastpos, newpos) < delta)

@@ -13,8 +13,8 @@ namespace Assets.scripts.MainMenu
         {
             // Assumes the camera is centred on the origin, so the bottom-left world point is minus
             // half the view.
-            float _screenHeight = -Camera.main.ScreenToWorldPoint(Vector3.zero).y * 2; ;
-            float _screenWidth = -Camera.main.ScreenToWorldPoint(Vector3.zero).x * 2; ;
+            float _screenHeight = -Camera.main.ScreenToWorldPoint(Vector3.zero).y * 2;
+            float _screenWidth = -Camera.main.ScreenToWorldPoint(Vector3.zero).x * 2;
 
             float _spriteHeight = sp.sprite.bounds.size.y * sp.gameObject.transform.localScale.y;
             float _spriteWidth = sp.sprite.bounds.size.x * sp.gameObject.transform.localScale.x;

@@ -113,9 +113,9 @@ internal class PhotosChangeController : MonoBehaviour, IInit
                 t.position = new Vector3(t.position.x, cam.transform.position.y, t.position.z);
             }
         });
-        // Mixing happens only once both photo tile sets exist, since Srot reads both arrays at
+        // Mixing happens only once both photo tile sets exist, since Mix reads both arrays at
         // every index.
-        Srot();
+        Mix();
 
          // Enables clicks only after both photos are built and mixed.
          go = true;
@@ -217,7 +217,7 @@ internal class PhotosChangeController : MonoBehaviour, IInit
         StartCoroutine(f_Win());
     }
 
-    private void Srot()
+    private void Mix()
     {
         for (var i = 0; i < a_sr.Length; i++)
         {
